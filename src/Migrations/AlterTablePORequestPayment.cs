@@ -1,0 +1,39 @@
+namespace Vendor_Zenrino.Migrations
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed class AlterTablePORequestPayment : DbMigration, IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(AlterTablePORequestPayment));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "202108311306104_AlterTablePORequestPayment"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+        
+        public override void Up()
+        {
+            AddColumn("dbo.Tbl_PORequestPayments", "PmntReqNo", c => c.String(nullable: false, maxLength: 255));
+        }
+        
+        public override void Down()
+        {
+            DropColumn("dbo.Tbl_PORequestPayments", "PmntReqNo");
+        }
+    }
+}

@@ -1,0 +1,39 @@
+namespace Vendor_Zenrino.Migrations
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed class AlterTablePORequestPaymentAddColumnPADate : DbMigration, IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(AlterTablePORequestPaymentAddColumnPADate));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "202109011305505_AlterTablePORequestPaymentAddColumnPADate"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+        
+        public override void Up()
+        {
+            AddColumn("dbo.Tbl_PORequestPayments", "PADate", c => c.DateTime(nullable: false));
+        }
+        
+        public override void Down()
+        {
+            DropColumn("dbo.Tbl_PORequestPayments", "PADate");
+        }
+    }
+}

@@ -1,0 +1,27 @@
+namespace Vendor_Zenrino.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class AlterTableVendorALL : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(AlterTableVendorALL));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "202106180847173_AlterTableVendorALL"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,39 @@
+namespace Vendor_Zenrino.Migrations
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed class AlterTableaddMarginPOSourceExcel : DbMigration, IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(AlterTableaddMarginPOSourceExcel));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "202205280946188_AlterTableaddMarginPOSourceExcel"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+        
+        public override void Up()
+        {
+            AddColumn("dbo.Tbl_ImportPOSources", "Margin", c => c.Double(nullable: false));
+        }
+        
+        public override void Down()
+        {
+            DropColumn("dbo.Tbl_ImportPOSources", "Margin");
+        }
+    }
+}
