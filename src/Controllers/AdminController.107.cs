@@ -22,7 +22,7 @@ using iTextSharp.text.pdf;
 namespace Vendor_Zenrino.Controllers
 {
     [EncryptedActionParameter]
-    public class AdminController : System.Web.Mvc.Controller
+    public partial class AdminController : System.Web.Mvc.Controller
     {
         public ActionResult EDetails(int id)
         {

@@ -13,7 +13,7 @@ using Vendor_Zenrino.Models;
 namespace Vendor_Zenrino.Controllers
 {
     [EncryptedActionParameter]
-    public class AdminController : Controller
+    public partial class AdminController : Controller
     {
 
         public ActionResult PAmount(string FromDate = "", string ToDate = "")

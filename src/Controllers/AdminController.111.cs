@@ -24,9 +24,6 @@ using Newtonsoft.Json;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System.Drawing.Imaging;
-using Ionic.Zip;
-using Ionic.Zlib;
-using LumenWorks.Framework.IO.Csv;
 
 namespace Vendor_Zenrino.Controllers
 {
@@ -113,6 +110,7 @@ namespace Vendor_Zenrino.Controllers
         /// Lists orders whose approval date (POADate) falls in the range, excluding the statuses
         /// listed in the query. A plain "User" sees only orders assigned to their own session id.
         /// </summary>
+#if OTHER_VERSION // another version of this action; see README
         public List<PurchaseOrdersModel> GetPOApproved(string poid, string strdate, string enddate)
         {
             DateTime sdt, dt;
@@ -235,11 +233,13 @@ namespace Vendor_Zenrino.Controllers
                 return query;
             }
         }
+#endif
 
         /// <summary>
         /// Lists orders with status "G", filtered on the order's OrderDate rather than a date on
         /// the generate record. A plain "User" sees only orders assigned to their own session id.
         /// </summary>
+#if OTHER_VERSION // another version of this action; see README
         public List<PurchaseOrdersModel> GetPOGenerate(string poid, string strdate, string enddate)
         {
             DateTime sdt, dt;
@@ -356,6 +356,7 @@ namespace Vendor_Zenrino.Controllers
                 return query;
             }
         }
+#endif
 
 
     }

@@ -9,7 +9,6 @@ using Vendor_Zenrino.ViewModels;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System.Data.Entity;
-using Vendor_Zenrino.Common;
 using Newtonsoft.Json;
 
 namespace Vendor_Zenrino.Controllers

@@ -6,7 +6,6 @@ using System.Data.Entity;
 using System.Web;
 using System.Web.Mvc;
 using Vendor_Zenrino.Extensions;
-using Vendor_Zenrino.Helpers;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;
 

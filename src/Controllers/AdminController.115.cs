@@ -91,11 +91,13 @@ namespace Vendor_Zenrino.Controllers
         }
         #endregion
 
+#if OTHER_VERSION // another version of this enum (Increment uses the one in .100); see README
         public enum Mode : int
         {
             AlphaNumeric = 1,
             Alpha = 2,
             Numeric = 3,
         }
+#endif
     }
 }

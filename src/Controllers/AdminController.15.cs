@@ -1,10 +1,7 @@
 namespace Vendor_Zenrino.Controllers
 {
-    using EmailHelper;
     using Extensions;
-    using TELRADEX.SMS;
     using Microsoft.AspNet.Identity;
-    using Microsoft.Ajax.Utilities;
     using Microsoft.AspNet.Identity.Owin;
     using Microsoft.Owin.Security;
     using Models;
@@ -22,6 +19,7 @@ namespace Vendor_Zenrino.Controllers
 
     public partial class AdminController : Controller
     {
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> POBackstage(POBackstageViewModel model)
@@ -71,6 +69,7 @@ namespace Vendor_Zenrino.Controllers
             }
 
         }
+#endif
 
         public JsonResult UpdatePOBackstage(string poIds, string sts)
         {

@@ -10,7 +10,6 @@ using Vendor_Zenrino.ViewModels;
 using System.Data.Entity;
 using System.Security.Cryptography.X509Certificates;
 using Newtonsoft.Json;
-using Vendor_Zenrino.Common;
 using Vendor_Zenrino.Extensions;
 using System.Web.UI;
 
@@ -18,6 +17,7 @@ namespace Vendor_Zenrino.Controllers
 {
     public partial class AdminController : Controller
     {
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> QuotationBackstage(QuotationBackstageViewModel model)
@@ -35,6 +35,7 @@ namespace Vendor_Zenrino.Controllers
 
             return View(model);
         }
+#endif
         public JsonResult UpdateQuotationBackstage(string enqIds, string sts)
         {
             try

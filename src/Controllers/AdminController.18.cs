@@ -14,11 +14,13 @@ namespace Vendor_Zenrino.Controllers
     public partial class AdminController : Controller
     {
         #region defined variables
+#if OTHER_VERSION // the same fields stand in AdminController.cs
         private ApplicationDbContext context;
         string actionType = null;
         string actionName = null;
         string controllerName = null;
         string cUserId;
+#endif
         #endregion
         #region defined class methods
         private VendorInfoViewModel BindApprovedVendorViewModel(VendorInfoViewModel model)

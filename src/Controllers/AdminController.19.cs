@@ -79,6 +79,7 @@ namespace Vendor_Zenrino.Controllers
                 throw new Exception(errmsg, ex);
             }
         }
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> RegisteredVendor(VendorInfoViewModel model)
@@ -228,6 +229,7 @@ namespace Vendor_Zenrino.Controllers
             model = BindRegisteredVendorViewModel(model, "", "", "");
             return RedirectToAction("RegisteredVendor", "Admin");
         }
+#endif
         public ActionResult VendorInfo()
         {
             try

@@ -1,5 +1,4 @@
 using Vendor_Zenrino.Extensions;
-using Vendor_Zenrino.Filters;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;
 using System;
@@ -9,13 +8,9 @@ using System.Web;
 using System.Web.Configuration;
 using System.Web.Mvc;
 using System.Linq.Expressions;
-using System.ServiceModel.Channels;
-using Vendor_Zenrino.Helpers;
-using Vendor_Zenrino.Services.Helpers;
 using System.Xml.Serialization;
 using Microsoft.Owin;
 using System.Security.Cryptography;
-using Vendor_Zenrino.Reports;
 using iTextSharp.text;
 using System.Drawing.Printing;
 using System.Xml.Schema;
@@ -23,11 +18,8 @@ using System.Reflection;
 using System.Data.Entity.Validation;
 using System.Data.Entity.Infrastructure;
 using System.Net.Mail;
-using Vendor_Zenrino.Services.Business;
-using Vendor_Zenrino.Models.Metadata;
 using System.Security.Claims;
 using Newtonsoft.Json;
-using System.Activities.Statements;
 using System.Diagnostics.CodeAnalysis;
 namespace Vendor_Zenrino.Controllers
 {

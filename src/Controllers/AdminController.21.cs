@@ -4,8 +4,6 @@ using System.Data.Entity;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using Vendor_Zenrino.ComparerClasses;
-using Vendor_Zenrino.ExceptionExtension;
 using Vendor_Zenrino.Extensions;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;

@@ -13,7 +13,6 @@ using Microsoft.AspNet.Identity;
 using System.Data.Entity.Validation;
 using System.Web.UI.WebControls;
 using Vendor_Zenrino.ViewModels;
-using Vendor_Zenrino.ExceptionHandler;
 using System.Data.Entity.Core.Objects;
 using System.Reflection;
 using Vendor_Zenrino.Extensions;

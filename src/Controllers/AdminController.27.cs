@@ -8,7 +8,6 @@ using System.IO;
 using System.Data.SqlClient;
 using System.Data;
 using Vendor_Zenrino.ViewModels;
-using Vendor_Zenrino.Helpers;
 using Vendor_Zenrino.Models;
 using System.Threading.Tasks;
 using System.Web.UI;

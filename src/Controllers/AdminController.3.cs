@@ -8,7 +8,6 @@ using iTextSharp.text;
 using iTextSharp.text.pdf;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;
-using Vendor_Zenrino.Helpers;
 using Vendor_Zenrino.Extensions;
 using DataTable = System.Data.DataTable;
 using System.Security.Claims;
@@ -22,7 +21,6 @@ using Microsoft.Owin.Security.Cookies;
 using System.Security.Principal;
 using System.Reflection;
 using System.Data.Entity;
-using static Vendor_Zenrino.Extensions.Enums;
 using System.Globalization;
 using System.Net.NetworkInformation;
 namespace Vendor_Zenrino.Controllers

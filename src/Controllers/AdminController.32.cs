@@ -10,8 +10,6 @@ using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;
 using System.Reflection;
 using Vendor_Zenrino.Extensions;
-using Microsoft.Ajax.Utilities;
-using Vendor_Zenrino.ParameterModels;
 using System.Data;
 
 namespace Vendor_Zenrino.Controllers

@@ -10,8 +10,6 @@ using Microsoft.AspNet.Identity;
 using Microsoft.AspNet.Identity.Owin;
 using Microsoft.AspNet.Identity.EntityFramework;
 using Microsoft.Owin.Security;
-using IU.Admin.App_Start;
-using Vendor_Zenrino.Auth;
 using Vendor_Zenrino.Extensions;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;

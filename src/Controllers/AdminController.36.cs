@@ -1,6 +1,5 @@
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;
-using Vendor_Zenrino.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,13 +7,11 @@ using System.Web.Mvc;
 using Vendor_Zenrino.Models;
 using System.Collections.Generic;
 using Vendor_Zenrino.ViewModels;
-using Vendor_Zenrino.Models.SP;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Web.Helpers;
 using System.Drawing.Imaging;
 using System.Threading.Tasks;
-using Vendor_PortalAPI.AutoPrefix;
 using Vendor_Zenrino.Extensions;
 using System.Net.Configuration;
 

@@ -13,13 +13,11 @@ using Microsoft.AspNet.Identity.Owin;
 using Microsoft.Owin.Security;
 using System.Globalization;
 using Vendor_Zenrino.Models;
-using Vendor_Zenrino.Includes;
 using Vendor_Zenrino.Extensions;
 using Vendor_Zenrino.ViewModels;
 using System.Data;
 using System.Reflection;
 using System.Web.Security.AntiXss;
-using Vendor_Zenrino.Utilities;
 
 
 namespace Vendor_Zenrino.Controllers

@@ -12,8 +12,6 @@ using Vendor_Zenrino.Models;
 using Vendor_Zenrino.Extensions;
 using System.IO;
 using Newtonsoft.Json;
-using Vendor_Zenrino.Hubs;
-using Vendor_Zenrino.Models.Two;
 using Vendor_Zenrino.ViewModels;
 
 namespace Vendor_Zenrino.Controllers

@@ -16,6 +16,7 @@ namespace Vendor_Zenrino.Controllers
 {
     public partial class AdminController : Controller
     {
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> POAssign(POAssignViewModel model)
@@ -26,6 +27,7 @@ namespace Vendor_Zenrino.Controllers
 
 
         }
+#endif
 
         public JsonResult AssignPurchaseOrder(string poIds, string asn)
         {

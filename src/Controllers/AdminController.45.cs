@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using Vendor_Zenrino.BusinessLogic;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.Extensions;
 using System.Data.Entity;

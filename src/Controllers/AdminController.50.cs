@@ -69,6 +69,7 @@ namespace Vendor_Zenrino.Controllers
                 pt => pt.Id, (ven, pt) => new { ven, pt }).Where(@t => @t.ven.CompanyName.ToLower() == venid.ToLower() && @t.ven.IsActive == true).Select(@t => new { PTerms = @t.pt.PymtTerm }).Distinct().ToList();
             return Json(vendordetails, JsonRequestBehavior.AllowGet);
         }
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> POGenerate(POGenerateViewModel model)
@@ -238,6 +239,7 @@ namespace Vendor_Zenrino.Controllers
             }
             return RedirectToAction("POGeneration");
         }
+#endif
 
 
 

@@ -1,6 +1,5 @@
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.Extensions;
-using Vendor_Zenrino.OtherClasses;
 using System;
 using System.Data.Entity;
 using System.Data.SqlClient;

@@ -12,13 +12,13 @@ using System.Data.Entity;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;
 using Newtonsoft.Json;
-using Vendor_Zenrino.Utilities;
 using Vendor_Zenrino.Extensions;
 
 namespace Vendor_Zenrino.Controllers
 {
     public partial class AdminController : Controller
     {
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> POApprove(POApproveViewModel model)
@@ -90,6 +90,7 @@ namespace Vendor_Zenrino.Controllers
                 return await POApproveCurrentModel(model);
             }
         }
+#endif
         public JsonResult ApprovePO(string poIds)
         {
             try

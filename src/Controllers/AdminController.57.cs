@@ -19,7 +19,6 @@ using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Threading.Tasks;
-using Vendor_Zenrino.CodeBehind;
 using System.Data.Entity;
 
 namespace Vendor_Zenrino.Controllers
@@ -27,6 +26,7 @@ namespace Vendor_Zenrino.Controllers
     public partial class AdminController : Controller
     {
         #region Payment Req
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> RequestPayment(RequestPaymentViewModel model)
@@ -136,6 +136,7 @@ namespace Vendor_Zenrino.Controllers
                 throw ex;
             }
         }
+#endif
         #endregion
 
         #region

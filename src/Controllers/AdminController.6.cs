@@ -1,7 +1,3 @@
-using Altalor.Data;
-using Altalor.Helper;
-using Altalor.Models;
-using ModelMapping;
 using Newtonsoft.Json;
 using System;
 using System.Data.SqlClient;
@@ -9,11 +5,8 @@ using System.Web;
 using System.Web.Mvc;
 using System.Web.UI.WebControls;
 using Vendor_Zenrino.Extensions;
-using Vendor_Zenrino.Integration;
 using Vendor_Zenrino.Models;
-using Vendor_Zenrino.Services;
 using Vendor_Zenrino.ViewModels;
-using static Vendor_Zenrino.ViewModels.CRMClaimViewModel;
 
 namespace Vendor_Zenrino.Controllers
 {

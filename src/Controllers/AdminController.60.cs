@@ -18,6 +18,7 @@ namespace Vendor_Zenrino.Controllers
 {
     public partial class AdminController : Controller
     {
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> PRApproval(PRApprovalViewModel model)
@@ -59,6 +60,7 @@ namespace Vendor_Zenrino.Controllers
                 throw ex;
             }
         }
+#endif
 
         public JsonResult ApprovePaymentRequest(string vpoIds)
         {

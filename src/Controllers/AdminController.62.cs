@@ -34,6 +34,7 @@ namespace Vendor_Zenrino.Controllers
 {
     public partial class AdminController : Controller
     {
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> PaymentProcessing(PaymentProcessingViewModel model)
@@ -153,6 +154,7 @@ namespace Vendor_Zenrino.Controllers
                 return View("POGenerate", model);
             }
         }
+#endif
 
         public ActionResult POPayment(string id)
         {

@@ -240,6 +240,7 @@ namespace Vendor_Zenrino.Controllers
                 throw exNEW;
             }
         }
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> PaymentDetails(POPaymentViewModel model)
@@ -284,6 +285,7 @@ namespace Vendor_Zenrino.Controllers
                 return View(model);
             }
         }
+#endif
 
            public ActionResult MaterialPickup()
         {

@@ -8,7 +8,6 @@ using System.Web.Mvc;
 using Vendor_Zenrino.Extensions;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;
-using static Vendor_Zenrino.Models.Notification;
 
 namespace Vendor_Zenrino.Controllers
 {

@@ -27,6 +27,7 @@ namespace Vendor_Zenrino.Controllers
 {
     public partial class AdminController : Controller
     {
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> MaterialPickup(MaterialPickupViewModel model)
@@ -139,6 +140,7 @@ namespace Vendor_Zenrino.Controllers
             }
             return Json(new { error = "", value = "" }, JsonRequestBehavior.AllowGet);
         }
+#endif
         public JsonResult UpsertMaterialReceive(string po)
         {
             try

@@ -107,6 +107,7 @@ namespace Vendor_Zenrino.Controllers
                 throw new Exception(argUrl, ex);
             }
         }
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> Stock(StockViewModel model)
@@ -206,6 +207,7 @@ namespace Vendor_Zenrino.Controllers
                 return RedirectToAction("Stock", "Admin");
             }
         }
+#endif
         public ActionResult RequestInvoice()
         {
             try

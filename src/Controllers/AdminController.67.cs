@@ -13,7 +13,6 @@ using Microsoft.AspNet.Identity.Owin;
 using Vendor_Zenrino.Models;
 using System.Reflection;
 using Vendor_Zenrino.Extensions;
-using static Vendor_Zenrino.Startup;
 using System.Security.Cryptography;
 using iTextSharp.text;
 using iTextSharp.text.pdf;

@@ -8,7 +8,6 @@ using System.Web.Mvc;
 using Microsoft.AspNet.Identity;
 using Newtonsoft.Json;
 using Vendor_Zenrino.Extensions;
-using Vendor_Zenrino.Helpers;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;
 
@@ -52,6 +51,7 @@ namespace Vendor_Zenrino.Controllers
             }
         }
 
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> RequestInvoice(RequestInvoiceViewModel model)
@@ -154,6 +154,7 @@ namespace Vendor_Zenrino.Controllers
                 throw ex;
             }
         }
+#endif
 
         private string GetRequestInvoiceId()
         {

@@ -10,7 +10,6 @@ using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;
 using Newtonsoft.Json;
 using Vendor_Zenrino.Extensions;
-using Vendor_Zenrino.Filters;
 using Microsoft.AspNet.Identity;
 using Microsoft.AspNet.Identity.EntityFramework;
 using Microsoft.AspNet.Identity.Owin;
@@ -18,7 +17,6 @@ using Microsoft.Owin.Security;
 using System.Security.Claims;
 using Newtonsoft.Json.Linq;
 using System.Data.Sql;
-using Vendor_Zenrino.Common;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 

@@ -20,6 +20,7 @@ namespace Vendor_Zenrino.Controllers
     public partial class AdminController : Controller
     {
         # region Enquiry
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> Enquiries(EnquiriesViewModel model)
@@ -47,6 +48,7 @@ namespace Vendor_Zenrino.Controllers
                 throw e;
             }
         }
+#endif
         # endregion
 
         # region ImportEnquiry

@@ -4,8 +4,6 @@ using System.Web;
 using System.Web.Mvc;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.Extensions;
-using IndmasModel = Vendor_Zenrino.ViewModels.indmasmodel;
-using Indent_Management.Models;
 using System.Net.Mail;
 using System.Net.Sockets;
 using System.Data.Common;

@@ -20,6 +20,7 @@ namespace Vendor_Zenrino.Controllers
 {
     public partial class AdminController : Controller
     {
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> EnquiryAssign(EnquiryAssignViewModel model)
@@ -128,6 +129,7 @@ namespace Vendor_Zenrino.Controllers
                 return View(model);
             }
         }
+#endif
 
         public JsonResult AssignEnquiry(string enqIds,string asn)
         {

@@ -1,4 +1,3 @@
-using Zenrino_Retailer.MyClasses;
 using Microsoft.AspNet.Identity;
 using Newtonsoft.Json;
 using System;
@@ -21,6 +20,7 @@ namespace Vendor_Zenrino.Controllers
 {
     public partial class AdminController : Controller
     {
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         public async Task<ActionResult> VenSource(VenSourceViewModel model)
         {
@@ -56,6 +56,7 @@ namespace Vendor_Zenrino.Controllers
                 return View(model.SysControlName, model);
             }
         }
+#endif
 
         public JsonResult UpdateVenSource(string enqs)
         {

@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Web.Mvc;
 using Vendor_Zenrino.Extensions;
 using Vendor_Zenrino.Models;
-using Vendor_Zenrino.Services.Constants;
 using Vendor_Zenrino.ViewModels;
 using System.Data.Entity;
 using System.Globalization;

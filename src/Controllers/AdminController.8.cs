@@ -18,6 +18,7 @@ namespace Vendor_Zenrino.Controllers
     public partial class AdminController : Controller
     {
         // --> Purchase Order Margin 
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> POMargin(POMarginViewModel model)
@@ -50,6 +51,7 @@ namespace Vendor_Zenrino.Controllers
 
             return View(model);
         }
+#endif
         // --> Charts
         public JsonResult GetEnquiryChart()
         {

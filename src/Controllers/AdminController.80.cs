@@ -17,12 +17,9 @@ using Microsoft.AspNet.Identity.Owin;
 using Microsoft.Owin.Security;
 using Vendor_Zenrino.Extensions;
 using Vendor_Zenrino.Models;
-using Vendor_Zenrino.Models.Master;
 using Vendor_Zenrino.ViewModels;
 using Newtonsoft.Json;
 using static iTextSharp.text.pdf.AcroFields;
-using static Vendor_Zenrino.Controllers.ManageController;
-using static Vendor_Zenrino.Extensions.AccessControl;
 using System.Security.Cryptography;
 
 namespace Vendor_Zenrino.Controllers

@@ -22,6 +22,7 @@ namespace Vendor_Zenrino.Controllers
 {
     public partial class AdminController : Controller
     {
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         public async Task<ActionResult> Sourced(SourcedViewModel model)
         {
@@ -258,6 +259,7 @@ namespace Vendor_Zenrino.Controllers
             }
             return Json(new { success = true, message = "" }, JsonRequestBehavior.AllowGet);
         }
+#endif
 
         public JsonResult UpdateProductBrandModal(string enqpid, string prod, string mdl, string brand)
         {

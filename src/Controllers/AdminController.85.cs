@@ -15,6 +15,7 @@ namespace Vendor_Zenrino.Controllers
     public partial class AdminController : Controller
     {
         // POST: Vendor_Zenrino/Admin/EnquiryRegret
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost, ValidateAntiForgeryToken]
         public async Task<ActionResult> EnquiryRegret(EnquiryRegretViewModel model)
         {
@@ -41,6 +42,7 @@ namespace Vendor_Zenrino.Controllers
                 throw exd;
             }
         }
+#endif
 
         // GET: Vendor_Zenrino/Admin/RegretSourced
         public ActionResult RegretSourced(string id)

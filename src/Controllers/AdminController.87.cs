@@ -14,6 +14,7 @@ namespace Vendor_Zenrino.Controllers
     public partial class AdminController : Controller
     {
         #region VendorPayment
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> EnquiryHold(EnquiryHoldViewModel model)
@@ -39,6 +40,7 @@ namespace Vendor_Zenrino.Controllers
                 throw ex;
             }
         }
+#endif
 
 
         public ActionResult HoldSourced(string id)

@@ -11,7 +11,6 @@ using System.Security.Claims;
 using System.Web;
 using System.Web.Mvc;
 using Vendor_Zenrino.Extensions;
-using Vendor_Zenrino.Function;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;
 namespace Vendor_Zenrino.Controllers

@@ -13,10 +13,8 @@ using System.Transactions;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Security;
-using Vendor_Zenrino.Areas.Vendor.ViewModels;
 using Vendor_Zenrino.Extensions;
 using Vendor_Zenrino.Models;
-using Vendor_Zenrino.Utility;
 using Vendor_Zenrino.ViewModels;
 
 namespace Vendor_Zenrino.Controllers
@@ -26,6 +24,7 @@ namespace Vendor_Zenrino.Controllers
         #region POST
 
         //Post Quoted
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> Quoted(QuotedViewModel model)
@@ -323,6 +322,7 @@ namespace Vendor_Zenrino.Controllers
                 return Json(new { Msg = e.Message });
             }
         }
+#endif
 
         //Update Quoted
         [HttpPost]

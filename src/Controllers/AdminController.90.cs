@@ -13,7 +13,6 @@ using System.Web.Security;
 using Microsoft.AspNet.Identity.EntityFramework;
 using Microsoft.AspNet.Identity.Owin;
 using Microsoft.AspNet.Identity;
-using Vendor_Zenrino.Helper;
 using Vendor_Zenrino.ViewModels;
 
 namespace Vendor_Zenrino.Controllers

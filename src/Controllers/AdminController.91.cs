@@ -18,6 +18,7 @@ namespace Vendor_Zenrino.Controllers
     public partial class AdminController : Controller
     {
         #region QUOTATION
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> Quotation(QuotationViewModel model)
@@ -69,6 +70,7 @@ namespace Vendor_Zenrino.Controllers
                 throw ex;
             }
         }
+#endif
 
         public JsonResult UpdateQuotation(string enq)
         {

@@ -14,12 +14,12 @@ using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;
 using Microsoft.AspNet.Identity;
 using Vendor_Zenrino.Extensions;
-using static Vendor_Zenrino.Controllers.SupplyOrderController;
 
 namespace Vendor_Zenrino.Controllers
 {
     public partial class AdminController : Controller
     {
+#if OTHER_VERSION // another version of this action; see README
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> QuotationApprove(QuotationApproveViewModel model)
@@ -40,6 +40,7 @@ namespace Vendor_Zenrino.Controllers
             }
             return View();
         }
+#endif
         public JsonResult ApproveQuotation(string enqIds)
         {
             try

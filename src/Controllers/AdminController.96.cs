@@ -8,8 +8,6 @@ using System.Data.Entity;
 using Vendor_Zenrino.Models;
 using System.Web.Helpers;
 using System.IO;
-using Vendor_Zenrino.Models.Template;
-using Vendor_Zenrino.Models.Custom_Model;
 using System.Data;
 using Vendor_Zenrino.Extensions;
 using Microsoft.AspNet.Identity;

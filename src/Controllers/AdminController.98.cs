@@ -7,12 +7,8 @@ using System.Web;
 using System.Web.Mvc;
 using System.Web.Script.Serialization;
 using System.Web.Security;
-using Vendor_Zenrino.Dto;
 using Vendor_Zenrino.Extensions;
-using Vendor_Zenrino.Helpers;
-using Vendor_Zenrino.IServices;
 using Vendor_Zenrino.Models;
-using Vendor_Zenrino.Services;
 using Vendor_Zenrino.ViewModels;
 
 namespace Vendor_Zenrino.Controllers

@@ -11,8 +11,6 @@ using Microsoft.AspNet.Identity.EntityFramework;
 using Microsoft.Owin.Security;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;
-using Vendor_Zenrino.App_Start;
-using Vendor_Zenrino.Filters;
 using Vendor_Zenrino.Extensions;
 using System.Threading;
 using System.Globalization;
@@ -40,10 +38,12 @@ namespace Vendor_Zenrino.Controllers
         private readonly string dpDateTimeFormat;
         private readonly string dpDateFormat;
         private readonly string dpTimeFormat;
+#if OTHER_VERSION // Office Interop fields, never used; Interop isn't available here
         private Microsoft.Office.Interop.Excel.Application xlApp;
         private Microsoft.Office.Interop.Excel.Workbook xlWorkbook;
         private Microsoft.Office.Interop.Excel._Worksheet xlWorksheet;
         private Microsoft.Office.Interop.Excel.Range xlRange;
+#endif
         private DataTable dt;
 
         private string actionType;
