@@ -20,6 +20,7 @@ namespace Vendor_Zenrino.Controllers
         /// View POAssign to public async Task<ActionResult>
         /// </summary>
         #region View POAssign
+        [HttpPost]
         public async Task<ActionResult> POAssign(POAssignViewModel model)
         {
             try
@@ -69,6 +70,7 @@ namespace Vendor_Zenrino.Controllers
         /// View POSourced to public async Task<ActionResult>
         /// </summary>
         #region View POSourced
+        [HttpPost]
         public async Task<ActionResult> POSourced(POSourcedViewModel model)
         {
             try
@@ -109,6 +111,7 @@ namespace Vendor_Zenrino.Controllers
         /// View POMargin to public async Task<ActionResult>
         /// </summary>
         #region View POMargin
+        [HttpPost]
         public async Task<ActionResult> POMargin(POMarginViewModel model)
         {
             try
@@ -159,6 +162,7 @@ namespace Vendor_Zenrino.Controllers
         /// View POGenerate to public async Task<ActionResult>
         /// </summary>
         #region View POGenerate
+        [HttpPost]
         public async Task<ActionResult> POGenerate(POGenerateViewModel model)
         {
             try
@@ -200,6 +204,7 @@ namespace Vendor_Zenrino.Controllers
         /// View PurchaseOrders to public async Task<ActionResult>
         /// </summary>
         #region View PurchaseOrders
+        [HttpPost]
         public async Task<ActionResult> PurchaseOrders(PurchaseOrdersViewModel model)
         {
             try
@@ -238,6 +243,7 @@ namespace Vendor_Zenrino.Controllers
         /// View VendorStocks to public async Task<ActionResult>
         /// </summary>
         #region View VendorStocks
+        [HttpPost]
         public async Task<ActionResult> VendorStocks(VendorStocksViewModel model, string reset)
         {
             try
@@ -283,6 +289,7 @@ namespace Vendor_Zenrino.Controllers
         /// View QuotationBackstage to public async Task<ActionResult>
         /// </summary>
         #region View QuotationBackstage
+        [HttpPost]
         public async Task<ActionResult> QuotationBackstage(QuotationBackstageViewModel model)
         {
             try
@@ -324,6 +331,7 @@ namespace Vendor_Zenrino.Controllers
         /// View POBackstage to public async Task<ActionResult>
         /// </summary>
         #region View POBackstage
+        [HttpPost]
         public async Task<ActionResult> POBackstage(POBackstageViewModel model)
         {
             try
@@ -357,6 +365,7 @@ namespace Vendor_Zenrino.Controllers
 
 
         #region RegisteredVendor
+        [HttpPost]
         public async Task<ActionResult> RegisteredVendor(VendorInfoViewModel model)
         {
             try

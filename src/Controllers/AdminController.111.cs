@@ -34,6 +34,7 @@ namespace Vendor_Zenrino.Controllers
         /// Inputs are trimmed, and a missing or blank input becomes "". The query methods test for
         /// "" to decide whether to filter at all.
         /// </summary>
+        [HttpPost]
         public async Task<ActionResult> POApproved(POApproveViewModel model)
         {
             SetDefaultInfo();
@@ -71,6 +72,7 @@ namespace Vendor_Zenrino.Controllers
         /// Inputs are trimmed, and a missing or blank input becomes "". The query methods test for
         /// "" to decide whether to filter.
         /// </summary>
+        [HttpPost]
         public async Task<ActionResult> POApprove(POApproveViewModel model)
         {
             SetDefaultInfo();

@@ -58,6 +58,7 @@ namespace Vendor_Zenrino.Controllers
 		#endregion PR (Payment Request)
 
 		#region PRApproval
+		[HttpPost]
 		public async Task<ActionResult> PRApproval(PRApprovalViewModel model)
 		{
 			try
@@ -88,6 +89,7 @@ namespace Vendor_Zenrino.Controllers
 		#endregion PRApproval
 
 		#region Payment Processing
+		[HttpPost]
 		public async Task<ActionResult> PaymentProcessing(PaymentProcessingViewModel model)
 		{
 			try
@@ -121,6 +123,7 @@ namespace Vendor_Zenrino.Controllers
 		/// <summary>
 		/// Unlike the list screens, this one filters only by submit date and loads no user profile.
 		/// </summary>
+		[HttpPost]
 		public async Task<ActionResult> PaymentDetails(POPaymentViewModel model)
 		{
 			try

@@ -15,6 +15,7 @@ namespace Vendor_Zenrino.Controllers
         /// Runs the pickup search. Each filter value ends up either trimmed or "", never null, so
         /// the binder gets a blank value rather than a null when a filter is not set.
         /// </summary>
+        [HttpPost]
         public async Task<ActionResult> MaterialPickup(MaterialPickupViewModel model)
         {
             SetDefaultInfo();
@@ -47,6 +48,7 @@ namespace Vendor_Zenrino.Controllers
         /// <summary>
         /// Stock search, which adds a warehouse filter to the text and date-range filters.
         /// </summary>
+        [HttpPost]
         public async Task<ActionResult> Stock(StockViewModel model)
         {
             SetDefaultInfo();
@@ -81,6 +83,7 @@ namespace Vendor_Zenrino.Controllers
         /// Builds the invoice-request screen. Only the model is passed to the binder; the trimmed
         /// PO and customer PO values below are not passed on.
         /// </summary>
+        [HttpPost]
         public async Task<ActionResult> RequestInvoice(RequestInvoiceViewModel model)
         {
             SetDefaultInfo();
@@ -107,6 +110,7 @@ namespace Vendor_Zenrino.Controllers
         /// Same input handling as RequestInvoice, but bound for invoices that have already been
         /// requested.
         /// </summary>
+        [HttpPost]
         public async Task<ActionResult> RequestedInvoice(RequestInvoiceViewModel model)
         {
             SetDefaultInfo();
@@ -133,6 +137,7 @@ namespace Vendor_Zenrino.Controllers
         /// Enquiry list. No user profiles are attached here, unlike the pickup, stock and invoice
         /// screens.
         /// </summary>
+        [HttpPost]
         public async Task<ActionResult> Enquiries(EnquiriesViewModel model)
         {
             SetDefaultInfo();
@@ -160,6 +165,7 @@ namespace Vendor_Zenrino.Controllers
         /// Assignment screen. Here the user list and profiles are set before binding, so both
         /// depend on the binder keeping them on the model it returns.
         /// </summary>
+        [HttpPost]
         public async Task<ActionResult> EnquiryAssign(EnquiryAssignViewModel model)
         {
             SetDefaultInfo();
@@ -186,6 +192,7 @@ namespace Vendor_Zenrino.Controllers
         /// <summary>
         /// Vendor-sourcing list with the same search and date-range normalisation as Enquiries.
         /// </summary>
+        [HttpPost]
         public async Task<ActionResult> VenSource(VenSourceViewModel model)
         {
             SetDefaultInfo();
@@ -213,6 +220,7 @@ namespace Vendor_Zenrino.Controllers
         /// Sourced-by-vendor list. Profiles are attached after binding, so they are always present
         /// on the rendered model.
         /// </summary>
+        [HttpPost]
         public async Task<ActionResult> VenSourced(VenSourcedViewModel model)
         {
             SetDefaultInfo();
@@ -242,6 +250,7 @@ namespace Vendor_Zenrino.Controllers
         /// <summary>
         /// Sourced enquiries list. No user profiles are attached here.
         /// </summary>
+        [HttpPost]
         public async Task<ActionResult> Sourced(SourcedViewModel model)
         {
             SetDefaultInfo();
@@ -268,6 +277,7 @@ namespace Vendor_Zenrino.Controllers
         /// <summary>
         /// Regretted enquiries list. It follows the same filter rules as the other enquiry screens.
         /// </summary>
+        [HttpPost]
         public async Task<ActionResult> EnquiryRegret(EnquiryRegretViewModel model)
         {
             SetDefaultInfo();

@@ -18,6 +18,7 @@ namespace Vendor_Zenrino.Controllers
         /// Shows enquiries on hold, filtered by optional search text and a start and end date taken
         /// from the posted model.
         /// </summary>
+        [HttpPost]
         public async System.Threading.Tasks.Task<ActionResult> EnquiryHold(EnquiryHoldViewModel model)
         {
             try
@@ -56,6 +57,7 @@ namespace Vendor_Zenrino.Controllers
 
         }
 
+        [HttpPost]
         public async System.Threading.Tasks.Task<ActionResult> Quoted(QuotedViewModel model)
         {
             try
@@ -90,6 +92,7 @@ namespace Vendor_Zenrino.Controllers
 
         }
 
+        [HttpPost]
         public async System.Threading.Tasks.Task<ActionResult> Quotation(QuotationViewModel model)
         {
             try
@@ -127,6 +130,7 @@ namespace Vendor_Zenrino.Controllers
 
         }
 
+        [HttpPost]
         public async System.Threading.Tasks.Task<ActionResult> QuotationApprove(QuotationApproveViewModel model)
         {
             try

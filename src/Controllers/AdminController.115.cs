@@ -8,8 +8,7 @@ namespace Vendor_Zenrino.Controllers
     public partial class AdminController : Controller
     {
         #region Purchase Order Report
-        [HttpGet]
-        [AllowAnonymous]
+        [HttpPost]
         [ValidateInput(false)]
         public async Task<ActionResult> POReport(POReportViewModel model)
         {
@@ -57,8 +56,7 @@ namespace Vendor_Zenrino.Controllers
 
         #region Approve Quotation
 
-        [HttpGet]
-        [AllowAnonymous]
+        [HttpPost]
         [ValidateInput(false)]
         public async Task<ActionResult> QuotationApproved(QuotationApproveViewModel model)
         {
