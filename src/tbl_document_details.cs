@@ -1,0 +1,11 @@
+namespace Vendor_Zenrino
+{
+    /// <summary>
+    /// Mapped by ZenrinoMainConSetting; no code reads its rows.
+    /// </summary>
+    public class tbl_document_details
+    {
+        public long id { get; set; }
+        public string name { get; set; }
+    }
+}
