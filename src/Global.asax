@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Vendor_Zenrino.MvcApplication" Language="C#" %>
