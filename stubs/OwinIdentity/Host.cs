@@ -1,4 +1,4 @@
-// Stand-in for Microsoft.Owin.Host.SystemWeb: the IHttpModule that runs the [assembly: OwinStartup] class once,
+// Stand-in for Microsoft.Owin.Host.SystemWeb (and Microsoft.Owin.Builder.AppBuilder): the IHttpModule that runs the [assembly: OwinStartup] class once,
 // gives every request an owin context (HttpContextBase.GetOwinContext()) holding what CreatePerOwinContext
 // registered, and - standing in for cookie authentication - signs the request in from HTTP Basic credentials.
 using System;
@@ -12,6 +12,7 @@ using System.Web;
 using Microsoft.AspNet.Identity;
 using Microsoft.AspNet.Identity.Owin;
 using Microsoft.Owin;
+using Microsoft.Owin.Builder;
 using Microsoft.Owin.Security.Cookies;
 using Owin;
 
@@ -50,29 +51,6 @@ namespace Microsoft.Owin.Host.SystemWeb
         }
 
         public CookieAuthenticationOptions Options { get; private set; }
-    }
-
-    internal sealed class AppBuilder : IAppBuilder
-    {
-        public AppBuilder()
-        {
-            Properties = new Dictionary<string, object>(StringComparer.Ordinal);
-            Steps = new List<object>();
-        }
-
-        public IDictionary<string, object> Properties { get; private set; }
-        public List<object> Steps { get; private set; }
-
-        public IAppBuilder Use(object middleware, params object[] args)
-        {
-            if (middleware == null) throw new ArgumentNullException(nameof(middleware));
-            var type = middleware as Type;
-            var step = type != null ? Activator.CreateInstance(type, args) : middleware;
-            if (!(step is IPerRequestStep) && !(step is CookieAuthenticationStep))
-                throw new NotSupportedException("This OWIN stand-in runs only its own steps, not " + step.GetType().FullName + ".");
-            Steps.Add(step);
-            return this;
-        }
     }
 
     public sealed class OwinHttpModule : IHttpModule
@@ -248,6 +226,35 @@ namespace Microsoft.Owin.Host.SystemWeb
                 }
             }
             return manager.CreateIdentity(user, options.AuthenticationType);
+        }
+    }
+}
+
+namespace Microsoft.Owin.Builder
+{
+    using Microsoft.Owin.Host.SystemWeb;
+
+    /// <summary>Collects the steps of the start code; OwinHttpModule runs them per request.</summary>
+    public sealed class AppBuilder : IAppBuilder
+    {
+        public AppBuilder()
+        {
+            Properties = new Dictionary<string, object>(StringComparer.Ordinal);
+            Steps = new List<object>();
+        }
+
+        public IDictionary<string, object> Properties { get; private set; }
+        internal List<object> Steps { get; private set; }
+
+        public IAppBuilder Use(object middleware, params object[] args)
+        {
+            if (middleware == null) throw new ArgumentNullException(nameof(middleware));
+            var type = middleware as Type;
+            var step = type != null ? Activator.CreateInstance(type, args) : middleware;
+            if (!(step is IPerRequestStep) && !(step is CookieAuthenticationStep))
+                throw new NotSupportedException("This OWIN stand-in runs only its own steps, not " + step.GetType().FullName + ".");
+            Steps.Add(step);
+            return this;
         }
     }
 }

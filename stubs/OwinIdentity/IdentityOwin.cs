@@ -1,16 +1,20 @@
 // Stand-in for the members of Microsoft.AspNet.Identity.Owin (ASP.NET Identity 2) that the program uses:
-// IdentityFactoryOptions<T>, OwinContextExtensions.Get<T>() / GetUserManager<T>(), SignInManager<TUser,TKey>.
+// IdentityFactoryOptions<T>, OwinContextExtensions.Get<T>() / GetUserManager<T>(), SignInManager<TUser,TKey>;
+// and the Microsoft.Owin.Security.DataProtection interfaces IdentityFactoryOptions names.
 using System;
 using System.Security.Claims;
 using System.Threading.Tasks;
 using Microsoft.Owin;
 using Microsoft.Owin.Security;
+using Microsoft.Owin.Security.DataProtection;
 
 namespace Microsoft.AspNet.Identity.Owin
 {
     /// <summary>Passed to the factories registered with CreatePerOwinContext.</summary>
     public class IdentityFactoryOptions<T> where T : IDisposable
     {
+        /// <summary>Not provided by this host (null); ApplicationUserManager uses its own token provider.</summary>
+        public IDataProtectionProvider DataProtectionProvider { get; set; }
     }
 
     public static class OwinContextExtensions
@@ -70,5 +74,19 @@ namespace Microsoft.AspNet.Identity.Owin
         protected virtual void Dispose(bool disposing)
         {
         }
+    }
+}
+
+namespace Microsoft.Owin.Security.DataProtection
+{
+    public interface IDataProtector
+    {
+        byte[] Protect(byte[] userData);
+        byte[] Unprotect(byte[] protectedData);
+    }
+
+    public interface IDataProtectionProvider
+    {
+        IDataProtector Create(params string[] purposes);
     }
 }
