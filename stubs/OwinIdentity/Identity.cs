@@ -233,7 +233,7 @@ namespace Microsoft.AspNet.Identity
     public class PasswordHasher : IPasswordHasher
     {
         private const string Prefix = "PBKDF2";
-        private const int Iterations = 10000;
+        private const int Iterations = 1000; // Identity 2 used the same count; higher costs every Basic-auth request noticeably under mono
         private const int SaltSize = 16;
         private const int KeySize = 32;
 
