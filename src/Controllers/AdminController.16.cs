@@ -48,7 +48,7 @@ namespace Vendor_Zenrino.Controllers
                 .Join(context.Uoms.ToList(), c => c.c.c.tbl.UnitId, unt => unt.Id, (c, unt) => new { c = c, unt = unt })
                 .GroupJoin(context.SKUs.ToList(), c => c.c.c.c.tbl?.SKUNo, k => k.SKUNo, (c, k) => new { c = c, k = k })
                  .SelectMany(c => c.k.DefaultIfEmpty(), (c, tblsku) => new { c = c, tblsku = tblsku })
-                  .GroupJoin(context.POGenerates.ToList(), c => c.c.c.c.c.c.tbl?.EnqPId, tbpog => tbpog.EnqPId, (c, tbpog) => new { c = c, tbpog = tbpog })
+                  .GroupJoin(context.Quotations.ToList(), c => c.c.c.c.c.c.tbl?.EnqPId, tbpog => tbpog.EnqPId, (c, tbpog) => new { c = c, tbpog = tbpog })
                 .SelectMany(c => c.tbpog.DefaultIfEmpty(), (c, tblpog) => new { c = c, tblpog = tblpog })
                 .Where(c => c.c.c.c.c.c.c.c.tbl.EnqId == (enqid == "" ? c.c.c.c.c.c.c.c.tbl.EnqId : enqid)
                         && (strdate != "" && enddate != "" ? c.c.c.c.c.c.c.c.tbl.EnquiryDate.Date >= sdt.Date && c.c.c.c.c.c.c.c.tbl.EnquiryDate.Date <= dt.Date : c.c.c.c.c.c.c.c.tbl.EnquiryDate.Date == c.c.c.c.c.c.c.c.tbl.EnquiryDate.Date))

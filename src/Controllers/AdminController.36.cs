@@ -104,10 +104,10 @@ namespace Vendor_Zenrino.Controllers
                 {
                     if (ModelState.IsValid)
                     {
-                        List<State> mList = context.States.Where(d => d.Name == (model.StateModels.Name + "").Trim()).ToList();
+                        List<Models.State> mList = context.States.Where(d => d.Name == (model.StateModels.Name + "").Trim()).ToList();
                         if (mList.Count == 0)
                         {
-                            State tbl = new State();
+                            Models.State tbl = new Models.State();
                             tbl.CountryId = model.StateModels.CountryId;
                             tbl.Region = model.StateModels.Region;
                             tbl.Name = (model.StateModels.Name ?? "").Trim().ToUpper();

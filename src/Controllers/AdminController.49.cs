@@ -206,7 +206,7 @@ namespace Vendor_Zenrino.Controllers
                                                                                                              tbtsrcb = tbtsrcb
                                                                                                          })
                                                                             join temp in context.VendorInfos.ToList()
-                                                                            on g1.tbl.VendorId equals temp.VendorId
+                                                                            on g1.tbl.VendorId equals temp.Id
                                                                             into tpsrc
                                                                             from tblposrc in tpsrc.DefaultIfEmpty()
                                                                             select new

@@ -46,9 +46,9 @@ namespace Vendor_Zenrino.Controllers
                                  join unt in context.Uoms.ToList() on tbl.UnitId equals unt.Id
                                  join sku in context.SKUs.ToList() on tbl.SKUNo equals sku.SKUNo into k
                                  from tblsku in k.DefaultIfEmpty()
-                                 join pog in context.POGenerates.ToList() on tbl.EnqPId equals pog.EnqPId into tbpog
+                                 join pog in context.Quotations.ToList() on tbl.EnqPId equals pog.EnqPId into tbpog
                                  from tblpog in tbpog.DefaultIfEmpty()
-                                 join usr in context.UserProfiles.ToList() on tbl.EnqAssignTo equals usr.UserId into tps
+                                 join usr in context.UserProfiles.ToList() on tbl.EnqAssignTo equals usr.Id into tps
                                  from tblenqasn in tps.DefaultIfEmpty()
                                  where tbl.EnqId == (enqid == "" ? tbl.EnqId : enqid)
                                        && ((strdate == "" || enddate == "")

@@ -79,7 +79,7 @@ namespace Vendor_Zenrino.Controllers
                                                 join enqasn in context.UserProfiles.ToList() on tbl.EnqAssignTo equals enqasn.Id
                                                 join enqasnby in context.UserProfiles.ToList() on tbl.EnqAssignBy equals enqasnby.Id into tpb
                                                 from tbpasb in tpb.DefaultIfEmpty()
-                                                join rmk in regrlst on tbl?.EnqPId equals rmk.CMR into tprmk
+                                                join rmk in regrlst on tbl?.EnqPId equals rmk.EnqPId into tprmk
                                                 from tblerrmk in tprmk.DefaultIfEmpty()
                                                 where tbl.EnqId == (enqid == "" ? tbl.EnqId : enqid) && (strdate != "" && enddate != "" ? tbl.EnquiryDate.Date >= sdt.Date && tbl.EnquiryDate.Date <= dt.Date : tbl.EnquiryDate.Date == tbl.EnquiryDate.Date)
                                                 && tbl.Status == "REG" && tbl.EnqAssignTo == (emptype == "User" ? id : tbl.EnqAssignTo)
@@ -134,7 +134,7 @@ namespace Vendor_Zenrino.Controllers
                                                 join enqasn in context.UserProfiles.ToList() on tbl.EnqAssignTo equals enqasn.Id
                                                 join enqasnby in context.UserProfiles.ToList() on tbl.EnqAssignBy equals enqasnby.Id into tpb
                                                 from tbpasb in tpb.DefaultIfEmpty()
-                                                join rmk in regrlst on tbl?.EnqPId equals rmk.CMR into tprmk
+                                                join rmk in regrlst on tbl?.EnqPId equals rmk.EnqPId into tprmk
                                                 from tblerrmk in tprmk.DefaultIfEmpty()
                                                 where tbl.EnqId == (enqid == "" ? tbl.EnqId : enqid) && (strdate != "" && enddate != "" ? tbl.EnquiryDate.Date >= sdt.Date && tbl.EnquiryDate.Date <= dt.Date : tbl.EnquiryDate.Date == tbl.EnquiryDate.Date)
                                                 && tbl.Status == "REG" && tbl.EnqAssignTo == (emptype == "User" ? id : tbl.EnqAssignTo)

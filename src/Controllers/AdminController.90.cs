@@ -75,7 +75,7 @@ namespace Vendor_Zenrino.Controllers
                                                 from tsrc in tsb.DefaultIfEmpty()
                                                 join tblenqsrc in context.VendorInfos.ToList().AsEnumerable() on tbl?.VendorId equals tblenqsrc.Id into tpsrc
                                                 from tblenqsrc in tpsrc.DefaultIfEmpty()
-                                                join tblenqnrmk in enqnrmarklst.AsEnumerable() on tbl?.EnqPId equals tblenqnrmk.Eid into tprmk
+                                                join tblenqnrmk in enqnrmarklst.AsEnumerable() on tbl?.EnqPId equals tblenqnrmk.EnqPId into tprmk
                                                 from tblenqnrmk in tprmk.DefaultIfEmpty()
                                                 where tbl.EnqId == ((enqid == "") ? tbl.EnqId : enqid) && (strdate != "" && enddate != "" ? tbl.EnquiryDate.Date >= sdt.Date && tbl.EnquiryDate.Date <= dt.Date : tbl.EnquiryDate.Date == tbl.EnquiryDate.Date) && (tbl.Status == "Q" || tbl.Status == "AP") && tbl.EnqAssignTo == (emptype == "User" ? id : tbl.EnqAssignTo)
                                                 orderby tbl.SysCreated descending, tbl.EnqPId
@@ -138,7 +138,7 @@ namespace Vendor_Zenrino.Controllers
                                                 from tsrc in tsb.DefaultIfEmpty()
                                                 join tblenqsrc in context.VendorInfos.ToList().AsEnumerable() on tbl?.VendorId equals tblenqsrc.Id into tpsrc
                                                 from tblenqsrc in tpsrc.DefaultIfEmpty()
-                                                join tblenqnrmk in enqnrmarklst.AsEnumerable() on tbl?.EnqPId equals tblenqnrmk.Eid into tprmk
+                                                join tblenqnrmk in enqnrmarklst.AsEnumerable() on tbl?.EnqPId equals tblenqnrmk.EnqPId into tprmk
                                                 from tblenqnrmk in tprmk.DefaultIfEmpty()
                                                 where tbl.EnqId == ((enqid == "") ? tbl.EnqId : enqid) && (strdate != "" && enddate != "" ? tbl.EnquiryDate.Date >= sdt.Date && tbl.EnquiryDate.Date <= dt.Date : tbl.EnquiryDate.Date == tbl.EnquiryDate.Date) && (tbl.Status == "Q" || tbl.Status == "AP") && tbl.EnqAssignTo == (emptype == "User" ? id : tbl.EnqAssignTo)
                                                 orderby tbl.SysCreated descending, tbl.EnqPId
