@@ -210,7 +210,7 @@ public class QuotationTemplate
             using (PdfWriter writer = PdfWriter.GetInstance(doc, memory))
             {
                 Font fontHeader = FontFactory.GetFont("Helvetica", 9, Font.BOLD);
-                Font fontWHeader = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.WHITE);
+                Font fontWHeader = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.White);
                 Font fontHCells = FontFactory.GetFont("Helvetica", 8, Font.BOLD);
                 Font fontCells = FontFactory.GetFont("Helvetica", 8);
                 // Must be set before doc.Open so page events fire from the first page.
@@ -300,7 +300,7 @@ public class QuotationTemplate
         Image gif = Image.GetInstance(uri);
 
         header.DefaultCell.Border = Rectangle.NO_BORDER;
-        header.PaddingTop = 0;
+        header.DefaultCell.PaddingTop = 0;
         header.DefaultCell.HorizontalAlignment = 4;
         // Vertical value 4 is top alignment in iText's element constants.
         header.DefaultCell.VerticalAlignment = 4;
@@ -329,55 +329,55 @@ public class QuotationTemplate
         cell.HorizontalAlignment = 1;
         // White top and bottom borders hide the lines between stacked cells so each address reads
         // as one box.
-        cell.BorderColorBottom = BaseColor.WHITE; cell.BorderColorTop = BaseColor.WHITE;
+        cell.BorderColorBottom = BaseColor.White; cell.BorderColorTop = BaseColor.White;
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         // Spacer cells have no border at all, keeping a visible gap between the three boxes.
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
         cell = HeaderCell("Shipping Details", fontWHeader);
         cell.HorizontalAlignment = 1;
-        cell.BorderColorBottom = BaseColor.WHITE; cell.BorderColorTop = BaseColor.WHITE;
+        cell.BorderColorBottom = BaseColor.White; cell.BorderColorTop = BaseColor.White;
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
         cell = HeaderCell("Consignor", fontWHeader);
         cell.HorizontalAlignment = 1;
-        cell.BorderColorBottom = BaseColor.WHITE; cell.BorderColorTop = BaseColor.WHITE;
+        cell.BorderColorBottom = BaseColor.White; cell.BorderColorTop = BaseColor.White;
         invoiceDetails.AddCell(cell);
         //end header Title
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorBottom = BaseColor.WHITE; cell.BorderColorTop = BaseColor.WHITE;
+        cell.BorderColorBottom = BaseColor.White; cell.BorderColorTop = BaseColor.White;
         cell.BorderWidthBottom = 0;
         cell.BorderWidthTop = 0;
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorBottom = BaseColor.WHITE; cell.BorderColorTop = BaseColor.WHITE;
+        cell.BorderColorBottom = BaseColor.White; cell.BorderColorTop = BaseColor.White;
         cell.BorderWidthBottom = 0;
         cell.BorderWidthTop = 0;
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorBottom = BaseColor.WHITE; cell.BorderColorTop = BaseColor.WHITE;
+        cell.BorderColorBottom = BaseColor.White; cell.BorderColorTop = BaseColor.White;
         cell.BorderWidthBottom = 0;
         cell.BorderWidthTop = 0;
         invoiceDetails.AddCell(cell);
@@ -389,7 +389,7 @@ public class QuotationTemplate
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
@@ -399,7 +399,7 @@ public class QuotationTemplate
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
@@ -416,7 +416,7 @@ public class QuotationTemplate
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
@@ -426,7 +426,7 @@ public class QuotationTemplate
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
@@ -443,7 +443,7 @@ public class QuotationTemplate
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
@@ -453,7 +453,7 @@ public class QuotationTemplate
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
@@ -470,7 +470,7 @@ public class QuotationTemplate
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
@@ -480,7 +480,7 @@ public class QuotationTemplate
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
@@ -497,7 +497,7 @@ public class QuotationTemplate
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
@@ -507,7 +507,7 @@ public class QuotationTemplate
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
@@ -524,7 +524,7 @@ public class QuotationTemplate
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
@@ -534,7 +534,7 @@ public class QuotationTemplate
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
@@ -551,7 +551,7 @@ public class QuotationTemplate
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
@@ -561,7 +561,7 @@ public class QuotationTemplate
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
@@ -582,7 +582,7 @@ public class QuotationTemplate
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
@@ -592,13 +592,13 @@ public class QuotationTemplate
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
         // Fifth cell of a row, so the caption sits under the third address column only.
         cell = BodyCell("Your Account Manager", NotifyFont);
         cell.HorizontalAlignment = 1;
-        cell.BackgroundColor = BaseColor.LIGHT_GRAY;
+        cell.BackgroundColor = BaseColor.LightGray;
         cell.BorderWidthBottom = 0;
         cell.BorderWidthTop = 0;
         invoiceDetails.AddCell(cell);
@@ -609,7 +609,7 @@ public class QuotationTemplate
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
@@ -618,7 +618,7 @@ public class QuotationTemplate
         invoiceDetails.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE; cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White; cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         invoiceDetails.AddCell(cell);
 
@@ -655,15 +655,15 @@ public class QuotationTemplate
 
         cell = new PdfPCell(new Phrase(" ", fontCells)) { PaddingLeft = 1, PaddingRight = 1, PaddingTop = 1, PaddingBottom = 1 };
         cell.BorderWidth = 0;
-        cell.BorderColor = BaseColor.WHITE;
+        cell.BorderColor = BaseColor.White;
         cell.Colspan = 2;
         invoiceDetails.AddCell(cell);
 
 
         cell = new PdfPCell(new Phrase("PO Details", FontWHeader)) { PaddingLeft = 1, PaddingRight = 1, PaddingTop = 3, PaddingBottom = 3 };
         cell.BorderWidth = .1f;
-        cell.BackgroundColor = BaseColor.BLACK;
-        cell.BorderColor = BaseColor.LIGHT_GRAY;
+        cell.BackgroundColor = BaseColor.Black;
+        cell.BorderColor = BaseColor.LightGray;
         // Vertical value 5 centres the text; horizontal value 1 centres it across the strip.
         cell.VerticalAlignment = 5;
         cell.HorizontalAlignment = 1;
@@ -755,7 +755,7 @@ public class QuotationTemplate
 
         cell = new PdfPCell(new Phrase(" ", fontCells)) { PaddingLeft = 1, PaddingRight = 1, PaddingTop = 1, PaddingBottom = 1 };
         cell.BorderWidth = 0;
-        cell.BorderColor = BaseColor.WHITE;
+        cell.BorderColor = BaseColor.White;
         cell.Colspan = 2;
         invoiceDetails.AddCell(cell);
         return invoiceDetails;
@@ -821,7 +821,7 @@ public class QuotationTemplate
             // Zero padding lets the nested rows meet the outer cell border.
             cell11.Padding = 0f;
             cell11.BorderWidth = .1f;
-            cell11.BorderColor = BaseColor.LIGHT_GRAY;
+            cell11.BorderColor = BaseColor.LightGray;
             cell = cell11;
             itemTable.AddCell(cell);
 
@@ -869,7 +869,7 @@ public class QuotationTemplate
             itemTable.AddCell(cell);
 
             //start2 GST wise
-            PdfPTable nested7 = new PdfPTable(columns: 3)
+            PdfPTable nested7 = new PdfPTable(numColumns: 3)
             {
                 HeaderRows = 0,
                 LockedWidth = true,
@@ -996,13 +996,13 @@ public class QuotationTemplate
         nested.AddCell(cell1);
 
         // White bold text on a black background marks the grand total row and the terms title.
-        Font fontWST = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.WHITE);
+        Font fontWST = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.White);
 
         cell1 = NestedCell("Total Amount After Tax", fontWST);
-        cell1.BackgroundColor = BaseColor.BLACK;
+        cell1.BackgroundColor = BaseColor.Black;
         nested.AddCell(cell1);
         cell1 = NestedCell(dataTemplate.TotalAmountAfterTax, fontWST);
-        cell1.BackgroundColor = BaseColor.BLACK;
+        cell1.BackgroundColor = BaseColor.Black;
         nested.AddCell(cell1);
 
         cell = HousingCell(nested);
@@ -1010,7 +1010,7 @@ public class QuotationTemplate
 
         cell1 = new PdfPCell(new Phrase("Remarks: " + dataTemplate.Remarks, fontCells)) { PaddingLeft = 1, PaddingRight = 1, PaddingTop = 2, PaddingBottom = 2 };
         cell1.BorderWidth = .1f;
-        cell1.BorderColor = BaseColor.LIGHT_GRAY;
+        cell1.BorderColor = BaseColor.LightGray;
         // Spanning both columns makes remarks a full-width row of its own.
         cell1.Colspan = 2;
         cell = cell1;
@@ -1018,15 +1018,15 @@ public class QuotationTemplate
 
         // Locked to 400 to fill the left column; widths 20, 190 and 190 hold the number, label and
         // value.
-        PdfPTable nested2 = new PdfPTable(columns: 3)
+        PdfPTable nested2 = new PdfPTable(numColumns: 3)
         {
             LockedWidth = true,
             TotalWidth = 400f
         };
         nested2.SetWidths(new float[] { 20f, 190f, 190f });
         PdfPCell cell2 = new PdfPCell(new Phrase("Terms and Conditions", fontWST)) { PaddingLeft = 1, PaddingRight = 1, PaddingTop = 2, PaddingBottom = 2 };
-        cell2.BorderColor = BaseColor.LIGHT_GRAY;
-        cell2.BackgroundColor = BaseColor.BLACK;
+        cell2.BorderColor = BaseColor.LightGray;
+        cell2.BackgroundColor = BaseColor.Black;
         // The title spans all three columns of the terms table.
         cell2.Colspan = 3;
         cell1 = cell2;
@@ -1154,7 +1154,7 @@ public class QuotationTemplate
         cell5.PaddingRight = 10;
         cell5.PaddingTop = 10;
         cell5.PaddingBottom = 10;
-        cell5.BorderColor = BaseColor.LIGHT_GRAY;
+        cell5.BorderColor = BaseColor.LightGray;
         cell2 = cell5;
         nested3.AddCell(cell2);
 
@@ -1199,8 +1199,8 @@ public class QuotationTemplate
     private static PdfPCell HeaderCell(string headerText, Font fontHeader)
     {
         PdfPCell cell = new PdfPCell(new Phrase(headerText, fontHeader)) { Padding = 3 };
-        cell.BorderColor = BaseColor.LIGHT_GRAY;
-        cell.BackgroundColor = BaseColor.BLACK;
+        cell.BorderColor = BaseColor.LightGray;
+        cell.BackgroundColor = BaseColor.Black;
         cell.HorizontalAlignment = 0;
         cell.VerticalAlignment = 5;
         return cell;
@@ -1211,7 +1211,7 @@ public class QuotationTemplate
     {
         PdfPCell cell = new PdfPCell(new Phrase(headerText, fontCell)) { PaddingLeft = 1, PaddingRight = 1, PaddingTop = 3, PaddingBottom = 3 };
         cell.BorderWidth = .1f;
-        cell.BorderColor = BaseColor.LIGHT_GRAY;
+        cell.BorderColor = BaseColor.LightGray;
         return cell;
     }
 
@@ -1219,7 +1219,7 @@ public class QuotationTemplate
     private static PdfPCell NestedCell(string headerText, Font fontCell)
     {
         PdfPCell cell = new PdfPCell(new Phrase(headerText, fontCell)) { PaddingLeft = 1, PaddingRight = 1, PaddingTop = 3, PaddingBottom = 3 };
-        cell.BorderColor = BaseColor.LIGHT_GRAY;
+        cell.BorderColor = BaseColor.LightGray;
         return cell;
     }
 
@@ -1228,7 +1228,7 @@ public class QuotationTemplate
     {
         PdfPCell cell = new PdfPCell(pdfPTable) { Padding = 0 };
         cell.BorderWidth = .1f;
-        cell.BorderColor = BaseColor.LIGHT_GRAY;
+        cell.BorderColor = BaseColor.LightGray;
         return cell;
     }
 
@@ -1245,7 +1245,7 @@ public class QuotationTemplate
             PaddingTop = 0
         };
         cell.BorderWidth = 0;
-        cell.BorderColor = BaseColor.WHITE;
+        cell.BorderColor = BaseColor.White;
         return cell;
     }
 

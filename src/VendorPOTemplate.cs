@@ -53,7 +53,7 @@ public class VendorPOTemplate
 
                 Font fontHeaderBold = FontFactory.GetFont("Helvetica", 9, Font.BOLD);
 
-                Font fontHeaderWBold = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.WHITE);
+                Font fontHeaderWBold = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.White);
                 Font fontCellKeys = FontFactory.GetFont("Helvetica", 8, Font.BOLD);
 
                 Font fontCellValue = FontFactory.GetFont("Helvetica", 8);
@@ -132,7 +132,7 @@ public class VendorPOTemplate
         // The logo cell takes its settings from DefaultCell, so those settings must be made before
         // AddCell(image1).
         headerTable.DefaultCell.Border = 0;
-        headerTable.PaddingTop = 0;
+        headerTable.DefaultCell.PaddingTop = 0;
         headerTable.DefaultCell.HorizontalAlignment = Element.ALIGN_TOP;
         headerTable.DefaultCell.VerticalAlignment = Element.ALIGN_TOP;
         headerTable.AddCell(image1);
@@ -174,65 +174,65 @@ public class VendorPOTemplate
 
         // White top and bottom border colours on the title cells hide the horizontal rules against
         // the white page. The side borders stay grey.
-        cell.BorderColorBottom = BaseColor.WHITE;
-        cell.BorderColorTop = BaseColor.WHITE;
+        cell.BorderColorBottom = BaseColor.White;
+        cell.BorderColorTop = BaseColor.White;
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
         cell = HeaderCell("Vendor Details", fontWHeader);
         cell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
-        cell.BorderColorBottom = BaseColor.WHITE;
-        cell.BorderColorTop = BaseColor.WHITE;
+        cell.BorderColorBottom = BaseColor.White;
+        cell.BorderColorTop = BaseColor.White;
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
         cell = HeaderCell("Shipping Details", fontWHeader);
         cell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
-        cell.BorderColorBottom = BaseColor.WHITE;
-        cell.BorderColorTop = BaseColor.WHITE;
+        cell.BorderColorBottom = BaseColor.White;
+        cell.BorderColorTop = BaseColor.White;
         table.AddCell(cell);
 
         // This row holds a blank under "Our Details", the vendor code, and a blank under "Shipping
         // Details". Only the vendor column shows a code.
         cell = BodyCell("", fontCells);
-        cell.BorderColorBottom = BaseColor.WHITE;
-        cell.BorderColorTop = BaseColor.WHITE;
+        cell.BorderColorBottom = BaseColor.White;
+        cell.BorderColorTop = BaseColor.White;
         cell.BorderWidthBottom = 0;
         cell.BorderWidthTop = 0;
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
         cell = BodyCell("Vendor Code - " + dataTemplate.Vendor.VCode, fontCells);
-        cell.BorderColorBottom = BaseColor.WHITE;
-        cell.BorderColorTop = BaseColor.WHITE;
+        cell.BorderColorBottom = BaseColor.White;
+        cell.BorderColorTop = BaseColor.White;
         cell.BorderWidthBottom = 0;
         cell.BorderWidthTop = 0;
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorBottom = BaseColor.WHITE;
-        cell.BorderColorTop = BaseColor.WHITE;
+        cell.BorderColorBottom = BaseColor.White;
+        cell.BorderColorTop = BaseColor.White;
         cell.BorderWidthBottom = 0;
         cell.BorderWidthTop = 0;
         table.AddCell(cell);
@@ -245,8 +245,8 @@ public class VendorPOTemplate
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
@@ -256,8 +256,8 @@ public class VendorPOTemplate
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
@@ -272,8 +272,8 @@ public class VendorPOTemplate
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
@@ -283,8 +283,8 @@ public class VendorPOTemplate
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
@@ -299,8 +299,8 @@ public class VendorPOTemplate
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
@@ -310,8 +310,8 @@ public class VendorPOTemplate
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
@@ -326,8 +326,8 @@ public class VendorPOTemplate
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
@@ -337,8 +337,8 @@ public class VendorPOTemplate
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
@@ -353,8 +353,8 @@ public class VendorPOTemplate
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
@@ -364,8 +364,8 @@ public class VendorPOTemplate
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
@@ -380,8 +380,8 @@ public class VendorPOTemplate
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
@@ -391,8 +391,8 @@ public class VendorPOTemplate
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
@@ -407,8 +407,8 @@ public class VendorPOTemplate
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
@@ -418,8 +418,8 @@ public class VendorPOTemplate
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
@@ -436,14 +436,14 @@ public class VendorPOTemplate
         // blanks so all three boxes keep the same height.
         cell = BodyCell("Your Account Manager", fontHeaderBold1);
         cell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
-        cell.BackgroundColor = BaseColor.LIGHT_GRAY;
+        cell.BackgroundColor = BaseColor.LightGray;
         cell.BorderWidthBottom = 0;
         cell.BorderWidthTop = 0;
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
@@ -453,8 +453,8 @@ public class VendorPOTemplate
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
@@ -471,8 +471,8 @@ public class VendorPOTemplate
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
@@ -481,8 +481,8 @@ public class VendorPOTemplate
         table.AddCell(cell);
 
         cell = BodyCell("", fontCells);
-        cell.BorderColorTop = BaseColor.WHITE;
-        cell.BorderColorBottom = BaseColor.WHITE;
+        cell.BorderColorTop = BaseColor.White;
+        cell.BorderColorBottom = BaseColor.White;
         cell.BorderWidth = 0;
         table.AddCell(cell);
 
@@ -521,7 +521,7 @@ public class VendorPOTemplate
             PaddingBottom = 1
         };
         cell.BorderWidth = 0;
-        cell.BorderColor = BaseColor.WHITE;
+        cell.BorderColor = BaseColor.White;
         cell.Colspan = 2;
         table.AddCell(cell);
 
@@ -534,9 +534,9 @@ public class VendorPOTemplate
         };
         cell.BorderWidth = 0.1f;
         
-        cell.BackgroundColor = BaseColor.BLACK;
+        cell.BackgroundColor = BaseColor.Black;
         
-        cell.BorderColor = BaseColor.LIGHT_GRAY;
+        cell.BorderColor = BaseColor.LightGray;
         cell.VerticalAlignment = Element.ALIGN_MIDDLE;
         cell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
         cell.Colspan = 2;
@@ -638,7 +638,7 @@ public class VendorPOTemplate
             PaddingBottom = 1
         };
         cell.BorderWidth = 0;
-        cell.BorderColor = BaseColor.WHITE;
+        cell.BorderColor = BaseColor.White;
         cell.Colspan = 2;
         table.AddCell(cell);
        
@@ -722,7 +722,7 @@ public class VendorPOTemplate
             };
             cell.BorderWidth = 0.1f;
 
-            cell.BorderColor = BaseColor.LIGHT_GRAY;
+            cell.BorderColor = BaseColor.LightGray;
 
             table.AddCell(cell);
 
@@ -927,15 +927,15 @@ public class VendorPOTemplate
         revCell = NestedCell(dataTemplate.TaxAmountGST, fontCells);
         revenureTable.AddCell(revCell);
 
-        Font fontCellStyle = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.WHITE);
+        Font fontCellStyle = FontFactory.GetFont("Helvetica", 8, Font.BOLD, BaseColor.White);
         // The after-tax total is highlighted in white bold on black. fontCellStyle is reused later
         // for the terms heading.
         revCell = NestedCell("Total Amount After Tax", fontCellStyle);
-        revCell.BackgroundColor = BaseColor.BLACK;
+        revCell.BackgroundColor = BaseColor.Black;
         revenureTable.AddCell(revCell);
 
         revCell = NestedCell(dataTemplate.TotalAmountAfterTax, fontCellStyle);
-        revCell.BackgroundColor = BaseColor.BLACK;
+        revCell.BackgroundColor = BaseColor.Black;
         revenureTable.AddCell(revCell);
 
         cell =  HousingCell(revenureTable);
@@ -950,7 +950,7 @@ public class VendorPOTemplate
         };
         cell.BorderWidth = 0.1f;
 
-        cell.BorderColor = BaseColor.LIGHT_GRAY;
+        cell.BorderColor = BaseColor.LightGray;
 
         // The remarks cell spans both columns (colSpacing = 2) so it takes a full row of its own.
         cell.Colspan = colSpacing;
@@ -971,8 +971,8 @@ public class VendorPOTemplate
             PaddingTop = 2,
             PaddingBottom = 2
         };
-        termsCell.BorderColor = BaseColor.LIGHT_GRAY;
-        termsCell.BackgroundColor = BaseColor.BLACK;
+        termsCell.BorderColor = BaseColor.LightGray;
+        termsCell.BackgroundColor = BaseColor.Black;
         termsCell.Colspan = 3;
         PdfPCell TermCell = termsCell;
         termsTable.AddCell(TermCell);
@@ -1130,7 +1130,7 @@ public class VendorPOTemplate
             PaddingTop = 10,
             PaddingBottom = 10
         };
-        autheCell2.BorderColor = BaseColor.LIGHT_GRAY;
+        autheCell2.BorderColor = BaseColor.LightGray;
         autheCell = autheCell2;
        
         authorizedTable.AddCell(autheCell);
@@ -1191,8 +1191,8 @@ public class VendorPOTemplate
         {
             Padding = 3
         };
-        cell.BorderColor = iTextSharp.text.BaseColor.LIGHT_GRAY;
-        cell.BackgroundColor = iTextSharp.text.BaseColor.BLACK;
+        cell.BorderColor = iTextSharp.text.BaseColor.LightGray;
+        cell.BackgroundColor = iTextSharp.text.BaseColor.Black;
         cell.HorizontalAlignment = PdfPCell.ALIGN_LEFT;
         cell.VerticalAlignment = PdfPCell.ALIGN_MIDDLE;
       
@@ -1212,7 +1212,7 @@ public class VendorPOTemplate
         };
         cell.BorderWidth = 0.1f;
 
-        cell.BorderColor = BaseColor.LIGHT_GRAY;
+        cell.BorderColor = BaseColor.LightGray;
       
         return cell;
     }
@@ -1230,7 +1230,7 @@ public class VendorPOTemplate
             PaddingBottom = 3
         };
 
-         cell.BorderColor = BaseColor.LIGHT_GRAY;
+         cell.BorderColor = BaseColor.LightGray;
       
         return cell;
     }
@@ -1246,7 +1246,7 @@ public class VendorPOTemplate
         };
         cell.BorderWidth = 0.1f;
 
-        cell.BorderColor = BaseColor.LIGHT_GRAY;
+        cell.BorderColor = BaseColor.LightGray;
        
         return cell;
     }
@@ -1264,7 +1264,7 @@ public class VendorPOTemplate
         };
         cell.BorderWidth = 0f;
 
-        cell.BorderColor = BaseColor.WHITE;
+        cell.BorderColor = BaseColor.White;
       
         return cell;
     }

@@ -173,6 +173,36 @@ namespace Vendor_Zenrino.Controllers
                 throw e;
             }
         }
+
+        private PORequestInvoiceUploadViewModel PopPORequestInvoiceUploadViewModel(string id)
+        {
+            try
+            {
+                PORequestInvoiceUploadViewModel model = new PORequestInvoiceUploadViewModel();
+                // The upload of this request invoice number, if any; with none, RequestInvoiceUploadModels
+                // stays null so the caller starts a fresh upload.
+                model.RequestInvoiceUploadModels = context.RequestInvoiceUploads.Where(tbl => tbl.RInvoiceNo == id).ToList().Select(tbl => new RequestInvoiceUploadModel
+                {
+                    Id = tbl.Id,
+                    RInvoiceNo = tbl.RInvoiceNo,
+                    InvoiceNo = tbl.InvoiceNo,
+                    InvUpload = tbl.InvUpload ?? "",
+                    InvoiceDate = tbl.InvoiceDate.ToString(dpDateFormat),
+                    Status = tbl.Status,
+                    SysCreated = tbl.SysCreated,
+                    SysCreator = tbl.SysCreator,
+                    SysModified = tbl.SysModified,
+                    SysModifier = tbl.SysModifier
+                }).FirstOrDefault();
+
+                return model;
+            }
+            catch (Exception ex)
+            {
+                string message = ex.Message + "@~@" + actionType + "@~@" + actionName + "@~@" + controllerName + "@~@" + System.Reflection.MethodBase.GetCurrentMethod().Name;
+                throw new Exception(message, ex);
+            }
+        }
         #endregion
 
        

@@ -321,6 +321,57 @@ namespace Vendor_Zenrino.Controllers
             }
         }
 
+        private StockOutViewModel BindDispatchedViewModel(StockOutViewModel model)
+        {
+            try
+            {
+                SetDefaultInfo();
+                model.UserProfileModels = GetUserProfileModels(cUserId);
+                string empType = model.UserProfileModels.EmpType;
+                string empLoginId = model.UserProfileModels.Id;
+
+                var reqInv = context.RequestInvoices;
+                var reqInVp = context.RequestInvoiceUploads;
+                var poDispatch = context.PODispatchDetails;
+                var purOrds = context.PurOrds;
+
+                // Stocked-out invoices (status SO) with their upload and dispatch details, newest stock-out first.
+                model.PurchaseOrdersModelList = reqInv.Join(reqInVp, req => req.RInvoiceNo, invup => invup.RInvoiceNo,
+                            (req, invup) => new { req, invup }).Where(x => x.req.Status == "SO")
+                            .Join(poDispatch, x => x.req.RInvoiceNo, dsp => dsp.RInvoiceNo, (x, dsp) => new { x.req, x.invup, dsp })
+                            .Select(y => new { y.req.POId, y.req.RInvoiceNo, y.invup.InvoiceNo, y.invup.InvUpload, y.invup.InvoiceDate, y.dsp.TransCourier, y.dsp.LRAwbNo, y.dsp.BilT, y.dsp.CourierCharges, y.dsp.Remarks, y.dsp.ExpDelvDate, y.dsp.StockOutDate }).Distinct().ToList()
+                            .OrderByDescending(y => y.StockOutDate)
+                            .Join(purOrds.ToList().Join(maincontext.tbl_customer_master.ToList(), tbl => tbl.CustomerId, cst => cst.customer_id, (tbl, cst) => new { tbl, cst })
+                                  .Where(c => (c.tbl.Status == "MRP" || c.tbl.Status == "MRC" || c.tbl.Status == "MR") && c.tbl.POAssignTo == (empType == "User" ? empLoginId : c.tbl.POAssignTo))
+                                  .Select(c => new { OrderDate = c.tbl.OrderDate.ToString(dpDateFormat), c.tbl.PONumber, CustomerName = c.cst.name, c.tbl.POId }).Distinct().ToList(), req => req.POId, po => po.POId, (req, po) => new PurchaseOrdersModel
+                                  {
+                                      OrderDate = po.OrderDate,
+                                      PONumber = po.PONumber,
+                                      CustomerName = po.CustomerName,
+                                      POId = po.POId,
+                                      RInvoiceNo = req.RInvoiceNo,
+                                      InvUpload = req.InvUpload,
+                                      InvoiceNo = req.InvoiceNo,
+                                      InvUploadDate = req.InvoiceDate.ToString(dpDateFormat),
+                                      TransCourier = req.TransCourier,
+                                      LRAwbNo = req.LRAwbNo,
+                                      BilT = req.BilT,
+                                      CourierCharges = req.CourierCharges,
+                                      DispatchRemarks = req.Remarks,
+                                      ExpDelvDate = req.ExpDelvDate.ToString(dpDateFormat),
+                                      Status = "SO"
+                                  }).Distinct().ToList();
+
+                return model;
+            }
+            catch (Exception ex)
+            {
+                string[] errParams = { ex.Message.ToString(), "@~@", this.actionType, "@~@", this.actionName, "@~@", this.controllerName, "@~@", MethodBase.GetCurrentMethod().Name };
+                string joined = string.Join("", errParams);
+                throw new Exception(joined, ex);
+            }
+        }
+
         public ActionResult Enquiries()
         {
 

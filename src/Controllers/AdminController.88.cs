@@ -22,14 +22,13 @@ namespace Vendor_Zenrino.Controllers
             // Two separate contexts are used: customers live in the second one, everything else in
             // the first. Neither is disposed here, so their lifetime ends with garbage collection.
             var context = new ApplicationDbContext();
-            var maincontext = new TalraVioEntities();
+            var maincontext = new ZenrinoMainConSetting();
            
             
             try
             {
-                // Both bounds start at DateTime.MinValue. If enddate is blank, dt stays at
-                // MinValue, and `SysCreated <= dt` then passes no row, so the list comes back
-                // empty. If strdate is blank, sdt stays at MinValue and there is no lower bound.
+                // Both bounds start at DateTime.MinValue. The date range is used only when both
+                // strdate and enddate are given; otherwise there is no date filter.
                 DateTime dt = default(DateTime);
                 DateTime sdt = default(DateTime);
               
@@ -42,10 +41,8 @@ namespace Vendor_Zenrino.Controllers
                 }
                 if (!string.IsNullOrWhiteSpace(enddate))
                 {
-                    // The end date parses to midnight at the start of that day. Since SysCreated
-                    // is compared with its time of day, enquiries created later on the end date
-                    // fall outside the range. For example, an end date of the 10th keeps 23:59 on
-                    // the 9th but drops 09:00 on the 10th.
+                    // The range compares the date part of EnquiryDate, so the end date counts in
+                    // full.
                     dt = DateTime.ParseExact(enddate, dpDateFormat, CultureInfo.InvariantCulture);
                 }
               
@@ -61,8 +58,9 @@ namespace Vendor_Zenrino.Controllers
 
 
                 // Only the exact string "0" selects the unfiltered newest-hundred list. Any other
-                // value, including null or an empty string, selects the branch filtered by enqid,
-                // and that branch has no row limit.
+                // value, including null or an empty string, selects the branch filtered by enqid
+                // (blank enqid: no filter), and that branch has no row limit. Both list the
+                // sourced lines (status "S"); plain users ("User") see only their own.
                 if (sts != "0")
                 {
                     // Every table is pulled into memory with ToList before joining, so the joins
@@ -85,95 +83,72 @@ namespace Vendor_Zenrino.Controllers
                                                     join enqasn in context.UserProfiles.ToList() on tbl.EnqAssignTo equals enqasn.Id
                                                     join enqasnby in context.UserProfiles.ToList() on tbl.EnqAssignBy equals enqasnby.Id into tpb
                                                     from tbpasb in tpb.DefaultIfEmpty()
+                                                    join enqsrc in context.UserProfiles.ToList() on tbl.EnqSourcedBy equals enqsrc.Id into tsb
+                                                    from tbsrc in tsb.DefaultIfEmpty()
 
-                                                    join ven1 in context.VendorInfos.ToList() on tbl.Vendor1Id equals ven1.Id
+                                                    join ven1 in context.VendorInfos.ToList() on tbl.Vendor1Id equals ven1.Id into ven1tbl
+                                                    from vn1tb in ven1tbl.DefaultIfEmpty()
 
                                                     join ven2 in context.VendorInfos.ToList() on tbl.Vendor2Id equals ven2.Id into ven2tbl
                                                     from vn2tb in ven2tbl.DefaultIfEmpty()
                                                     join ven3 in context.VendorInfos.ToList() on tbl.Vendor3Id equals ven3.Id into ven3tbl
                                                     from vn3tb in ven3tbl.DefaultIfEmpty()
-                                                    where (tbl.IsActive ?? false) && tbl.SysCreated >= sdt
-                                                && tbl.SysCreated <= dt && tbl.EnqPId == enqid
+                                                    where tbl.Status == "S" && ((strdate != "" && enddate != "") ? (tbl.EnquiryDate.Date >= sdt.Date
+                                                && tbl.EnquiryDate.Date <= dt.Date) : (tbl.EnquiryDate.Date == tbl.EnquiryDate.Date))
+                                                && tbl.EnqId == (enqid == "" ? tbl.EnqId : enqid)
+                                                && tbl.EnqAssignTo == (emptype == "User" ? id : tbl.EnqAssignTo)
                                                     orderby tbl.SysCreated descending, tbl.EnqPId
                                                     select new EnquiriesModel
                                                     {
-                                                        // The `cst != null` check never changes the result,
-                                                        // because the customer join is an inner join and cst
-                                                        // is always set here. The null-conditional on tblsku
-                                                        // and tbpasb is what matters: both come from
-                                                        // DefaultIfEmpty and are null when nothing matched.
+                                                        // The customer, category, brand, unit, creator and
+                                                        // assignee joins are inner joins, so a line with no
+                                                        // match in any one of them is left out. The null
+                                                        // checks on tblsku, tbpasb, tbsrc and the vendors
+                                                        // matter: they come from DefaultIfEmpty and are null
+                                                        // when nothing matched.
                                                         Id = tbl.Id,
-                                                        CustomerId = tbl.CustomerId,
-                                                        CustomerName = cst != null ? cst.customer_name : "",
-                                                        PrdCtgryid = tbl.PrdCtgryId,
-                                                        PrdCtgry = prdctg.Name,
-                                                        BrandId = tbl.BrandId,
+                                                        EnqId = tbl.EnqId,
+                                                        CustomerName = cst.name,
+                                                        EnquiryDate = tbl.EnquiryDate.ToString(dpDateFormat),
+                                                        EndDate = tbl.EndDate.ToString(dpDateFormat),
+                                                        EnqPId = tbl.EnqPId,
+                                                        CstMtrlCode = tbl.CstMtrlCode,
+                                                        Product = tbl.ProductId,
+                                                        PrdCtgry = prdctg.Description,
+                                                        HSNCode = tbl.HSNCode,
                                                         Brand = brnd.Name,
-                                                        StockLeft = tbl.StockLeft,
-                                                        UnitId = tbl.UnitId,
-                                                        Unit = unt.Name,
+                                                        Unit = unt.UOM,
                                                         ModelNo = tbl.ModelNo,
-                                                        Make = tbl.Make,
-                                                        Description = tbl.Description,
+                                                        SpcRemark = tbl.SpcRemark,
                                                         Quantity = tbl.Quantity,
-                                                        DeliveryLoc = tbl.DeliveryLoc,
-                                                        DeliveryDays = tbl.DeliveryDays,
-                                                        LastPrice = tbl.LastPrice,
-                                                        BestPriceQuoted = tbl.BestPriceQuoted,
-                                                        QuotedPrice1 = tbl.QuotedPrice1,
-                                                        QuotedPrice2 = tbl.QuotedPrice2,
-                                                        QuotedPrice3 = tbl.QuotedPrice3,
-                                                        PriceAfterNgtn = tbl.PriceAfterNgtn,
-                                                        PartNumber = tbl.PartNumber,
-                                                        SerialNumber = tbl.SerialNumber,
-                                                        PrjcName = tbl.PrjcName,
+                                                        Price = tbl.Price,
+                                                        ListPrice = tbl.ListPrice,
+                                                        GST = tbl.GST,
                                                         SKUNo = tbl.SKUNo,
-                                                        SKUCatId = tblsku?.SKUCtgry,
-                                                        EnqCreatedBy = tbl.EnqCreatedBy,
-                                                        EnqCreatedName = enqcrt.Fullname,
-                                                        EnqAssignTo = tbl.EnqAssignTo,
-                                                        EnqAssignName = enqasn.Fullname,
-                                                        EnqAssignBy = tbl.EnqAssignBy,
-                                                        EnqAssignByName = tbpasb?.Fullname,
-                                                        FollowupDate = tbl.FollowupDate,
-                                                        FollowupDateString = tbl.FollowupDate != null ? ((DateTime)tbl.FollowupDate).ToString(dpDateFormat) : "",
-                                                        NextFollowupDate = tbl.NextFollowupDate,
-                                                        NextFollowupDateString = tbl.NextFollowupDate != null ? ((DateTime)tbl.NextFollowupDate).ToString(dpDateFormat) : "",
-                                                        ExpectClosureDate = tbl.ExpectClosureDate,
-                                                        ExpectClosureDateString = tbl.ExpectClosureDate != null ? ((DateTime)tbl.ExpectClosureDate).ToString(dpDateFormat) : "",
-                                                        BudgetTotalPrice = tbl.BudgetTotalPrice,
-                                                        Vendor1Id = tbl.Vendor1Id,
-                                                        Vendor1Name = tbl.Vendor1Id != null ? ven1.VendorName : "",
-                                                        MarginA = tbl.MarginA,
-                                                        Price1A = tbl.Price1A,
-                                                        POno1 = tbl.POno1,
-                                                        Status1 = tbl.Status1,
-                                                        QuotedPrice1A = tbl.QuotedPrice1A,
-                                                        RemarksA = tbl.RemarksA,
-                                                        Vendor2Id = tbl.Vendor2Id,
-                                                        Vendor2Name = tbl.Vendor2Id != null ? vn2tb.VendorName : "",
-                                                        MarginB = tbl.MarginB,
-                                                        Price2B = tbl.Price2B,
-                                                        POno2 = tbl.POno2,
-                                                        Status2 = tbl.Status2,
-                                                        QuotedPrice2A = tbl.QuotedPrice2A,
-                                                        RemarksB = tbl.RemarksB,
-                                                        Vendor3Id = tbl.Vendor3Id,
-                                                        Vendor3Name = tbl.Vendor3Id != null ? vn3tb.VendorName : "",
-                                                        MarginC = tbl.MarginC,
-                                                        Price3C = tbl.Price3C,
-                                                        POno3 = tbl.POno3,
-                                                        Status3 = tbl.Status3,
-                                                        QuotedPrice3A = tbl.QuotedPrice3A,
-                                                        RemarksC = tbl.RemarksC
+                                                        EnqCreatedBy = enqcrt.Name,
+                                                        EnqSentBy = tbl.EnqCreatedBy,
+                                                        EnqAssignTo = enqasn.Name,
+                                                        EnqAssignBy = tbpasb != null ? tbpasb.Name : "",
+                                                        EnqSourcedBy = tbsrc != null ? tbsrc.Name : "",
+                                                        Vendor1Id = vn1tb != null ? vn1tb.CompanyName : "",
+                                                        Vendor1Price = tbl.Vendor1Price,
+                                                        Vendor1Discount = tbl.Vendor1Discount,
+                                                        Vendor2Id = vn2tb != null ? vn2tb.CompanyName : "",
+                                                        Vendor2Price = tbl.Vendor2Price,
+                                                        Vendor2Discount = tbl.Vendor2Discount,
+                                                        Vendor3Id = vn3tb != null ? vn3tb.CompanyName : "",
+                                                        Vendor3Price = tbl.Vendor3Price,
+                                                        Vendor3Discount = tbl.Vendor3Discount,
+                                                        Status = tbl.Status == "S" ? "Sourced" : tbl.Status,
+                                                        Notes = tbl.Notes
                                                     }).ToList();
                 }
                 else
                 {
-                    // This is the same query as the filtered branch, without the parent-enquiry
+                    // This is the same query as the filtered branch, without the enquiry-number
                     // condition. The two select lists must be kept field-for-field identical, or
                     // the screen will show different columns depending on sts.
-                    model.EnquiriesModelList = (from tbl in context.Enquiries.ToList() 
+                    model.EnquiriesModelList = (from tbl in context.Enquiries.ToList()
 
                                                     join cst in maincontext.tbl_customer_master.ToList() on tbl.CustomerId equals cst.customer_id
                                                     join prdctg in context.ProductCategorys.ToList() on tbl.PrdCtgryId equals prdctg.Id
@@ -189,86 +164,60 @@ namespace Vendor_Zenrino.Controllers
                                                     join enqasn in context.UserProfiles.ToList() on tbl.EnqAssignTo equals enqasn.Id
                                                     join enqasnby in context.UserProfiles.ToList() on tbl.EnqAssignBy equals enqasnby.Id into tpb
                                                     from tbpasb in tpb.DefaultIfEmpty()
+                                                    join enqsrc in context.UserProfiles.ToList() on tbl.EnqSourcedBy equals enqsrc.Id into tsb
+                                                    from tbsrc in tsb.DefaultIfEmpty()
 
-                                                    join ven1 in context.VendorInfos.ToList() on tbl.Vendor1Id equals ven1.Id
+                                                    join ven1 in context.VendorInfos.ToList() on tbl.Vendor1Id equals ven1.Id into ven1tbl
+                                                    from vn1tb in ven1tbl.DefaultIfEmpty()
 
                                                     join ven2 in context.VendorInfos.ToList() on tbl.Vendor2Id equals ven2.Id into ven2tbl
                                                     from vn2tb in ven2tbl.DefaultIfEmpty()
                                                     join ven3 in context.VendorInfos.ToList() on tbl.Vendor3Id equals ven3.Id into ven3tbl
                                                     from vn3tb in ven3tbl.DefaultIfEmpty()
-                                                    where (tbl.IsActive ?? false) && tbl.SysCreated >= sdt
-                                                && tbl.SysCreated <= dt
+                                                    where tbl.Status == "S" && ((strdate != "" && enddate != "") ? (tbl.EnquiryDate.Date >= sdt.Date
+                                                && tbl.EnquiryDate.Date <= dt.Date) : (tbl.EnquiryDate.Date == tbl.EnquiryDate.Date))
+                                                && tbl.EnqAssignTo == (emptype == "User" ? id : tbl.EnqAssignTo)
                                                     orderby tbl.SysCreated descending, tbl.EnqPId
                                                     select new EnquiriesModel
                                                     {
-                                                        // Vendor names fall back to "" only when the vendor
-                                                        // id itself is null. For vendors 2 and 3, a non-null
-                                                        // id with no matching VendorInfo row leaves vn2tb or
-                                                        // vn3tb null, and reading VendorName then throws.
+                                                        // Vendor names fall back to "" when no VendorInfo row
+                                                        // matches the vendor id, which is the case for an
+                                                        // empty second or third vendor.
                                                         Id = tbl.Id,
-                                                        CustomerId = tbl.CustomerId,
-                                                        CustomerName = cst != null ? cst.customer_name : "",
-                                                        PrdCtgryid = tbl.PrdCtgryId,
-                                                        PrdCtgry = prdctg.Name,
-                                                        BrandId = tbl.BrandId,
+                                                        EnqId = tbl.EnqId,
+                                                        CustomerName = cst.name,
+                                                        EnquiryDate = tbl.EnquiryDate.ToString(dpDateFormat),
+                                                        EndDate = tbl.EndDate.ToString(dpDateFormat),
+                                                        EnqPId = tbl.EnqPId,
+                                                        CstMtrlCode = tbl.CstMtrlCode,
+                                                        Product = tbl.ProductId,
+                                                        PrdCtgry = prdctg.Description,
+                                                        HSNCode = tbl.HSNCode,
                                                         Brand = brnd.Name,
-                                                        StockLeft = tbl.StockLeft,
-                                                        UnitId = tbl.UnitId,
-                                                        Unit = unt.Name,
+                                                        Unit = unt.UOM,
                                                         ModelNo = tbl.ModelNo,
-                                                        Make = tbl.Make,
-                                                        Description = tbl.Description,
+                                                        SpcRemark = tbl.SpcRemark,
                                                         Quantity = tbl.Quantity,
-                                                        DeliveryLoc = tbl.DeliveryLoc,
-                                                        DeliveryDays = tbl.DeliveryDays,
-                                                        LastPrice = tbl.LastPrice,
-                                                        BestPriceQuoted = tbl.BestPriceQuoted,
-                                                        QuotedPrice1 = tbl.QuotedPrice1,
-                                                        QuotedPrice2 = tbl.QuotedPrice2,
-                                                        QuotedPrice3 = tbl.QuotedPrice3,
-                                                        PriceAfterNgtn = tbl.PriceAfterNgtn,
-                                                        PartNumber = tbl.PartNumber,
-                                                        SerialNumber = tbl.SerialNumber,
-                                                        PrjcName = tbl.PrjcName,
+                                                        Price = tbl.Price,
+                                                        ListPrice = tbl.ListPrice,
+                                                        GST = tbl.GST,
                                                         SKUNo = tbl.SKUNo,
-                                                        SKUCatId = tblsku?.SKUCtgry,
-                                                        EnqCreatedBy = tbl.EnqCreatedBy,
-                                                        EnqCreatedName = enqcrt.Fullname,
-                                                        EnqAssignTo = tbl.EnqAssignTo,
-                                                        EnqAssignName = enqasn.Fullname,
-                                                        EnqAssignBy = tbl.EnqAssignBy,
-                                                        EnqAssignByName = tbpasb?.Fullname,
-                                                        FollowupDate = tbl.FollowupDate,
-                                                        FollowupDateString = tbl.FollowupDate != null ? ((DateTime)tbl.FollowupDate).ToString(dpDateFormat) : "",
-                                                        NextFollowupDate = tbl.NextFollowupDate,
-                                                        NextFollowupDateString = tbl.NextFollowupDate != null ? ((DateTime)tbl.NextFollowupDate).ToString(dpDateFormat) : "",
-                                                        ExpectClosureDate = tbl.ExpectClosureDate,
-                                                        ExpectClosureDateString = tbl.ExpectClosureDate != null ? ((DateTime)tbl.ExpectClosureDate).ToString(dpDateFormat) : "",
-                                                        BudgetTotalPrice = tbl.BudgetTotalPrice,
-                                                        Vendor1Id = tbl.Vendor1Id,
-                                                        Vendor1Name = tbl.Vendor1Id != null ? ven1.VendorName : "",
-                                                        MarginA = tbl.MarginA,
-                                                        Price1A = tbl.Price1A,
-                                                        POno1 = tbl.POno1,
-                                                        Status1 = tbl.Status1,
-                                                        QuotedPrice1A = tbl.QuotedPrice1A,
-                                                        RemarksA = tbl.RemarksA,
-                                                        Vendor2Id = tbl.Vendor2Id,
-                                                        Vendor2Name = tbl.Vendor2Id != null ? vn2tb.VendorName : "",
-                                                        MarginB = tbl.MarginB,
-                                                        Price2B = tbl.Price2B,
-                                                        POno2 = tbl.POno2,
-                                                        Status2 = tbl.Status2,
-                                                        QuotedPrice2A = tbl.QuotedPrice2A,
-                                                        RemarksB = tbl.RemarksB,
-                                                        Vendor3Id = tbl.Vendor3Id,
-                                                        Vendor3Name = tbl.Vendor3Id != null ? vn3tb.VendorName : "",
-                                                        MarginC = tbl.MarginC,
-                                                        Price3C = tbl.Price3C,
-                                                        POno3 = tbl.POno3,
-                                                        Status3 = tbl.Status3,
-                                                        QuotedPrice3A = tbl.QuotedPrice3A,
-                                                        RemarksC = tbl.RemarksC
+                                                        EnqCreatedBy = enqcrt.Name,
+                                                        EnqSentBy = tbl.EnqCreatedBy,
+                                                        EnqAssignTo = enqasn.Name,
+                                                        EnqAssignBy = tbpasb != null ? tbpasb.Name : "",
+                                                        EnqSourcedBy = tbsrc != null ? tbsrc.Name : "",
+                                                        Vendor1Id = vn1tb != null ? vn1tb.CompanyName : "",
+                                                        Vendor1Price = tbl.Vendor1Price,
+                                                        Vendor1Discount = tbl.Vendor1Discount,
+                                                        Vendor2Id = vn2tb != null ? vn2tb.CompanyName : "",
+                                                        Vendor2Price = tbl.Vendor2Price,
+                                                        Vendor2Discount = tbl.Vendor2Discount,
+                                                        Vendor3Id = vn3tb != null ? vn3tb.CompanyName : "",
+                                                        Vendor3Price = tbl.Vendor3Price,
+                                                        Vendor3Discount = tbl.Vendor3Discount,
+                                                        Status = tbl.Status == "S" ? "Sourced" : tbl.Status,
+                                                        Notes = tbl.Notes
                                                     }).Take<EnquiriesModel>(100).ToList();
                 }
 

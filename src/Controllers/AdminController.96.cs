@@ -327,5 +327,65 @@ namespace Vendor_Zenrino.Controllers
                 throw ex;
             }
         }
+
+        /// <summary>
+        /// The amount in words in the Indian numbering system (crore, lakh, thousand, hundred),
+        /// e.g. 1250075 gives "Twelve Lakh Fifty Thousand and Seventy Five".
+        /// </summary>
+        private string Words(int number)
+        {
+            try
+            {
+                if (number == 0)
+                    return "Zero";
+                if (number < 0)
+                    return "Minus " + Words(Math.Abs(number));
+
+                string words = "";
+                if ((number / 10000000) > 0)
+                {
+                    words += Words(number / 10000000) + " Crore ";
+                    number %= 10000000;
+                }
+                if ((number / 100000) > 0)
+                {
+                    words += Words(number / 100000) + " Lakh ";
+                    number %= 100000;
+                }
+                if ((number / 1000) > 0)
+                {
+                    words += Words(number / 1000) + " Thousand ";
+                    number %= 1000;
+                }
+                if ((number / 100) > 0)
+                {
+                    words += Words(number / 100) + " Hundred ";
+                    number %= 100;
+                }
+                if (number > 0)
+                {
+                    if (words != "")
+                        words += "and ";
+
+                    var unitsMap = new[] { "Zero", "One", "Two", "Three", "Four", "Five", "Six", "Seven", "Eight", "Nine", "Ten", "Eleven", "Twelve", "Thirteen", "Fourteen", "Fifteen", "Sixteen", "Seventeen", "Eighteen", "Nineteen" };
+                    var tensMap = new[] { "Zero", "Ten", "Twenty", "Thirty", "Forty", "Fifty", "Sixty", "Seventy", "Eighty", "Ninety" };
+
+                    if (number < 20)
+                        words += unitsMap[number];
+                    else
+                    {
+                        words += tensMap[number / 10];
+                        if ((number % 10) > 0)
+                            words += " " + unitsMap[number % 10];
+                    }
+                }
+                return words.Trim();
+            }
+            catch (Exception ex)
+            {
+                string msg = ex.Message + "@~@" + actionType + "@~@" + actionName + "@~@" + controllerName + "@~@" + System.Reflection.MethodBase.GetCurrentMethod().Name;
+                throw new Exception(msg, ex);
+            }
+        }
     }
 }
