@@ -243,6 +243,39 @@ namespace Vendor_Zenrino.Controllers
 
 
 
+        private async Task<IdentityResult> ChangeUserPassword(string userId, string password)
+        {
+            try
+            {
+                // UserLogin passes the login's UserName; an Id is taken as well.
+                ApplicationUser user = await UserManager.FindByNameAsync(userId) ?? await UserManager.FindByIdAsync(userId);
+                if (user == null)
+                {
+                    throw new Exception("Bad Request");
+                }
+                string token = await UserManager.GeneratePasswordResetTokenAsync(user.Id);
+                IdentityResult result = await UserManager.ResetPasswordAsync(user.Id, token, password);
+                if (!result.Succeeded)
+                {
+                    throw new Exception(string.Join(" ", result.Errors));
+                }
+                return result;
+            }
+            catch (Exception ex)
+            {
+                string strEx = ex.Message + "@~@" + actionType + "@~@" + actionName + "@~@" + controllerName + "@~@" + MethodBase.GetCurrentMethod().Name;
+                throw new Exception(strEx, ex);
+            }
+        }
+
+        private void AddErrors(IdentityResult result)
+        {
+            foreach (var error in result.Errors)
+            {
+                ModelState.AddModelError("", error);
+            }
+        }
+
         #endregion
 
         #region User Permission

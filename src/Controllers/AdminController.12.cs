@@ -57,6 +57,57 @@ namespace Vendor_Zenrino.Controllers
             return model;
         }
 
+        private UserPermissionViewModel GetGroupsWithPermission(UserPermissionViewModel model, string userId)
+        {
+            try
+            {
+                // As GetGroups, over the pages that have a UserPermissions row for this user; PageAccess
+                // lists each page's access ("True"/"False") in the same order as PageName.
+                var pageList = context.PageGroups
+                    .Join(context.PageNames, tbl => tbl.Id, pg => pg.GroupId, (tbl, pg) => new { tbl, pg })
+                    .Join(context.UserPermissions, d => d.pg.Id, up => up.PageId, (d, up) => new { d.tbl, d.pg, up })
+                    .Where(d => d.up.UserId == userId)
+                    .Select(d => new
+                    {
+                        GroupSeq = d.tbl.SeqNo,
+                        GroupName = d.tbl.Name + "#" + d.tbl.GTitle,
+                        PageSeq = d.pg.SeqNo,
+                        PageName = d.pg.Name + "#" + d.pg.PTitle,
+                        PageAccess = d.up.PageAccess
+                    })
+                    .ToList()
+                    .OrderBy(d => d.GroupSeq).ThenBy(d => d.PageSeq)
+                    .ToList();
+                var groupList = pageList
+                    .GroupBy(pg => new { pg.GroupSeq, pg.GroupName })
+                    .Select(k => new
+                    {
+                        GroupSeq = k.Key.GroupSeq,
+                        GroupName = k.Key.GroupName,
+                        PageName = string.Join(", ", k.Select(d => d.PageName)),
+                        PageAccess = string.Join(", ", k.Select(d => d.PageAccess.ToString()))
+                    })
+                    .ToList();
+                model.PageModelList = groupList
+                    .Select(ls => new PageNameModel
+                    {
+                        SeqNo = ls.GroupSeq,
+                        GroupName = ls.GroupName,
+                        PageName = ls.PageName,
+                        PageAccess = ls.PageAccess
+                    })
+                    .OrderBy(d => d.SeqNo)
+                    .ToList();
+                return model;
+            }
+            catch (Exception ex)
+            {
+                String errMsg = ex.Message + "@~@" + actionType + "@~@" + actionName + "@~@" + controllerName + "@~@" +
+                    MethodBase.GetCurrentMethod().Name;
+                throw new Exception(errMsg, ex);
+            }
+        }
+
         private UserPermissionViewModel BindUPViewModel(UserPermissionViewModel model)
         {
             try

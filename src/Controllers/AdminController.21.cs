@@ -69,6 +69,144 @@ namespace Vendor_Zenrino.Controllers
                 throw new Exception(newEx, ex);
             }
         }
+
+        private VendorInfoViewModel PopVendorInfoViewModel(string id)
+        {
+            try
+            {
+                // Fills every part of the VendorInfo form for editing; the callers add the dropdown
+                // lists afterwards through BindVendorsInfoViewModel.
+                VendorInfoViewModel model = new VendorInfoViewModel();
+                var vendor = context.VendorInfos.Where(tbl => tbl.Id == id).FirstOrDefault();
+                if (vendor == null)
+                {
+                    return model;
+                }
+                string vCode = vendor.VendorCode;
+                model.VendorInfoModels = new VendorInfoModel
+                {
+                    LId = vendor.LId,
+                    Id = vendor.Id,
+                    VendorCode = vendor.VendorCode,
+                    CompanyName = vendor.CompanyName,
+                    CompanyLogo = vendor.CompanyLogo,
+                    ContactPerson = vendor.ContactPerson,
+                    Email = vendor.Email,
+                    Contact1 = vendor.Contact1,
+                    Contact2 = vendor.Contact2,
+                    City = vendor.City,
+                    State = vendor.State,
+                    Country = vendor.Country,
+                    Fax = vendor.Fax,
+                    WebsiteURL = vendor.WebsiteURL,
+                    Category = vendor.Category,
+                    Brand = vendor.Brand,
+                    CategoryIds = context.VendorCategories.Where(d => d.VendorCode == vCode).Select(d => d.CategoryId).ToArray(),
+                    BrandIds = context.VendorBrands.Where(d => d.VendorCode == vCode).Select(d => d.BrandId).ToArray(),
+                    WarehouseCode = vendor.WarehouseCode,
+                    OperationsModel = vendor.OperationsModel,
+                    TradeType = vendor.TradeType,
+                    DeliveryMode = vendor.DeliveryMode,
+                    LegalStatus = vendor.LegalStatus,
+                    AcceptReturns = vendor.AcceptReturns ? "1" : "0",
+                    PaymentTerms = vendor.PaymentTerms,
+                    PackagingTerms = vendor.PackagingTerms,
+                    InvoicingTerms = vendor.InvoicingTerms,
+                    SellerPanelUsage = vendor.SellerPanelUsage,
+                    VendorSource = vendor.VendorSource,
+                    Agreement = vendor.Agreement,
+                    IsActive = vendor.IsActive,
+                    Approved = vendor.Approved
+                };
+                var login = context.Users.Where(d => d.Id == vendor.LId).FirstOrDefault();
+                if (login != null)
+                {
+                    model.RegisterViewModels.Email = login.Email;
+                }
+                model.VendorContactModels = context.VendorContacts.Where(tbl => tbl.VendorCode == vCode).Select(tbl => new VendorContactModel
+                {
+                    Id = tbl.Id,
+                    VendorCode = tbl.VendorCode,
+                    PickAddrLin1 = tbl.PickAddrLin1,
+                    PickAddrLin2 = tbl.PickAddrLin2,
+                    PickContact1 = tbl.PickContact1,
+                    PickContact2 = tbl.PickContact2,
+                    PickEmail = tbl.PickEmail,
+                    PickLandmark = tbl.PickLandmark,
+                    PickCity = tbl.PickCity,
+                    PickState = tbl.PickState,
+                    PickCountry = tbl.PickCountry,
+                    PickPincode = tbl.PickPincode,
+                    BilAddrLin1 = tbl.BilAddrLin1,
+                    BilAddrLin2 = tbl.BilAddrLin2,
+                    BilContact1 = tbl.BilContact1,
+                    BilContact2 = tbl.BilContact2,
+                    BilEmail = tbl.BilEmail,
+                    BilLandmark = tbl.BilLandmark,
+                    BilCity = tbl.BilCity,
+                    BilState = tbl.BilState,
+                    BilCountry = tbl.BilCountry,
+                    BilPincode = tbl.BilPincode,
+                    RetAddrLin1 = tbl.RetAddrLin1,
+                    RetAddrLin2 = tbl.RetAddrLin2,
+                    RetContact1 = tbl.RetContact1,
+                    RetContact2 = tbl.RetContact2,
+                    RetEmail = tbl.RetEmail,
+                    RetLandmark = tbl.RetLandmark,
+                    RetCity = tbl.RetCity,
+                    RetState = tbl.RetState,
+                    RetCountry = tbl.RetCountry,
+                    RetPincode = tbl.RetPincode
+                }).FirstOrDefault() ?? new VendorContactModel();
+                model.VendorTaxModels = context.VendorTaxes.Where(tbl => tbl.VendorCode == vCode).Select(tbl => new VendorTaxModel
+                {
+                    Id = tbl.Id,
+                    VendorCode = tbl.VendorCode,
+                    PANNo = tbl.PANNo,
+                    PANImage = tbl.PANImage,
+                    GSTIN = tbl.GSTIN,
+                    GSTINImage = tbl.GSTINImage,
+                    SignatureImage = tbl.SignatureImage
+                }).FirstOrDefault() ?? new VendorTaxModel();
+                model.VendorBankModels = context.VendorBanks.Where(tbl => tbl.VendorCode == vCode).Select(tbl => new VendorBankModel
+                {
+                    Id = tbl.Id,
+                    VendorCode = tbl.VendorCode,
+                    BankId = tbl.BankId,
+                    AccountNo = tbl.AccountNo,
+                    IFSCCode = tbl.IFSCCode,
+                    BeneficiaryName = tbl.BeneficiaryName,
+                    CanChqImage = tbl.CanChqImage
+                }).FirstOrDefault() ?? new VendorBankModel();
+                model.VendorCreditModels = context.VendorCredits.Where(tbl => tbl.VendorCode == vCode).Select(tbl => new VendorCreditModel
+                {
+                    Id = tbl.Id,
+                    VendorCode = tbl.VendorCode,
+                    SecurityAccount = tbl.SecurityAccount,
+                    CreditDays = tbl.CreditDays,
+                    Amount = tbl.Amount,
+                    CreditType = tbl.CreditType,
+                    PayInitForm = tbl.PayInitForm,
+                    CreditNoteTerms = tbl.CreditNoteTerms,
+                    SpecialTerms = tbl.SpecialTerms
+                }).FirstOrDefault() ?? new VendorCreditModel();
+                model.VendorAdtlInfoModels = context.VendorAdtlInfos.Where(tbl => tbl.VendorCode == vCode).Select(tbl => new VendorAdtlInfoModel
+                {
+                    Id = tbl.Id,
+                    VendorCode = tbl.VendorCode,
+                    ShpEstbCert = tbl.ShpEstbCert,
+                    AuthDlrPrf = tbl.AuthDlrPrf,
+                    CpyPrtnDeedCOI = tbl.CpyPrtnDeedCOI,
+                    MSMERegsCert = tbl.MSMERegsCert
+                }).FirstOrDefault() ?? new VendorAdtlInfoModel();
+                return model;
+            }
+            catch (Exception ex)
+            {
+                string newEx = ex.Message + "@~@" + actionType + "@~@" + actionName + "@~@" + controllerName + "@~@" + System.Reflection.MethodBase.GetCurrentMethod().Name;
+                throw new Exception(newEx, ex);
+            }
+        }
         #endregion
 
         #region Registered vendor
@@ -198,6 +336,60 @@ namespace Vendor_Zenrino.Controllers
                 return View("VendorProfile", model);
             }
             catch (Exception ex) { throw ex; }
+        }
+
+        private VendorProfileViewModel BindVendorProfileViewModel(string id)
+        {
+            try
+            {
+                // The vendor's saved form, with the keys of its dropdown choices shown as their
+                // names (a key no list holds is shown as it is).
+                VendorInfoViewModel vendor = PopVendorInfoViewModel(id);
+                VendorInfoViewModel lists = BindVendorsInfoViewModel(new VendorInfoViewModel());
+                Func<List<KeysValuesModel>, string, string> name = (list, key) =>
+                {
+                    var item = list.FirstOrDefault(d => string.Equals(d.Key, key, StringComparison.OrdinalIgnoreCase));
+                    return item != null ? item.Value : key;
+                };
+                VendorProfileViewModel model = new VendorProfileViewModel();
+                model.VendorInfoModels = vendor.VendorInfoModels;
+                model.VendorInfoModels.State = name(lists.StateModelList, model.VendorInfoModels.State);
+                model.VendorInfoModels.Country = name(lists.CountryModelList, model.VendorInfoModels.Country);
+                model.VendorInfoModels.WarehouseCode = name(lists.WarehouseModelList, model.VendorInfoModels.WarehouseCode);
+                model.VendorInfoModels.OperationsModel = name(lists.OperationModelList, model.VendorInfoModels.OperationsModel);
+                model.VendorInfoModels.TradeType = name(lists.TradeTypeModelList, model.VendorInfoModels.TradeType);
+                model.VendorInfoModels.DeliveryMode = name(lists.DeliveryModeModelList, model.VendorInfoModels.DeliveryMode);
+                model.VendorInfoModels.LegalStatus = name(lists.LegalStatusModelList, model.VendorInfoModels.LegalStatus);
+                model.VendorInfoModels.AcceptReturns = name(lists.AcceptReturnsModelList, model.VendorInfoModels.AcceptReturns);
+                model.VendorInfoModels.PaymentTerms = name(lists.PaymentTermModelList, model.VendorInfoModels.PaymentTerms);
+                model.VendorInfoModels.PackagingTerms = name(lists.PackagingTermModelList, model.VendorInfoModels.PackagingTerms);
+                model.VendorInfoModels.InvoicingTerms = name(lists.InvoicingTermModelList, model.VendorInfoModels.InvoicingTerms);
+                model.VendorInfoModels.SellerPanelUsage = name(lists.SellerPanelUsageModelList, model.VendorInfoModels.SellerPanelUsage);
+                model.VendorInfoModels.VendorSource = name(lists.VendorSourceModelList, model.VendorInfoModels.VendorSource);
+                model.VendorInfoModels.Brand = string.Join(", ", (model.VendorInfoModels.BrandIds ?? new string[0]).Select(d => name(lists.BrandModelList, d)));
+                model.VendorInfoModels.Category = string.Join(", ", (model.VendorInfoModels.CategoryIds ?? new string[0]).Select(d => name(lists.CategoryModelList, d)));
+                model.VendorContactModels = vendor.VendorContactModels;
+                model.VendorContactModels.PickState = name(lists.StateModelList, model.VendorContactModels.PickState);
+                model.VendorContactModels.PickCountry = name(lists.CountryModelList, model.VendorContactModels.PickCountry);
+                model.VendorContactModels.BilState = name(lists.StateModelList, model.VendorContactModels.BilState);
+                model.VendorContactModels.BilCountry = name(lists.CountryModelList, model.VendorContactModels.BilCountry);
+                model.VendorContactModels.RetState = name(lists.StateModelList, model.VendorContactModels.RetState);
+                model.VendorContactModels.RetCountry = name(lists.CountryModelList, model.VendorContactModels.RetCountry);
+                model.VendorBankModels = vendor.VendorBankModels;
+                model.VendorBankModels.BankId = name(lists.BankNameModelList, model.VendorBankModels.BankId);
+                model.VendorCreditModels = vendor.VendorCreditModels;
+                model.VendorCreditModels.CreditType = name(lists.CreditTypeModelList, model.VendorCreditModels.CreditType);
+                model.VendorCreditModels.PayInitForm = name(lists.PayInitFormModelList, model.VendorCreditModels.PayInitForm);
+                model.VendorCreditModels.CreditNoteTerms = name(lists.CreditNoteTermsModelList, model.VendorCreditModels.CreditNoteTerms);
+                model.VendorTaxModels = vendor.VendorTaxModels;
+                model.VendorAdtlInfoModels = vendor.VendorAdtlInfoModels;
+                return model;
+            }
+            catch (Exception ex)
+            {
+                string newEx = ex.Message + "@~@" + actionType + "@~@" + actionName + "@~@" + controllerName + "@~@" + System.Reflection.MethodBase.GetCurrentMethod().Name;
+                throw new Exception(newEx, ex);
+            }
         }
 
         #endregion

@@ -355,7 +355,7 @@ namespace Vendor_Zenrino.Controllers
                             {
                                 vsData.MRP = apPrd.MRP;
                                 vsData.TransferPrice = apPrd.TransferPrice;
-                                vsData.Inventory = vsData.Inventory + apPrd.TransferPrice.ToString();
+                                vsData.Inventory = (Convert.ToDouble(string.IsNullOrWhiteSpace(vsData.Inventory) ? "0" : vsData.Inventory, System.Globalization.CultureInfo.InvariantCulture) + Convert.ToDouble(string.IsNullOrWhiteSpace(apPrd.Inventory) ? "0" : apPrd.Inventory, System.Globalization.CultureInfo.InvariantCulture)).ToString(System.Globalization.CultureInfo.InvariantCulture);
                             }
                             context.SaveChanges();
                         }
@@ -384,6 +384,169 @@ namespace Vendor_Zenrino.Controllers
             catch (Exception ex)
             {
                 throw ex;
+            }
+        }
+
+        private ProductsViewModel BindApprovedProductViewModel(ProductsViewModel model)
+        {
+            try
+            {
+                // Products approved into stock (Status "1"), newest first.
+                model.ProductModelList = (from tbl in context.Products
+                                         join ven in context.VendorInfos on tbl.VendorCode equals ven.VendorCode
+                                         join ctg in context.ProductCategorys on tbl.Category equals ctg.Id
+                                         join brd in context.ProductBrands on tbl.Brand equals brd.Id
+                                         join uom in context.Uoms on tbl.UOM equals uom.Id
+                                         where tbl.Status == "1"
+                                         orderby tbl.SysCreated descending
+                                         select new ProductModel
+                                         {
+                                             Id = tbl.Id,
+                                             VendorCode = tbl.VendorCode,
+                                             CompanyName = ven.CompanyName,
+                                             SKU = tbl.SKU,
+                                             Name = tbl.Name,
+                                             Description = tbl.Description,
+                                             Category = ctg.Description,
+                                             Brand = brd.Name,
+                                             UOM = uom.UOM,
+                                             TransferPrice = tbl.TransferPrice,
+                                             MRP = tbl.MRP,
+                                             HSN = tbl.HSN,
+                                             GST = tbl.GST,
+                                             Inventory = tbl.Inventory,
+                                             LeadTime = tbl.LeadTime,
+                                             Status = tbl.Status,
+                                             SysCreated = tbl.SysCreated
+                                         }).ToList();
+                return model;
+            }
+            catch (Exception ex)
+            {
+                string msg = ex.Message + "@~@" + this.actionType + "@~@" + this.actionName + "@~@" + this.controllerName + "@~@" + System.Reflection.MethodBase.GetCurrentMethod().Name;
+                throw new Exception(msg, ex);
+            }
+        }
+
+        private ProductsViewModel BindApproveProductsViewModel(ProductsViewModel model)
+        {
+            try
+            {
+                // Products read from a sheet and waiting for approval (Status "0"), newest first.
+                model.ProductModelList = (from tbl in context.Products
+                                         join ven in context.VendorInfos on tbl.VendorCode equals ven.VendorCode
+                                         join ctg in context.ProductCategorys on tbl.Category equals ctg.Id
+                                         join brd in context.ProductBrands on tbl.Brand equals brd.Id
+                                         join uom in context.Uoms on tbl.UOM equals uom.Id
+                                         where tbl.Status == "0"
+                                         orderby tbl.SysCreated descending
+                                         select new ProductModel
+                                         {
+                                             Id = tbl.Id,
+                                             VendorCode = tbl.VendorCode,
+                                             CompanyName = ven.CompanyName,
+                                             SKU = tbl.SKU,
+                                             Name = tbl.Name,
+                                             Description = tbl.Description,
+                                             Category = ctg.Description,
+                                             Brand = brd.Name,
+                                             UOM = uom.UOM,
+                                             TransferPrice = tbl.TransferPrice,
+                                             MRP = tbl.MRP,
+                                             HSN = tbl.HSN,
+                                             GST = tbl.GST,
+                                             Inventory = tbl.Inventory,
+                                             LeadTime = tbl.LeadTime,
+                                             Status = tbl.Status,
+                                             SysCreated = tbl.SysCreated
+                                         }).ToList();
+                return model;
+            }
+            catch (Exception ex)
+            {
+                string msg = ex.Message + "@~@" + this.actionType + "@~@" + this.actionName + "@~@" + this.controllerName + "@~@" + System.Reflection.MethodBase.GetCurrentMethod().Name;
+                throw new Exception(msg, ex);
+            }
+        }
+
+        private ProductsViewModel BindProductsViewModel(ProductsViewModel model)
+        {
+            try
+            {
+                // Every product, approved or waiting, newest first.
+                model.ProductModelList = (from tbl in context.Products
+                                         join ven in context.VendorInfos on tbl.VendorCode equals ven.VendorCode
+                                         join ctg in context.ProductCategorys on tbl.Category equals ctg.Id
+                                         join brd in context.ProductBrands on tbl.Brand equals brd.Id
+                                         join uom in context.Uoms on tbl.UOM equals uom.Id
+                                         orderby tbl.SysCreated descending
+                                         select new ProductModel
+                                         {
+                                             Id = tbl.Id,
+                                             VendorCode = tbl.VendorCode,
+                                             CompanyName = ven.CompanyName,
+                                             SKU = tbl.SKU,
+                                             Name = tbl.Name,
+                                             Description = tbl.Description,
+                                             Category = ctg.Description,
+                                             Brand = brd.Name,
+                                             UOM = uom.UOM,
+                                             TransferPrice = tbl.TransferPrice,
+                                             MRP = tbl.MRP,
+                                             HSN = tbl.HSN,
+                                             GST = tbl.GST,
+                                             Inventory = tbl.Inventory,
+                                             LeadTime = tbl.LeadTime,
+                                             Status = tbl.Status,
+                                             SysCreated = tbl.SysCreated
+                                         }).ToList();
+                return model;
+            }
+            catch (Exception ex)
+            {
+                string msg = ex.Message + "@~@" + this.actionType + "@~@" + this.actionName + "@~@" + this.controllerName + "@~@" + System.Reflection.MethodBase.GetCurrentMethod().Name;
+                throw new Exception(msg, ex);
+            }
+        }
+
+        private VendorStocksViewModel BindVendorStocksViewModel(VendorStocksViewModel model, string sku)
+        {
+            try
+            {
+                // The vendors' stock lines; a blank SKU lists them all.
+                sku = (sku ?? "").Trim();
+                model.VendorStockModelList = (from tbl in context.VendorStocks
+                                              join ven in context.VendorInfos on tbl.VendorCode equals ven.VendorCode
+                                              join ctg in context.ProductCategorys on tbl.Category equals ctg.Id
+                                              join brd in context.ProductBrands on tbl.Brand equals brd.Id
+                                              join uom in context.Uoms on tbl.UOM equals uom.Id
+                                              where tbl.SKU == (sku == "" ? tbl.SKU : sku)
+                                              orderby ven.CompanyName, tbl.SKU
+                                              select new VendorStockModel
+                                              {
+                                                  Id = tbl.Id,
+                                                  VendorCode = tbl.VendorCode,
+                                                  CompanyName = ven.CompanyName,
+                                                  SKU = tbl.SKU,
+                                                  Name = tbl.Name,
+                                                  Description = tbl.Description,
+                                                  Category = ctg.Description,
+                                                  Brand = brd.Name,
+                                                  UOM = uom.UOM,
+                                                  TransferPrice = tbl.TransferPrice,
+                                                  MRP = tbl.MRP,
+                                                  HSN = tbl.HSN,
+                                                  GST = tbl.GST,
+                                                  Inventory = tbl.Inventory,
+                                                  LeadTime = tbl.LeadTime,
+                                                  Status = tbl.Status
+                                              }).ToList();
+                return model;
+            }
+            catch (Exception ex)
+            {
+                string msg = ex.Message + "@~@" + this.actionType + "@~@" + this.actionName + "@~@" + this.controllerName + "@~@" + System.Reflection.MethodBase.GetCurrentMethod().Name;
+                throw new Exception(msg, ex);
             }
         }
 

@@ -153,6 +153,98 @@ namespace Vendor_Zenrino.Controllers
                 throw Ex;
                 }
             }
+        private DataTable ReadExcel(string path, string fileExt)
+            {
+            try
+                {
+                // First sheet of the uploaded .xls/.xlsx (the format is found from the file), first
+                // row as the header giving the column names, cells by position. Each later row with
+                // a SKU or a Name becomes a ProductModel in prdcol, by column position:
+                // SKU, Name, Description, Category, Brand, UOM, MRP, TransferPrice, GST, HSN,
+                // LeadTime, Inventory. Category, Brand and UOM may be given by Id or by their
+                // description / name / UOM text; prdcol holds the Id.
+                DataTable table = new DataTable();
+                using (FileStream stream = System.IO.File.Open(path, FileMode.Open, FileAccess.Read))
+                using (ExcelDataReader.IExcelDataReader reader = ExcelDataReader.ExcelReaderFactory.CreateReader(stream))
+                    {
+                    bool isHeader = true;
+                    while (reader.Read())
+                        {
+                        for (int i = table.Columns.Count; i < reader.FieldCount; i++)
+                            {
+                            string colName = isHeader ? Convert.ToString(reader.GetValue(i), System.Globalization.CultureInfo.InvariantCulture).Trim() : "";
+                            if (colName == "" || table.Columns.Contains(colName))
+                                {
+                                colName = "Column" + (i + 1).ToString();
+                                }
+                            table.Columns.Add(colName, typeof(string));
+                            }
+                        if (isHeader)
+                            {
+                            isHeader = false;
+                            continue;
+                            }
+                        DataRow row = table.NewRow();
+                        for (int i = 0; i < reader.FieldCount; i++)
+                            {
+                            object cell = reader.GetValue(i);
+                            row[i] = cell == null ? "" : Convert.ToString(cell, System.Globalization.CultureInfo.InvariantCulture).Trim();
+                            }
+                        table.Rows.Add(row);
+                        }
+                    }
+
+                var categories = context.ProductCategorys.Select(d => new { d.Id, d.Description }).ToList();
+                var brands = context.ProductBrands.Select(d => new { d.Id, d.Name }).ToList();
+                var uoms = context.Uoms.Select(d => new { d.Id, d.UOM }).ToList();
+                Func<DataRow, int, string> cellText = (r, i) => i < table.Columns.Count ? Convert.ToString(r[i]).Trim() : "";
+                Func<string, double> toDouble = s => s == "" ? 0 : Convert.ToDouble(s, System.Globalization.CultureInfo.InvariantCulture);
+
+                prdcol = new List<ProductModel>();
+                for (int r = 0; r < table.Rows.Count; r++)
+                    {
+                    DataRow dr = table.Rows[r];
+                    string SKU = cellText(dr, 0);
+                    string Name = cellText(dr, 1);
+                    if (SKU == "" && Name == "")
+                        {
+                        continue;
+                        }
+                    string Category = cellText(dr, 3);
+                    string Brand = cellText(dr, 4);
+                    string UOM = cellText(dr, 5);
+                    var ctg = categories.FirstOrDefault(d => string.Equals(d.Id, Category, StringComparison.OrdinalIgnoreCase) || string.Equals((d.Description ?? "").Trim(), Category, StringComparison.OrdinalIgnoreCase));
+                    var brd = brands.FirstOrDefault(d => string.Equals(d.Id, Brand, StringComparison.OrdinalIgnoreCase) || string.Equals((d.Name ?? "").Trim(), Brand, StringComparison.OrdinalIgnoreCase));
+                    var uom = uoms.FirstOrDefault(d => string.Equals(d.Id, UOM, StringComparison.OrdinalIgnoreCase) || string.Equals((d.UOM ?? "").Trim(), UOM, StringComparison.OrdinalIgnoreCase));
+                    if (ctg == null || brd == null || uom == null)
+                        {
+                        throw new Exception("Row " + (r + 2).ToString() + ": category, brand or UOM not found.");
+                        }
+                    string LeadTime = cellText(dr, 10);
+                    prdcol.Add(new ProductModel
+                        {
+                        SKU = SKU,
+                        Name = Name,
+                        Description = cellText(dr, 2),
+                        Category = ctg.Id,
+                        Brand = brd.Id,
+                        UOM = uom.Id,
+                        MRP = toDouble(cellText(dr, 6)),
+                        TransferPrice = toDouble(cellText(dr, 7)),
+                        GST = toDouble(cellText(dr, 8)),
+                        HSN = cellText(dr, 9),
+                        LeadTime = LeadTime == "" ? (int?)null : Convert.ToInt32(toDouble(LeadTime)),
+                        Inventory = cellText(dr, 11)
+                        });
+                    }
+                return table;
+                }
+            catch (Exception ex)
+                {
+                string exMessage = ex.Message + "@~@" + actionType + "@~@" + actionName + "@~@" + controllerName + "@~@" + System.Reflection.MethodBase.GetCurrentMethod().Name;
+                throw new Exception(exMessage, ex);
+                }
+            }
         public ActionResult RejectProductExcel(string id)
             {
             try

@@ -227,6 +227,37 @@ namespace Vendor_Zenrino.Controllers
             }
         }
 
+        private WarehouseViewModel BindWarehouseViewModel(WarehouseViewModel model)
+        {
+            try
+            {
+                model.WarehouseModelList = context.Warehouses.Where(tbl => tbl.Status == "1").OrderBy(tbl => tbl.WarehouseCode).Select(tbl => new WarehouseModel
+                {
+                    Id = tbl.Id,
+                    WarehouseCode = tbl.WarehouseCode,
+                    WarehouseName = tbl.WarehouseName,
+                    Incharge = tbl.Incharge,
+                    Contact1 = tbl.Contact1,
+                    Contact2 = tbl.Contact2,
+                    AddressLine1 = tbl.AddressLine1,
+                    AddressLine2 = tbl.AddressLine2,
+                    Landmark = tbl.Landmark,
+                    City = tbl.City,
+                    State = tbl.State,
+                    Country = tbl.Country,
+                    Pincode = tbl.Pincode,
+                    Status = tbl.Status
+                }).ToList();
+                model.StateModelList = context.States.Where(lst => lst.Status == "1").Select(lst => new KeysValuesModel { Key = lst.Id, Value = lst.Name }).ToList();
+                model.CountryModelList = context.Countries.Where(lst => lst.Status == "1").Select(lst => new KeysValuesModel { Key = lst.Id, Value = lst.Name }).ToList();
+                return model;
+            }
+            catch (Exception e)
+            {
+                throw new Exception(e.Message + "@~@" + actionType + "@~@" + actionName + "@~@" + controllerName + "@~@" + MethodBase.GetCurrentMethod().Name, e);
+            }
+        }
+
         [HttpPost]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> Warehouse(WarehouseViewModel model, string update, string reset)
@@ -348,6 +379,36 @@ namespace Vendor_Zenrino.Controllers
             catch (Exception e)
             {
                 throw e;
+            }
+        }
+
+        private WarehouseViewModel PopWarehouseModels(string id)
+        {
+            try
+            {
+                WarehouseViewModel model = new WarehouseViewModel();
+                model.WarehouseModels = context.Warehouses.Where(tbl => tbl.Id == id && tbl.Status == "1").Select(tbl => new WarehouseModel
+                {
+                    Id = tbl.Id,
+                    WarehouseCode = tbl.WarehouseCode,
+                    WarehouseName = tbl.WarehouseName,
+                    Incharge = tbl.Incharge,
+                    Contact1 = tbl.Contact1,
+                    Contact2 = tbl.Contact2,
+                    AddressLine1 = tbl.AddressLine1,
+                    AddressLine2 = tbl.AddressLine2,
+                    Landmark = tbl.Landmark,
+                    City = tbl.City,
+                    State = tbl.State,
+                    Country = tbl.Country,
+                    Pincode = tbl.Pincode,
+                    Status = tbl.Status
+                }).FirstOrDefault();
+                return model;
+            }
+            catch (Exception e)
+            {
+                throw new Exception(e.Message + "@~@" + actionType + "@~@" + actionName + "@~@" + controllerName + "@~@" + MethodBase.GetCurrentMethod().Name, e);
             }
         }
 

@@ -52,9 +52,9 @@ namespace Vendor_Zenrino.Controllers
                 DateTime currMonth = localDateTime.Date;
                 DateTime currYear = localDateTime.Date;
 
-                // Counts rows in Products, not VendorInfos, whose SysCreated equals localDateTime
+                // Counts rows in VendorInfos whose SysCreated equals localDateTime
                 // exactly.
-                model.VendorCountModels.Today = context.Products
+                model.VendorCountModels.Today = context.VendorInfos
                         .Where(d => d.SysCreated == localDateTime)
                         .Count();
                 // Compares against a full timestamp one day back, so only exact matches count.
