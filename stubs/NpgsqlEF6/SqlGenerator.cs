@@ -889,6 +889,10 @@ namespace NpgsqlEF6
                 case "Truncate":
                     return "CAST(trunc(CAST(" + a[0] + " AS numeric), " + a[1] + ") AS " + SqlType(f.ResultType) + ")";
                 case "NewGuid": return "gen_random_uuid()";
+                case "BitwiseAnd": return "(" + a[0] + " & " + a[1] + ")";
+                case "BitwiseOr": return "(" + a[0] + " | " + a[1] + ")";
+                case "BitwiseXor": return "(" + a[0] + " # " + a[1] + ")";
+                case "BitwiseNot": return "(~" + a[0] + ")";
                 default:
                     throw new NotSupportedException("NpgsqlEF6: function Edm." + function.Name + " is not supported.");
             }
