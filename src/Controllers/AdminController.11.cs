@@ -8,8 +8,6 @@ using System.Web.Configuration;
 using System.Web.Mvc;
 using System.Web.Security;
 using Microsoft.AspNet.Identity;
-using Microsoft.AspNet.Identity.Owin;
-using Microsoft.Owin.Security;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;
 using System.Net.Mail;

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Data.Entity.Validation;
 using System.Web;
 using Vendor_Zenrino.Extensions;
-using Microsoft.AspNet.Identity.Owin;
 namespace Vendor_Zenrino.Controllers
 {
     public partial class AdminController : Controller

@@ -1,5 +1,3 @@
-using Microsoft.AspNet.Identity.Owin;
-using Microsoft.Owin.Security;
 using System;
 using System.Web;
 using System.Web.Mvc;

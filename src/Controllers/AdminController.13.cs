@@ -6,7 +6,6 @@ using System.Web;
 using System.Web.Mvc;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using Microsoft.AspNet.Identity;
 using Newtonsoft.Json;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;

@@ -1,9 +1,6 @@
 namespace Vendor_Zenrino.Controllers
 {
     using Extensions;
-    using Microsoft.AspNet.Identity;
-    using Microsoft.AspNet.Identity.Owin;
-    using Microsoft.Owin.Security;
     using Models;
     using Newtonsoft.Json;
     using System;

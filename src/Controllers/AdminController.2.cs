@@ -9,7 +9,6 @@ using System.Web.Configuration;
 using System.Web.Mvc;
 using System.Linq.Expressions;
 using System.Xml.Serialization;
-using Microsoft.Owin;
 using System.Security.Cryptography;
 using iTextSharp.text;
 using System.Drawing.Printing;

@@ -1,14 +1,11 @@
 using Vendor_Zenrino.ViewModels;
 using Microsoft.AspNet.Identity;
-using Microsoft.AspNet.Identity.Owin;
-using Microsoft.Owin.Security;
 using System.IO;
 using System;
 using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
 using System.Linq;
-using Microsoft.AspNet.Identity.EntityFramework;
 using Vendor_Zenrino.Models;
 using System.Data.Entity;
 using Vendor_Zenrino.Extensions;

@@ -3,8 +3,6 @@ using System;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using Microsoft.AspNet.Identity.Owin;
-using Microsoft.AspNet.Identity;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using Vendor_Zenrino.ViewModels;

@@ -14,8 +14,6 @@ using System.Web.Mvc;
 using Vendor_Zenrino.Extensions;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;
-using Microsoft.AspNet.Identity;
-using Microsoft.AspNet.Identity.Owin;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using Newtonsoft.Json;
@@ -23,7 +21,6 @@ using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
 using System.CodeDom;
 using Newtonsoft.Json.Linq;
-using Microsoft.Owin.Security.DataProtection;
 
 namespace Vendor_Zenrino.Controllers
 {

@@ -17,9 +17,6 @@ using System.Dynamic;
 using System.Security.Cryptography;
 using System.Web.Configuration;
 using System.Web.Security;
-using Microsoft.AspNet.Identity;
-using Microsoft.AspNet.Identity.Owin;
-using Microsoft.Owin.Security;
 
 namespace Vendor_Zenrino.Controllers
 {

@@ -9,7 +9,6 @@ using System.Data;
 using System.Data.Entity;
 using System.Security.Cryptography;
 using System.Security.Principal;
-using Microsoft.AspNet.Identity.EntityFramework;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;
 using Vendor_Zenrino.Extensions;

@@ -1,5 +1,3 @@
-using Microsoft.AspNet.Identity;
-using Microsoft.AspNet.Identity.Owin;
 using System;
 using System.Data.Entity;
 using System.Globalization;

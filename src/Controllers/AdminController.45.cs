@@ -7,7 +7,6 @@ using Vendor_Zenrino.Models;
 using Vendor_Zenrino.Extensions;
 using System.Data.Entity;
 using Vendor_Zenrino.ViewModels;
-using Microsoft.AspNet.Identity;
 using Document = iTextSharp.text.Document;
 using System.Web.Configuration;
 using System.Reflection;

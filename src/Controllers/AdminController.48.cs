@@ -1,7 +1,4 @@
 using System;
-using Microsoft.AspNet.Identity;
-using Microsoft.AspNet.Identity.Owin;
-using Microsoft.Owin.Security;
 using System.Configuration;
 using System.Data;
 using System.Data.OleDb;

@@ -1,9 +1,5 @@
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using Microsoft.AspNet.Identity;
-using Microsoft.AspNet.Identity.EntityFramework;
-using Microsoft.AspNet.Identity.Owin;
-using Microsoft.Owin.Security;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel.DataAnnotations;

@@ -1,5 +1,3 @@
-using Microsoft.AspNet.Identity;
-using Microsoft.AspNet.Identity.EntityFramework;
 using Vendor_Zenrino.Extensions;
 using Vendor_Zenrino.Models;
 using iTextSharp.text;

@@ -7,8 +7,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Web;
 using System.Web.Mvc;
-using Microsoft.AspNet.Identity;
-using Microsoft.AspNet.Identity.EntityFramework;
 using Newtonsoft.Json;
 using Vendor_Zenrino.Extensions;
 using Vendor_Zenrino.Models;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Web.Mvc;
-using Microsoft.AspNet.Identity;
 using Vendor_Zenrino.Extensions;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;

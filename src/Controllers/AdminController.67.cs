@@ -9,7 +9,6 @@ using System.Data;
 using System.Dynamic;
 using Newtonsoft.Json;
 using System.Transactions;
-using Microsoft.AspNet.Identity.Owin;
 using Vendor_Zenrino.Models;
 using System.Reflection;
 using Vendor_Zenrino.Extensions;

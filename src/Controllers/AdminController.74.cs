@@ -10,8 +10,6 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using System.Globalization;
 using Newtonsoft.Json;
-using Microsoft.AspNet.Identity.Owin;
-using Microsoft.AspNet.Identity;
 
 using iTextSharp.text;
 using iTextSharp.text.pdf;

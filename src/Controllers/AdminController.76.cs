@@ -7,15 +7,11 @@ using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;
 using System.Web;
 using System.Reflection;
-using Microsoft.AspNet.Identity;
 using System.Xml.Serialization;
 using System.Globalization;
 using Vendor_Zenrino.Extensions;
 using Newtonsoft.Json;
 using System.Security.Cryptography.X509Certificates;
-using Microsoft.AspNet.Identity.Owin;
-using Microsoft.AspNet.Identity.EntityFramework;
-using Microsoft.Owin.Security;
 using System.Net.Mail;
 
 namespace Vendor_Zenrino.Controllers

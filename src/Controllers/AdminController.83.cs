@@ -1,6 +1,3 @@
-using Microsoft.AspNet.Identity;
-using Microsoft.Owin.Security;
-using Microsoft.Owin.Security.Cookies;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 using System;

@@ -10,10 +10,6 @@ using Vendor_Zenrino.ViewModels;
 using Vendor_Zenrino.Extensions;
 using System.Reflection;
 using System.Globalization;
-using Microsoft.AspNet.Identity;
-using Microsoft.AspNet.Identity.Owin;
-using Microsoft.Owin.Security;
-using Microsoft.AspNet.Identity.EntityFramework;
 using Newtonsoft.Json;
 
 namespace Vendor_Zenrino.Controllers

@@ -1,6 +1,3 @@
-using Microsoft.AspNet.Identity;
-using Microsoft.AspNet.Identity.Owin;
-using Microsoft.Owin.Security;
 using Newtonsoft.Json;
 using System;
 using System.Globalization;

@@ -10,9 +10,6 @@ using System.Web.Mvc;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.Extensions;
 using System.Web.Security;
-using Microsoft.AspNet.Identity.EntityFramework;
-using Microsoft.AspNet.Identity.Owin;
-using Microsoft.AspNet.Identity;
 using Vendor_Zenrino.ViewModels;
 
 namespace Vendor_Zenrino.Controllers

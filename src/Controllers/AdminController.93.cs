@@ -12,7 +12,6 @@ using System.Net.Mail;
 using System.Collections.Generic;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;
-using Microsoft.AspNet.Identity;
 using Vendor_Zenrino.Extensions;
 
 namespace Vendor_Zenrino.Controllers

@@ -10,7 +10,6 @@ using System.Web.Helpers;
 using System.IO;
 using System.Data;
 using Vendor_Zenrino.Extensions;
-using Microsoft.AspNet.Identity;
 
 namespace Vendor_Zenrino.Controllers
 {

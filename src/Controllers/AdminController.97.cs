@@ -11,15 +11,10 @@ using Vendor_Zenrino.ViewModels;
 using Newtonsoft.Json;
 using System.Data.OleDb;
 using System.Data.SqlClient;
-using Microsoft.Owin.Security;
 using System.Security.Claims;
-using Microsoft.Owin.Security.Cookies;
-using Microsoft.Owin.Host.SystemWeb;
-using Microsoft.AspNet.Identity;
 using System.Data.Common;
 using System.Dynamic;
 using Vendor_Zenrino.Extensions;
-using Microsoft.AspNet.Identity.Owin;
 using System.Web.Helpers;
 
 namespace Vendor_Zenrino.Controllers

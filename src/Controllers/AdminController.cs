@@ -7,8 +7,6 @@ using System.Web.Hosting;
 using System.Web.Mvc;
 using Microsoft.AspNet.Identity;
 using Microsoft.AspNet.Identity.Owin;
-using Microsoft.AspNet.Identity.EntityFramework;
-using Microsoft.Owin.Security;
 using Vendor_Zenrino.Models;
 using Vendor_Zenrino.ViewModels;
 using Vendor_Zenrino.Extensions;

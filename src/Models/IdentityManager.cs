@@ -1,7 +1,5 @@
 using System.Data.Entity;
 using System.Web;
-using Microsoft.AspNet.Identity;
-using Microsoft.AspNet.Identity.EntityFramework;
 
 namespace Vendor_Zenrino.Models
 {
