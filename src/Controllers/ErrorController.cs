@@ -5,6 +5,7 @@ namespace Vendor_Zenrino.Controllers
     /// <summary>
     /// All four actions behave the same; only the view they render differs.
     /// </summary>
+    [AllowAnonymous]
     public class ErrorController : Controller
     {
         public ActionResult Index()

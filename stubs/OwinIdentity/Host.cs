@@ -155,13 +155,16 @@ namespace Microsoft.Owin.Host.SystemWeb
                 return;
             }
 
-            if (IsOpenPath(application.Context.Request)) return;
+            // No credentials: the request goes on anonymously and the program's [Authorize] filter answers 401,
+            // which OnEndRequest turns into a Basic challenge. Wrong credentials are refused here.
+            if (string.IsNullOrEmpty(application.Context.Request.Headers["Authorization"])) return;
 
             var response = application.Context.Response;
             response.Clear();
             response.StatusCode = 401;
             response.StatusDescription = "Unauthorized";
             response.AddHeader("WWW-Authenticate", "Basic realm=\"" + Realm + "\"");
+            application.Context.Items["BasicChallenge"] = true;
             response.ContentType = "text/plain";
             response.Write("401 Unauthorized");
             application.CompleteRequest();
@@ -170,16 +173,11 @@ namespace Microsoft.Owin.Host.SystemWeb
         private static void OnEndRequest(object sender, EventArgs e)
         {
             var application = (HttpApplication)sender;
+            var response = application.Context.Response;
+            if (response.StatusCode == 401 && application.Context.Items["BasicChallenge"] == null)
+                response.AddHeader("WWW-Authenticate", "Basic realm=\"" + Realm + "\"");
             var owinContext = application.Context.Items[ContextKey] as OwinContext;
             if (owinContext != null) owinContext.DisposeRegistered();
-        }
-
-        /// <summary>Pages under /Error stay reachable without credentials.</summary>
-        private static bool IsOpenPath(HttpRequest request)
-        {
-            var path = request.AppRelativeCurrentExecutionFilePath ?? "~/";
-            return path.Equals("~/Error", StringComparison.OrdinalIgnoreCase)
-                || path.StartsWith("~/Error/", StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
