@@ -571,7 +571,7 @@ namespace Microsoft.AspNet.Identity
 
         // ---- claims identity ----
 
-        /// <summary>Identity with NameIdentifier = Id, Name = UserName and one Role claim per role.</summary>
+        /// <summary>Identity with NameIdentifier = Id, Name = UserName, the identity-provider claim (anti-forgery tokens read both) and one Role claim per role.</summary>
         public virtual async Task<ClaimsIdentity> CreateIdentityAsync(TUser user, string authenticationType)
         {
             ThrowIfDisposed();
@@ -579,6 +579,7 @@ namespace Microsoft.AspNet.Identity
             var identity = new ClaimsIdentity(authenticationType, ClaimTypes.Name, ClaimTypes.Role);
             identity.AddClaim(new Claim(ClaimTypes.NameIdentifier, Convert.ToString(user.Id, CultureInfo.InvariantCulture), ClaimValueTypes.String));
             identity.AddClaim(new Claim(ClaimTypes.Name, user.UserName ?? string.Empty, ClaimValueTypes.String));
+            identity.AddClaim(new Claim("http://schemas.microsoft.com/accesscontrolservice/2010/07/claims/identityprovider", "ASP.NET Identity", ClaimValueTypes.String));
             var roleStore = Store as IUserRoleStore<TUser, TKey>;
             if (roleStore != null)
             {
