@@ -52,19 +52,15 @@ namespace Vendor_Zenrino.Controllers
                 DateTime currMonth = localDateTime.Date;
                 DateTime currYear = localDateTime.Date;
 
-                // Counts rows in VendorInfos whose SysCreated equals localDateTime
-                // exactly.
+                // Counts rows in VendorInfos created on today's calendar day.
                 model.VendorCountModels.Today = context.VendorInfos
-                        .Where(d => d.SysCreated == localDateTime)
+                        .Where(d => d.SysCreated.Day == localDateTime.Day && d.SysCreated.Month == localDateTime.Month && d.SysCreated.Year == localDateTime.Year)
                         .Count();
-                // Compares against a full timestamp one day back, so only exact matches count.
                 model.VendorCountModels.Yesterday = context.VendorInfos
-                        .Where(d => d.SysCreated == Yes1)
+                        .Where(d => d.SysCreated.Day == Yes1.Day && d.SysCreated.Month == Yes1.Month && d.SysCreated.Year == Yes1.Year)
                         .Count();
-                // Matches on month number alone, so vendors from the same month of every year are
-                // counted.
                 model.VendorCountModels.CMonth = context.VendorInfos
-                        .Where(d => d.SysCreated.Month == currMonth.Month)
+                        .Where(d => d.SysCreated.Month == currMonth.Month && d.SysCreated.Year == currMonth.Year)
                         .Count();
                 model.VendorCountModels.CYear = context.VendorInfos
                         .Where(d => d.SysCreated.Year == currYear.Year)
