@@ -221,7 +221,7 @@ namespace Vendor_Zenrino.Controllers
                 {
                     context.Users.Remove(User);
 
-                    var UserProfile = context.UserProfiles.Where(d => d.Id == id).FirstOrDefault();
+                    var UserProfile = context.UserProfiles.Where(d => d.LId == id).FirstOrDefault();
                     if (UserProfile != null)
                     {
                         UserProfile.LId = "";

@@ -135,8 +135,13 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
-                string userId = context.UserProfiles.Where(d => d.SVCode == model.AddUserModels.UserCode).FirstOrDefault().LId;
-                if (!String.IsNullOrEmpty(search))
+                string userId = context.UserProfiles.Where(d => d.SVCode == model.AddUserModels.UserCode).Select(d => d.LId).FirstOrDefault();
+                if (!String.IsNullOrEmpty(reset) || String.IsNullOrEmpty(userId))
+                {
+                    ModelState.Clear();
+                    model = BindUPViewModel(GetGroups(new UserPermissionViewModel()));
+                }
+                else if (!String.IsNullOrEmpty(search))
                 {
                     model = GetGroupsWithPermission(model, userId);
                     if (model.PageModelList.Count() > 0)
