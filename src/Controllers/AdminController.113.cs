@@ -234,7 +234,8 @@ namespace Vendor_Zenrino.Controllers
                 if (!string.IsNullOrWhiteSpace((model.StartDate ?? "").Trim())) { strdate = (model.StartDate ?? "").Trim(); }
                 if (!string.IsNullOrWhiteSpace((model.EndDate ?? "").Trim())) { enddate = (model.EndDate ?? "").Trim(); }
 
-                model = BindVenSourcedViewModel(model, enqid, strdate, enddate, "1");
+                // The binder filters on the status it is given: a made request's rows are "C".
+                model = BindVenSourcedViewModel(model, enqid, strdate, enddate, "C");
                 model.UserProfileModels = GetUserProfileModels(cUserId);
 
                 return View("VenSourced", model);

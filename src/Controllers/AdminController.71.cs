@@ -57,7 +57,7 @@ namespace Vendor_Zenrino.Controllers
                                  select new EnquiriesModel
                                  {
                                      // Distinct compares EnquiriesModel instances, so duplicate
-                                     // rows from several matching POGenerates records collapse
+                                     // rows from several matching Quotations records collapse
                                      // only if that type defines value equality.
                                      Id = tbl.Id,
                                      EnqId = tbl.EnqId,

@@ -212,19 +212,18 @@ namespace Vendor_Zenrino.Controllers
             var excelConnectionString = string.Format(@"Provider=Microsoft.ACE.OLEDB.12.0;Data Source={0};Extended Properties=""Excel 12.0 Xml;HDR=YES;""", spath);
             var conStr = ConfigurationManager.ConnectionStrings["ZenrinoVendConSetting"].ConnectionString;
 
-            var excelConnection = new OleDbConnection(excelConnectionString);
-            using (excelConnection)
+            // The first sheet is read with ExcelDataReader (first row as the header), cells by position.
+            var excelStream = System.IO.File.Open(spath, FileMode.Open, FileAccess.Read);
+            using (excelStream)
             {
-                var excelQuery = string.Format("Select * from [Sheet1$]");
-
-                var exceleCommand = new OleDbCommand(excelQuery, excelConnection);
-                excelConnection.Open();
                 var i = 1;
                 var qtnid = this.GetEnqId().ToUpper();
-                using (OleDbDataReader excelDataReader = exceleCommand.ExecuteReader())
+                using (ExcelDataReader.IExcelDataReader excelDataReader = ExcelDataReader.ExcelReaderFactory.CreateReader(excelStream))
                 {
                     DataTable data = new DataTable();
-                    data.Load(excelDataReader);
+                    excelDataReader.Read();
+                    while (data.Columns.Count < excelDataReader.FieldCount) { data.Columns.Add(); }
+                    while (excelDataReader.Read()) { data.Rows.Add(Enumerable.Range(0, data.Columns.Count).Select(c => excelDataReader.GetValue(c)).ToArray()); }
                     for (int j = 0; j < data.Rows.Count; j++)
                     {
                         var eQotationId = (data.Rows[j][0]?.ToString() ?? "").Trim();

@@ -28,7 +28,7 @@ namespace Vendor_Zenrino.Controllers
             {
                 SetDefaultInfo();
 
-                string qId = "";
+                string qId = (model.EnquiryModels.Id ?? "").Trim();
                 if (!string.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();
@@ -61,7 +61,7 @@ namespace Vendor_Zenrino.Controllers
                             }
 
                             enquiry.Type = model.EnquiryModels.Type;
-                            enquiry.CstMtrlCode = model.EnquiryModels.CstMtrlCode + "".Trim();
+                            enquiry.CstMtrlCode = (model.EnquiryModels.CstMtrlCode + "").Trim();
                             enquiry.SKUNo = model.EnquiryModels.SKUNo;
                             enquiry.ProductId = (model.EnquiryModels.ProductId ?? "").Trim().ToUpper();
                             enquiry.ModelNo = (model.EnquiryModels.ModelNo ?? "").Trim().ToUpper();

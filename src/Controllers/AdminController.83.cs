@@ -33,20 +33,18 @@ namespace Vendor_Zenrino.Controllers
             // columns are read by position (0–18), not by header name.
             string excelConnectionString = string.Format("Provider=Microsoft.ACE.OLEDB.12.0;Data Source={0};Extended Properties=\"Excel 12.0 Xml;HDR=YES;\"", spath);
             string connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["ZenrinoVendConSetting"].ConnectionString;
-            OleDbConnection excelConnection = new OleDbConnection(excelConnectionString);
-            using (excelConnection)
+            System.IO.FileStream excelStream = System.IO.File.Open(spath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+            using (excelStream)
             {
-                // Only the worksheet named Sheet1 is read; a workbook with a renamed first sheet
-                // makes the query fail.
-                string query = string.Format("Select * from [Sheet1$]");
-                OleDbCommand excelCommand = new OleDbCommand(query, excelConnection);
-                excelConnection.Open();
-                using (OleDbDataReader dr = excelCommand.ExecuteReader())
+                // The first worksheet is read with ExcelDataReader; its first row is the header.
+                using (ExcelDataReader.IExcelDataReader dr = ExcelDataReader.ExcelReaderFactory.CreateReader(excelStream))
                 {
                     DataTable dt = new DataTable();
                     // The whole sheet is loaded into memory before any lookups run, so each data
                     // row costs a database query for the customer, the brand and three vendors.
-                    dt.Load(dr);
+                    dr.Read();
+                    while (dt.Columns.Count < dr.FieldCount) { dt.Columns.Add(); }
+                    while (dr.Read()) { dt.Rows.Add(Enumerable.Range(0, dt.Columns.Count).Select(c => dr.GetValue(c)).ToArray()); }
 
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {

@@ -57,7 +57,7 @@ namespace Vendor_Zenrino.Controllers
                     obj.Status = "A";
                     context.SaveChanges();
 
-                    TempData["SucMsg"] = "Deleted successfully.";
+                    TempData["SucMsg"] = "Restored successfully.";
                 }
                 else
                 {
