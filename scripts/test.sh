@@ -8,6 +8,8 @@ cd "$ROOT"
 
 dotnet build src/Vendor_Zenrino.csproj
 
+# A site left running would keep serving the old build: start from a clean state.
+bash "$ROOT/scripts/stop.sh"
 trap 'bash "$ROOT/scripts/stop.sh"' EXIT
 ZENRINO_FRESH_DB=1 bash "$ROOT/scripts/start.sh"
 
