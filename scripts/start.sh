@@ -14,7 +14,7 @@ FCGI_PORT="${FCGI_PORT:-9091}"
 SMTP_PORT="${SMTP_PORT:-2525}"
 PG_VERSION="${PG_VERSION:-15}"
 PG_CLUSTER="${PG_CLUSTER:-main}"
-PG_PORT=5432
+PG_PORT="${PG_PORT:-5432}"
 DB_USER=zenrino
 DB_PASS=zenrino
 SITE_URL="http://127.0.0.1:$SITE_PORT/"
@@ -88,7 +88,7 @@ make_db() { # db files...
 }
 
 make_db zenrino_vend "$WEB_ROOT/App_Data/schema-vend.sql" "$WEB_ROOT/App_Data/seed.sql" "$WEB_ROOT/App_Data/seed-admin.sql"
-make_db zenrino_main "$WEB_ROOT/App_Data/schema-main.sql"
+make_db zenrino_main "$WEB_ROOT/App_Data/schema-main.sql" "$WEB_ROOT/App_Data/seed-main.sql"
 fi
 
 # --- SMTP sink ----------------------------------------------------------------

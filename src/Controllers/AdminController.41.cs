@@ -165,20 +165,15 @@ namespace Vendor_Zenrino.Controllers
         public List<PurOrd> ImportPurchaseOrderExcel(string spath)
         {
             List<PurOrd> purOrds = new List<PurOrd>();
-            string connectionString = string.Format("Provider=Microsoft.ACE.OLEDB.12.0;Data Source={0};Extended Properties=\"Excel 12.0 Xml;HDR=YES;\"", spath);
             string zenrinoVendConSetting = ConfigurationManager.ConnectionStrings["ZenrinoVendConSetting"].ConnectionString;
-            using (OleDbConnection connection = new OleDbConnection(connectionString))
+            using (FileStream connection = System.IO.File.Open(spath, FileMode.Open, FileAccess.Read))
             {
-                string query = string.Format("Select * from [Sheet1$]" + "");
-                OleDbCommand command = new OleDbCommand(query, connection);
-                connection.Open();
                 int POPIdcount = 1;
 
                 var CurrentPOId = GetPOId().ToUpper();
-                using (OleDbDataReader dr = command.ExecuteReader())
+                using (ExcelDataReader.IExcelDataReader dr = ExcelDataReader.ExcelReaderFactory.CreateReader(connection))
                 {
-                    DataTable dt = new DataTable();
-                    dt.Load(dr);
+                    DataTable dt = ReadFirstSheet(dr);
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
                         string SrNo = (dt.Rows[i][0]?.ToString() ?? "").Trim();
@@ -303,7 +298,7 @@ namespace Vendor_Zenrino.Controllers
             string value = "";
             DateTime invDate = System.DateTime.Now;
             var PurOrdList = context.PurOrds.Where(d => d.SysCreated.Month == invDate.Month && d.SysCreated.Year == invDate.Year).OrderByDescending(d => d.SysCreated).ToList();
-            var PurOrd = PurOrdList.Where(rt => rt.POPId.Split('/').Length == 2).OrderByDescending(d => d.SysCreated).FirstOrDefault();
+            var PurOrd = PurOrdList.Where(rt => rt.POPId.Split('/').Length >= 2).OrderByDescending(d => d.POId).FirstOrDefault();
             if (PurOrd != null)
             {
                 value = PurOrd.POId.Substring(PurOrd.POId.Length - 4);

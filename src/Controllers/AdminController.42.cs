@@ -299,7 +299,7 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
-                string pId = "";
+                string pId = (model.PurOrdModels.Id ?? "").Trim();
                 if (!string.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();

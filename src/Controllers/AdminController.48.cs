@@ -26,24 +26,14 @@ namespace Vendor_Zenrino.Controllers
         {
             List<ImportPOSource> li = new List<ImportPOSource>();
            
-            string excelConnectionString = string.Format("Provider=Microsoft.ACE.OLEDB.12.0;Data Source={0};Extended Properties=\"Excel 12.0 Xml;HDR=YES;\"", spath);
             string conStr = ConfigurationManager.ConnectionStrings["ZenrinoVendConSetting"].ConnectionString;
 
-            //Create Connection to Excel work book
-            using (OleDbConnection excelConnection = new System.Data.OleDb.OleDbConnection(excelConnectionString))
+            //Open the Excel work book
+            using (System.IO.FileStream excelConnection = System.IO.File.Open(spath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
             {
-                //query string 
-                string query = string.Format("Select * from [Sheet1$]");
-
-                //Create OleDbCommand to fetch data from Excel
-
-                OleDbCommand cmd = new OleDbCommand(query, excelConnection);
-                excelConnection.Open();
-
-                using (System.Data.OleDb.OleDbDataReader dReader = cmd.ExecuteReader())
+                using (ExcelDataReader.IExcelDataReader dReader = ExcelDataReader.ExcelReaderFactory.CreateReader(excelConnection))
                 {
-                    DataTable dt = new DataTable();
-                    dt.Load(dReader);
+                    DataTable dt = ReadFirstSheet(dReader);
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
                         
@@ -141,6 +131,35 @@ namespace Vendor_Zenrino.Controllers
             return li;
         }
 
+        /// <summary>
+        /// Reads the first sheet (Sheet1) the way the OLE DB query "Select * from [Sheet1$]" with
+        /// HDR=YES did: the first row is the header, the later rows' cells are read by position.
+        /// </summary>
+        private static DataTable ReadFirstSheet(ExcelDataReader.IExcelDataReader reader)
+        {
+            DataTable table = new DataTable();
+            bool header = true;
+            while (reader.Read())
+            {
+                for (int i = table.Columns.Count; i < reader.FieldCount; i++)
+                {
+                    table.Columns.Add("Column" + (i + 1).ToString(), typeof(object));
+                }
+                if (header)
+                {
+                    header = false;
+                    continue;
+                }
+                DataRow row = table.NewRow();
+                for (int i = 0; i < reader.FieldCount; i++)
+                {
+                    row[i] = reader.GetValue(i) ?? DBNull.Value;
+                }
+                table.Rows.Add(row);
+            }
+            return table;
+        }
+
 
  
 
@@ -151,8 +170,8 @@ namespace Vendor_Zenrino.Controllers
 
         public JsonResult GetProductDetWMatCode(string matcode)
         {
-            var pl = context.PurOrds.Where(cst => cst.CstMtrlCode == matcode).OrderByDescending(cst => cst.SysCreated).Select(cst => new gg<string, string, string, string, string, string, string, string, double, double, double, double>(cst.SKUNo, cst.ProductId, cst.ModelNo, cst.PrdCtgryId, cst.BrandId, cst.HSNCode, cst.UnitId, cst.SpcRemark, cst.Quantity, cst.Price, cst.GST, cst.Discount)).
-                Union(context.Enquiries.Where(cst => cst.CstMtrlCode == matcode).OrderByDescending(cst => cst.SysCreated).Select(cst => new gg<string, string, string, string, string, string, string, string, double, double, double, double>(cst.SKUNo, cst.ProductId, cst.ModelNo, cst.PrdCtgryId, cst.BrandId, cst.HSNCode, cst.UnitId, cst.SpcRemark, cst.Quantity, cst.Price, cst.GST, cst.Discount))).
+            var pl = context.PurOrds.Where(cst => cst.CstMtrlCode == matcode).OrderByDescending(cst => cst.SysCreated).Select(cst => new gg<string, string, string, string, string, string, string, string, double, double, double, double> { Item1 = cst.SKUNo, Item2 = cst.ProductId, Item3 = cst.ModelNo, Item4 = cst.PrdCtgryId, Item5 = cst.BrandId, Item6 = cst.HSNCode, Item7 = cst.UnitId, Item8 = cst.SpcRemark, Item9 = cst.Quantity, Item10 = cst.Price, Item11 = cst.GST, Item12 = cst.Discount }).
+                Union(context.Enquiries.Where(cst => cst.CstMtrlCode == matcode).OrderByDescending(cst => cst.SysCreated).Select(cst => new gg<string, string, string, string, string, string, string, string, double, double, double, double> { Item1 = cst.SKUNo, Item2 = cst.ProductId, Item3 = cst.ModelNo, Item4 = cst.PrdCtgryId, Item5 = cst.BrandId, Item6 = cst.HSNCode, Item7 = cst.UnitId, Item8 = cst.SpcRemark, Item9 = cst.Quantity, Item10 = cst.Price, Item11 = cst.GST, Item12 = cst.Discount })).
                 Distinct().Take(1).ToList();
             return Json(pl, JsonRequestBehavior.AllowGet);
         }

@@ -27,7 +27,7 @@ namespace Vendor_Zenrino.Controllers
                 // stops here. "[]" passes and produces no lines.
                 if (po.Count() == 0)
                 {
-                    return Json(new { error = false, Message = "Select atleast one po collection." }, JsonRequestBehavior.AllowGet);
+                    return Json(new { error = true, Message = "Select atleast one po collection." }, JsonRequestBehavior.AllowGet);
                 }
                 //Update Startus of PO 
                 string requestno = GetVPONo();
@@ -250,19 +250,14 @@ namespace Vendor_Zenrino.Controllers
                                 msg.IsBodyHtml = true;
                                 var smtp = new SmtpClient
                                 {
-                                    Host = "smtp.gmail.com",
-                                    EnableSsl = true
+                                    Host = System.Configuration.ConfigurationManager.AppSettings["SmtpHost"],
+                                    EnableSsl = System.Configuration.ConfigurationManager.AppSettings["SmtpEnableSsl"] != "false"
                                 };
                                 NetworkCredential NetworkCred = new NetworkCredential("purchase@procurement.example", "SMTP_PASSWORD_PLACEHOLDER");
-                                // Setting UseDefaultCredentials to true resets Credentials to the
-                                // default ones. The explicit NetworkCredential is only used
-                                // because it is assigned after this line, so the two lines must
-                                // keep this order.
-                                smtp.UseDefaultCredentials = true;
                                 smtp.Credentials = NetworkCred;
-                                // Port 587 with EnableSsl starts TLS on a plain connection before
-                                // authenticating.
-                                smtp.Port = 587;
+                                // The mail server and its port come from the SmtpHost / SmtpPort
+                                // settings; with EnableSsl it starts TLS before authenticating.
+                                smtp.Port = System.Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"]);
                                 smtp.Send(msg);
                             }
                         }
@@ -273,9 +268,9 @@ namespace Vendor_Zenrino.Controllers
             {
                 // Failures, including mail errors after commit, come back as the exception
                 // message. The caller cannot tell from that whether the order was saved.
-                return Json(new { error = false, Message = ex.Message }, JsonRequestBehavior.AllowGet);
+                return Json(new { error = true, Message = ex.Message }, JsonRequestBehavior.AllowGet);
             }
-            return Json(new { error = true, Message = "" }, JsonRequestBehavior.AllowGet);
+            return Json(new { error = false, Message = "" }, JsonRequestBehavior.AllowGet);
         }
 
         private static string HtmlEncodeMailText(object value)
