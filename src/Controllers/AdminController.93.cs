@@ -120,7 +120,6 @@ namespace Vendor_Zenrino.Controllers
                     foreach (var r in qlst)
                     {
                         var Plist = context.Enquiries.Single(d => d.EnqPId == r.EnqPId);
-                        Plist.Vendor1Price /= Plist.Quantity;
                         Plist.Status = "S";
                     }
                     context.Quotations.RemoveRange(qlst);
@@ -153,7 +152,6 @@ namespace Vendor_Zenrino.Controllers
                             foreach (var r in qlst)
                             {
                                 var Plist = context.Enquiries.Single(d => d.EnqPId == r.EnqPId);
-                                Plist.Vendor1Price /= Plist.Quantity;
                                 Plist.Status = "S";
 
                                 var erlst = context.EnquiryNotApprovedRemarks.Where(d => d.EnqPId == r.EnqPId).ToList();

@@ -306,10 +306,7 @@ namespace Vendor_Zenrino.Controllers
                 }
 
                 string file = FilePaths + "/" + fileName;
-                // This call builds a FileResult that is thrown away, so nothing is saved to the
-                // folder. The file only reaches the browser through the Response writes that
-                // follow.
-                File(result, file);
+                System.IO.File.WriteAllBytes(file, result);
                 Response.ContentType = "application/pdf";
                 // The attachment disposition makes the browser download the PDF under fileName
                 // instead of showing it.
