@@ -53,6 +53,9 @@ namespace Vendor_Zenrino.Controllers
                                              join tbluprf in context.UserProfiles.ToList() on v.tbl.SysCreator equals tbluprf.LId into tbup
                                              from tbuprf in tbup.DefaultIfEmpty()
                                              where v.tbl.Approved == false
+                                                && ((cmpname ?? "") == "" || (v.tbl.CompanyName ?? "").ToUpper().Contains(cmpname.ToUpper()))
+                                                && ((sts ?? "") == "" || (v.tbl.State ?? "").ToUpper().Contains(sts.ToUpper()))
+                                                && ((cty ?? "") == "" || (v.tbl.City ?? "").ToUpper().Contains(cty.ToUpper()))
                                              orderby v.tbl.SysCreated descending
                                              select new VendorInfoModel
                                              {

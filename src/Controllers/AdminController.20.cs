@@ -28,7 +28,13 @@ namespace Vendor_Zenrino.Controllers
                 SetDefaultInfo();
 
                 string rowId = ""; ;           
-                if (string.IsNullOrEmpty(update))
+                if (!string.IsNullOrEmpty(reset))
+                {
+                    ModelState.Clear();
+                    model = new VendorInfoViewModel();
+                    model.VendorInfoModels.VendorCode = GetSettingValue(VendorSetting.SetGrp, VendorSetting.SetName);
+                }
+                else if (string.IsNullOrEmpty(update))
                 {
                     // Remove unnecessary ModelState errors 
                     ModelState.Remove("VendorContactModels.VendorCode");
@@ -489,6 +495,7 @@ namespace Vendor_Zenrino.Controllers
                     ModelState.Remove("VendorTaxModels.VendorCode");
                     ModelState.Remove("VendorCreditModels.VendorCode");
                     ModelState.Remove("VendorAdtlInfoModels.VendorCode");
+                    ModelState.Remove("RegisterViewModels.Password"); // the login is not changed here
                     rowId = (model.VendorInfoModels.Id ?? "").Trim();
 
 
