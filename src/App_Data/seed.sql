@@ -115,3 +115,19 @@ INSERT INTO "dbo"."Tbl_Settings" ("Id", "StgGroup", "StgName", "ValueType", "Stg
     (gen_random_uuid()::text, 'WO', 'LastWONum', 'String', 'WO100', '1', LOCALTIMESTAMP, 'seed', LOCALTIMESTAMP, 'seed'),
     (gen_random_uuid()::text, 'IU', 'LastIUNum', 'String', 'IU1000', '1', LOCALTIMESTAMP, 'seed', LOCALTIMESTAMP, 'seed'),
     (gen_random_uuid()::text, 'AutoMail', 'ApproveMatter', 'String', 'Login1000', '1', LOCALTIMESTAMP, 'seed', LOCALTIMESTAMP, 'seed');
+
+-- The one approval-level row (Tbl_ApprovalLevels): the ApprovalLevel screen only updates rows and
+-- the PR approval reads the first one; its Level1/Level2 approvers and value are set on that screen.
+INSERT INTO "dbo"."Tbl_ApprovalLevels" ("Id", "Level1", "LevelValue", "Level2", "Status", "SysCreated", "SysCreator", "SysModified", "SysModifier") VALUES
+    (gen_random_uuid()::text, '', 0, '', '1', LOCALTIMESTAMP, 'seed', LOCALTIMESTAMP, 'seed');
+
+-- Districts have no screen (the customer address forms only read them through GetJsonDistrict): one
+-- sample country with a North-region state and its districts, so the region -> state -> district
+-- cascade of a fresh install has data. Further countries and states come from their screens.
+INSERT INTO "dbo"."Tbl_Countries" ("Id", "Name", "Status", "SysCreated", "SysCreator", "SysModified", "SysModifier") VALUES
+    ('6f1c2a40-0b7e-4c55-9a31-2d4e8b9c0a01', 'INDIA', '1', LOCALTIMESTAMP, 'seed', LOCALTIMESTAMP, 'seed');
+INSERT INTO "dbo"."Tbl_States" ("Id", "CountryId", "Region", "Name", "Status", "SysCreated", "SysCreator", "SysModified", "SysModifier") VALUES
+    ('6f1c2a40-0b7e-4c55-9a31-2d4e8b9c0a02', '6f1c2a40-0b7e-4c55-9a31-2d4e8b9c0a01', 'North', 'DELHI', '1', LOCALTIMESTAMP, 'seed', LOCALTIMESTAMP, 'seed');
+INSERT INTO "dbo"."Tbl_Districts" ("Id", "StateId", "Name", "Status", "SysCreated", "SysCreator", "SysModified", "SysModifier") VALUES
+    (gen_random_uuid()::text, '6f1c2a40-0b7e-4c55-9a31-2d4e8b9c0a02', 'NEW DELHI', '1', LOCALTIMESTAMP, 'seed', LOCALTIMESTAMP, 'seed'),
+    (gen_random_uuid()::text, '6f1c2a40-0b7e-4c55-9a31-2d4e8b9c0a02', 'SOUTH DELHI', '1', LOCALTIMESTAMP, 'seed', LOCALTIMESTAMP, 'seed');

@@ -417,7 +417,8 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
-                var vGuest = context.VendorInfos.Where(d => d.WarehouseCode == id).ToList();
+                string whId = context.Warehouses.Where(d => d.WarehouseCode == id).Select(d => d.Id).FirstOrDefault();
+                var vGuest = context.VendorInfos.Where(d => d.WarehouseCode == whId).ToList();
                 if (vGuest.Count == 0)
                 {
                     WarehouseDelete(id);

@@ -356,8 +356,8 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
-                string countryName = context.Countries.Where(d => d.Id == id).FirstOrDefault()?.Name;
-                List<VendorInfo> vList = context.VendorInfos.Where(d => d.Country == countryName).ToList();
+                string countryId = (id ?? "").ToUpper();
+                List<VendorInfo> vList = context.VendorInfos.Where(d => d.Country.ToUpper() == countryId).ToList();
                 if (vList.Count == 0)
                 {
                     CountryDelete(id);

@@ -190,8 +190,8 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
-                string srcStr = context.States.Where(d => d.Id == id).FirstOrDefault().Name;
-                List<VendorInfo> li = context.VendorInfos.Where(d => d.State == srcStr).ToList();
+                string srcStr = (id ?? "").ToUpper();
+                List<VendorInfo> li = context.VendorInfos.Where(d => d.State.ToUpper() == srcStr).ToList();
                 if (li.Count == 0)
                 {
                     StateDelete(id);

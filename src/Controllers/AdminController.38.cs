@@ -354,7 +354,7 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
-                List<Customer> Co = context.Customers.Where(d => d.IndType == id).ToList();
+                List<Customer> Co = context.Customers.Where(d => d.GroupName == id).ToList();
                 if (Co.Count == 0)
                 {
                     CompanyGroupDelete(id);

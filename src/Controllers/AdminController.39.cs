@@ -26,25 +26,16 @@ namespace Vendor_Zenrino.Controllers
                 model.Level1UserModelList = GetAdministratorUser();
                 model.Level2UserModelList = GetAdministratorUser();
 
-                // Only the first ApprovalLevels row is read, and its user names are shown on every
-                // listed row. If the table is empty or Level1 is null, this throws, and the catch
-                // block wraps the error.
-                var lvl1 = context.ApprovalLevels.FirstOrDefault().Level1.Split(',');
-
-                var lvl2 = context.ApprovalLevels.FirstOrDefault().Level2.Split(',');
-
-                // Ids that match no profile are dropped, so the list can be shorter than the
-                // stored ids.
-                var lvluser1 = context.UserProfiles.Where(tbl => lvl1.Contains(tbl.Id)).Select(tbl => new { tbl.Name }).ToList();
-
-                var lvluser2 = context.UserProfiles.Where(tbl => lvl2.Contains(tbl.Id)).Select(tbl => new { tbl.Name }).ToList();
+                // Each row shows the names of its own Level1/Level2 profile ids. Ids that match no
+                // profile are dropped, so the list can be shorter than the stored ids.
+                var lvlusers = context.UserProfiles.Select(tbl => new { tbl.Id, tbl.Name }).ToList();
 
                 model.ApprovalLevelModelList = context.ApprovalLevels.ToList().Where(tbl => tbl.Status == "1").Select(tbl => new ApprovalLevelModel()
                 {
                     Id = tbl.Id,
-                    Level1 = string.Join(",", lvluser1).Replace("{ Name = ","").Replace(" },{", "").Replace(" }", ""),
+                    Level1 = string.Join(",", lvlusers.Where(u => (tbl.Level1 ?? "").Split(',').Contains(u.Id)).Select(u => u.Name)),
                     LevelValue=tbl.LevelValue,
-                    Level2 = string.Join(",", lvluser2).Replace("{ Name = ", "").Replace(" },{", "").Replace(" }", "")
+                    Level2 = string.Join(",", lvlusers.Where(u => (tbl.Level2 ?? "").Split(',').Contains(u.Id)).Select(u => u.Name))
                 }).ToList();
 
                 return model;

@@ -1,0 +1,265 @@
+using System.Net;
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Vendor_Zenrino.Tests
+{
+    /// <summary>
+    /// The master data screens (issue 8): one form above its list, Edit/Delete links through q.
+    /// </summary>
+    public class MastersTests
+    {
+        private static string Uniq(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+
+        /// <summary>GET Admin/page for its token, then POST the fields (with the token) to Admin/page.</summary>
+        private static async Task<Site.Page> Save(Site site, string page, params (string Key, string Value)[] fields) =>
+            await Post(site, page, await site.GetToken("Admin/" + page), fields);
+
+        /// <summary>POST the fields with the given anti-forgery token to Admin/page.</summary>
+        private static async Task<Site.Page> Post(Site site, string page, string token, params (string Key, string Value)[] fields)
+        {
+            Assert.NotNull(token);
+            var all = fields.Select(f => new KeyValuePair<string, string>(f.Key, f.Value)).ToList();
+            all.Add(new KeyValuePair<string, string>("__RequestVerificationToken", token));
+            var reply = await site.PostForm("Admin/" + page, all);
+            Assert.True(reply.Status == HttpStatusCode.OK, reply.ToString());
+            return reply;
+        }
+
+        /// <summary>The table row holding the text, or null.</summary>
+        private static string Row(string html, string text) =>
+            Regex.Matches(html, "<tr>.*?</tr>", RegexOptions.Singleline).Select(m => m.Value).FirstOrDefault(r => r.Contains(text));
+
+        /// <summary>The href of the link to the action in the html (decoded, relative).</summary>
+        private static string Link(string html, string action)
+        {
+            var m = Regex.Match(html ?? "", "href=\"/(Admin/" + action + "\\?q=[^\"]*)\"");
+            Assert.True(m.Success, action + " link missing in: " + html);
+            return WebUtility.HtmlDecode(m.Groups[1].Value);
+        }
+
+        private static string Input(string html, string name)
+        {
+            var m = Regex.Match(html, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>");
+            Assert.True(m.Success, name + " missing");
+            var v = Regex.Match(m.Value, "value=\"([^\"]*)\"");
+            return WebUtility.HtmlDecode(v.Groups[1].Value);
+        }
+
+        private static string Option(string html, string select, string text)
+        {
+            var s = Regex.Match(html, "<select[^>]*name=\"" + Regex.Escape(select) + "\".*?</select>", RegexOptions.Singleline);
+            Assert.True(s.Success, select + " missing");
+            var o = Regex.Match(s.Value, "<option[^>]*value=\"([^\"]*)\"[^>]*>" + Regex.Escape(text) + "</option>");
+            Assert.True(o.Success, text + " not offered in " + select);
+            return o.Groups[1].Value;
+        }
+
+        private static string Selected(string html, string select)
+        {
+            var s = Regex.Match(html, "<select[^>]*name=\"" + Regex.Escape(select) + "\".*?</select>", RegexOptions.Singleline);
+            return Regex.Match(s.Value, "<option selected=\"selected\"[^>]*>([^<]*)</option>").Groups[1].Value;
+        }
+
+        /// <summary>Follow a row's delete link; returns the list page it redirects to (with the TempData message).</summary>
+        private static async Task<string> Delete(Site site, string page, string text, string action)
+        {
+            var list = (await site.GetPage("Admin/" + page)).Body;
+            var row = Row(list, text);
+            Assert.NotNull(row);
+            var reply = await site.GetFollowing(Link(row, action));
+            Assert.Equal(HttpStatusCode.OK, reply.Status);
+            return reply.Body;
+        }
+
+        private static Task<Site.Page> AddCountry(Site site, string name) => Save(site, "Country", ("CountryModels.Id", ""), ("CountryModels.Name", name));
+
+        [Fact]
+        public async Task Uom_AddListEditDelete()
+        {
+            using var site = Site.Admin();
+            var name = Uniq("U");
+            var added = await Save(site, "Uom", ("UomModels.Id", ""), ("UomModels.UOM", name.ToLowerInvariant()));
+            Assert.Contains("UOM has been created successfully.", added.Body);
+            Assert.NotNull(Row(added.Body, name));
+
+            var edit = await site.GetPage(Link(Row(added.Body, name), "EditUom"));
+            Assert.Equal(name, Input(edit.Body, "UomModels.UOM"));
+            Assert.Contains("name=\"update\"", edit.Body);
+            var renamed = Uniq("V");
+            var updated = await Save(site, "Uom", ("UomModels.Id", Input(edit.Body, "UomModels.Id")), ("UomModels.UOM", renamed), ("update", "update"));
+            Assert.Contains("UOM has been updated successfully.", updated.Body);
+            Assert.NotNull(Row(updated.Body, renamed));
+            Assert.Null(Row(updated.Body, name));
+
+            var after = await Delete(site, "Uom", renamed, "DeleteUom");
+            Assert.Contains("Deleted successfully.", after);
+            Assert.Null(Row(after, renamed));
+        }
+
+        [Fact]
+        public async Task Country_DuplicateNameIsRefused()
+        {
+            using var site = Site.Admin();
+            var name = Uniq("C");
+            Assert.Contains("Country has been created successfully.", (await AddCountry(site, name)).Body);
+            var again = await AddCountry(site, name);
+            Assert.Contains("Country already exist!", again.Body);
+            Assert.Single(Regex.Matches(again.Body, "<td>" + name + "</td>"));
+        }
+
+        [Fact]
+        public async Task Warehouse_CodeComesFromWOSetting()
+        {
+            using var site = Site.Admin();
+            var country = Uniq("WC");
+            await AddCountry(site, country);
+            var form = (await site.GetPage("Admin/Warehouse")).Body;
+            var code = Input(form, "WarehouseModels.WarehouseCode");
+            Assert.Matches("^WO\\d+$", code);
+            var stateList = (await site.GetPage("Admin/State")).Body;
+            var state = Uniq("WS");
+            await Save(site, "State", ("StateModels.Id", ""), ("StateModels.CountryId", Option(stateList, "StateModels.CountryId", country)),
+                ("StateModels.Region", "North"), ("StateModels.Name", state));
+            form = (await site.GetPage("Admin/Warehouse")).Body;
+            var name = Uniq("Store ");
+            var saved = await Save(site, "Warehouse", ("WarehouseModels.Id", ""), ("WarehouseModels.WarehouseCode", code),
+                ("WarehouseModels.WarehouseName", name), ("WarehouseModels.Incharge", "Ravi Kumar"), ("WarehouseModels.Contact1", "9876543210"),
+                ("WarehouseModels.Contact2", ""), ("WarehouseModels.AddressLine1", "1 Main Road"), ("WarehouseModels.AddressLine2", ""),
+                ("WarehouseModels.City", "Pune"), ("WarehouseModels.State", Option(form, "WarehouseModels.State", state)),
+                ("WarehouseModels.Country", Option(form, "WarehouseModels.Country", country)), ("WarehouseModels.Pincode", "411001"));
+            Assert.Contains("Warehouse has been created successfully.", saved.Body);
+            var row = Row(saved.Body, "<td>" + code + "</td>");
+            Assert.NotNull(row);
+            Assert.Contains(state, row);
+            Assert.Contains(country, row);
+            var next = Input(saved.Body, "WarehouseModels.WarehouseCode");
+            Assert.True(int.Parse(next.Substring(2)) > int.Parse(code.Substring(2)), next + " after " + code);
+
+            var after = await Delete(site, "Warehouse", "<td>" + code + "</td>", "DeleteWarehouse");
+            Assert.Contains("Deleted successfully.", after);
+            Assert.Null(Row(after, "<td>" + code + "</td>"));
+        }
+
+        [Fact]
+        public async Task ProductCategory_CodeComesFromIUSetting()
+        {
+            using var site = Site.Admin();
+            var code = Input((await site.GetPage("Admin/ProductCategory")).Body, "ProductCategoryModels.Code");
+            Assert.Matches("^IU\\d+$", code);
+            var description = Uniq("Cat");
+            var saved = await Save(site, "ProductCategory", ("ProductCategoryModels.Id", ""), ("ProductCategoryModels.Code", code),
+                ("ProductCategoryModels.Description", description));
+            Assert.Contains("ProductCategory has been created successfully.", saved.Body);
+            Assert.Contains("<td>" + code + "</td>", Row(saved.Body, description.ToUpperInvariant()));
+            var next = Input(saved.Body, "ProductCategoryModels.Code");
+            Assert.True(int.Parse(next.Substring(2)) > int.Parse(code.Substring(2)), next + " after " + code);
+        }
+
+        [Fact]
+        public async Task State_KeepsItsCountryAndRegion()
+        {
+            using var site = Site.Admin();
+            var country = Uniq("SC");
+            await AddCountry(site, country);
+            var countryId = Option((await site.GetPage("Admin/State")).Body, "StateModels.CountryId", country);
+            var state = Uniq("ST");
+            var saved = await Save(site, "State", ("StateModels.Id", ""), ("StateModels.CountryId", countryId),
+                ("StateModels.Region", "South"), ("StateModels.Name", state));
+            Assert.Contains("State has been created successfully.", saved.Body);
+            var row = Row(saved.Body, state);
+            Assert.Contains("<td>" + country + "</td>", row);
+            Assert.Contains("<td>South</td>", row);
+
+            var edit = (await site.GetPage(Link(row, "EditState"))).Body;
+            Assert.Equal(country, Selected(edit, "StateModels.CountryId"));
+            Assert.Equal("South", Selected(edit, "StateModels.Region"));
+            var updated = await Save(site, "State", ("StateModels.Id", Input(edit, "StateModels.Id")), ("StateModels.CountryId", countryId),
+                ("StateModels.Region", "East"), ("StateModels.Name", state), ("update", "update"));
+            Assert.Contains("State has been updated successfully.", updated.Body);
+            Assert.Contains("<td>East</td>", Row(updated.Body, state));
+        }
+
+        /// <summary>An "Administrator" profile made on the AddUser screen; returns its name.</summary>
+        private static async Task<string> AddAdministrator(Site site)
+        {
+            var form = (await site.GetPage("Admin/AddUser")).Body;
+            var name = Uniq("Approver ");
+            var fields = new List<KeyValuePair<string, string>>
+            {
+                new("__RequestVerificationToken", Site.Token(form)),
+                new("UserProfileModels.Id", ""),
+                new("UserProfileModels.SVCode", Input(form, "UserProfileModels.SVCode")),
+                new("UserProfileModels.Name", name),
+                new("UserProfileModels.MobileNo1", "9876543210"),
+                new("UserProfileModels.MobileNo2", "9876543210"),
+                new("UserProfileModels.Email", name.Replace(" ", "").ToLowerInvariant() + "@example.com"),
+                new("UserProfileModels.EmpType", "Administrator"),
+                new("UserProfileModels.Designation", "Manager"),
+            };
+            var reply = await site.PostMultipart("Admin/AddUser", fields, null);
+            Assert.Contains("User has been created successfully.", reply.Body);
+            return name;
+        }
+
+        [Fact]
+        public async Task ApprovalLevel_UpdateShowsTheRowsOwnApprovers()
+        {
+            using var site = Site.Admin();
+            var first = await AddAdministrator(site);
+            var second = await AddAdministrator(site);
+            var list = (await site.GetPage("Admin/ApprovalLevel")).Body;
+            Assert.DoesNotContain("name=\"update\"", list);
+            var edit = (await site.GetPage(Link(list, "EditApprovalLevel"))).Body;
+            var value = new Random().Next(1000, 900000).ToString();
+            var saved = await Post(site, "ApprovalLevel", Site.Token(edit), ("ApprovalLevelModels.Id", Input(edit, "ApprovalLevelModels.Id")),
+                ("ApprovalLevelModels.Level1arr", Option(edit, "ApprovalLevelModels.Level1arr", first)),
+                ("ApprovalLevelModels.LevelValue", value),
+                ("ApprovalLevelModels.Level2arr", Option(edit, "ApprovalLevelModels.Level2arr", second)),
+                ("update", "update"));
+            Assert.Contains("Approval Level has been updated successfully.", saved.Body);
+            var row = Row(saved.Body, "<td>" + value + "</td>");
+            Assert.NotNull(row);
+            Assert.Contains("<td>" + first + "</td>", row);
+            Assert.Contains("<td>" + second + "</td>", row);
+        }
+
+        [Fact]
+        public async Task InUse_RowsAPurchaseOrderUsesCannotBeDeleted_UnusedCan()
+        {
+            using var site = Site.Admin();
+            var uom = Uniq("U");
+            var brand = Uniq("B");
+            var category = Uniq("C");
+            var spare = Uniq("S");
+            await Save(site, "Uom", ("UomModels.Id", ""), ("UomModels.UOM", uom));
+            await Save(site, "Uom", ("UomModels.Id", ""), ("UomModels.UOM", spare));
+            await Save(site, "ProductBrand", ("ProductBrandModels.Id", ""), ("ProductBrandModels.Name", brand));
+            var code = Input((await site.GetPage("Admin/ProductCategory")).Body, "ProductCategoryModels.Code");
+            await Save(site, "ProductCategory", ("ProductCategoryModels.Id", ""), ("ProductCategoryModels.Code", code), ("ProductCategoryModels.Description", category));
+
+            var today = DateTime.Today.ToString("dd/MM/yyyy");
+            var po = JsonSerializer.Serialize(new[] { new Dictionary<string, object>
+            {
+                ["POType"] = "Regular", ["OrderDate"] = today, ["ExpDlvDate"] = today, ["PONumber"] = Uniq("PO"),
+                ["CustomerId"] = "1", ["CustomerBillAdd"] = "1", ["CustomerShipAdd"] = "1", ["POSentBy"] = "test",
+                ["ProductId"] = "P1", ["ModelNo"] = "M1", ["PrdCtgryId"] = category, ["BrandId"] = brand, ["UnitId"] = uom,
+                ["SKUNo"] = "", ["HSNCode"] = "8471", ["SpcRemark"] = "", ["Quantity"] = 2, ["Price"] = 10, ["GST"] = "18",
+                ["CstMtrlCode"] = "", ["Discount"] = 0, ["Notes"] = "",
+            } });
+            var inserted = Site.Json(await site.PostForm("Admin/InsertPurchaseOrder", new Dictionary<string, string> { ["po"] = po }));
+            Assert.Equal("", inserted.GetProperty("failed").GetString());
+
+            var refused = "You can&#39;t delete this record because this record is";
+            Assert.Contains(refused, await Delete(site, "Uom", uom, "DeleteUom"));
+            Assert.NotNull(Row((await site.GetPage("Admin/Uom")).Body, uom));
+            Assert.Contains(refused, await Delete(site, "ProductBrand", brand, "DeleteProductBrand"));
+            Assert.Contains(refused, await Delete(site, "ProductCategory", category.ToUpperInvariant(), "DeleteProductCategory"));
+
+            var deleted = await Delete(site, "Uom", spare, "DeleteUom");
+            Assert.Contains("Deleted successfully.", deleted);
+            Assert.Null(Row(deleted, spare));
+        }
+    }
+}
