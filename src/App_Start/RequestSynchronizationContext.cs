@@ -1,7 +1,8 @@
 // Mono's System.Web runs the continuation of an awaited call (such as EF's SaveChangesAsync) on a
 // pool thread without HttpContext.Current, so views rendered after an await fail. This context,
 // installed for each request in Global.asax, runs those continuations one at a time with the
-// request's HttpContext, as ASP.NET's own synchronization context does on .NET Framework.
+// request's HttpContext and culture, as ASP.NET's own synchronization context does on .NET Framework.
+using System.Globalization;
 using System.Threading;
 using System.Web;
 
@@ -11,6 +12,8 @@ namespace Vendor_Zenrino
     {
         private readonly HttpContext httpContext;
         private readonly object gate = new object();
+        private readonly CultureInfo culture = CultureInfo.CurrentCulture;
+        private readonly CultureInfo uiCulture = CultureInfo.CurrentUICulture;
 
         public RequestSynchronizationContext(HttpContext httpContext)
         {
@@ -33,14 +36,19 @@ namespace Vendor_Zenrino
             {
                 SynchronizationContext previousContext = Current;
                 HttpContext previousHttpContext = HttpContext.Current;
+                CultureInfo previousCulture = CultureInfo.CurrentCulture, previousUICulture = CultureInfo.CurrentUICulture;
                 try
                 {
                     SetSynchronizationContext(this);
                     HttpContext.Current = httpContext;
+                    CultureInfo.CurrentCulture = culture;
+                    CultureInfo.CurrentUICulture = uiCulture;
                     d(state);
                 }
                 finally
                 {
+                    CultureInfo.CurrentCulture = previousCulture;
+                    CultureInfo.CurrentUICulture = previousUICulture;
                     HttpContext.Current = previousHttpContext;
                     SetSynchronizationContext(previousContext);
                 }
