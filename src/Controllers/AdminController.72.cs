@@ -179,7 +179,8 @@ namespace Vendor_Zenrino.Controllers
                                 enquiryList.Add(enquiry);
                             }
                             context.Enquiries.AddRange(enquiryList);
-                            await context.SaveChangesAsync();
+                            // Saved synchronously: under Mono the request context is gone after an await, and the view is then not found.
+                            context.SaveChanges();
 
                             ModelState.Clear();
                             ViewBag.SucMsg = "Enquiry has been imported successfully.";

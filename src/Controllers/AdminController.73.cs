@@ -77,7 +77,8 @@ namespace Vendor_Zenrino.Controllers
                             enquiry.SysModified = localDateTime;
                             enquiry.SysModifier = cUserId;
                           
-                            await context.SaveChangesAsync();
+                            // Saved synchronously: under Mono the request context is gone after an await, and the view is then not found.
+                            context.SaveChanges();
                             ViewBag.SucMsg = "Enquiry has been updated successfully.";
                         }
                         else

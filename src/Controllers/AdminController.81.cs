@@ -453,7 +453,8 @@ namespace Vendor_Zenrino.Controllers
                     using (transaction = context.Database.BeginTransaction())
                     {
                         context.ImportSources.AddRange(model.ImportSourceList);
-                        await context.SaveChangesAsync();
+                        // Saved synchronously: under Mono the request context is gone after an await, and the view is then not found.
+                        context.SaveChanges();
                         ModelState.Clear();
                         ViewBag.SucMsg = "Enquiry has been imported successfully.";
                         model = new ImportSourceViewModel();
