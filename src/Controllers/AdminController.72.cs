@@ -179,8 +179,7 @@ namespace Vendor_Zenrino.Controllers
                                 enquiryList.Add(enquiry);
                             }
                             context.Enquiries.AddRange(enquiryList);
-                            // Saved synchronously: under Mono the request context is gone after an await, and the view is then not found.
-                            context.SaveChanges();
+                            await context.SaveChangesAsync();
 
                             ModelState.Clear();
                             ViewBag.SucMsg = "Enquiry has been imported successfully.";

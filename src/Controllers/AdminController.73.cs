@@ -77,8 +77,7 @@ namespace Vendor_Zenrino.Controllers
                             enquiry.SysModified = localDateTime;
                             enquiry.SysModifier = cUserId;
                           
-                            // Saved synchronously: under Mono the request context is gone after an await, and the view is then not found.
-                            context.SaveChanges();
+                            await context.SaveChangesAsync();
                             ViewBag.SucMsg = "Enquiry has been updated successfully.";
                         }
                         else

@@ -453,8 +453,7 @@ namespace Vendor_Zenrino.Controllers
                     using (transaction = context.Database.BeginTransaction())
                     {
                         context.ImportSources.AddRange(model.ImportSourceList);
-                        // Saved synchronously: under Mono the request context is gone after an await, and the view is then not found.
-                        context.SaveChanges();
+                        await context.SaveChangesAsync();
                         ModelState.Clear();
                         ViewBag.SucMsg = "Enquiry has been imported successfully.";
                         model = new ImportSourceViewModel();
