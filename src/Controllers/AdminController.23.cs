@@ -373,6 +373,7 @@ namespace Vendor_Zenrino.Controllers
                 }
 
                 SetBillingAddressValue(cId.ToString() ?? "");
+                model = PopCustomerModels(cId.ToString()); // the customer again, with its lists
 
                 return View("EditCustomer", model);
             }

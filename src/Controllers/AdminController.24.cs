@@ -238,7 +238,8 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
-                var lst = context.PurOrds.Where(d => d.CustomerBillAdd == id).ToList();
+                var lst = context.PurOrds.Where(d => d.CustomerBillAdd.ToUpper() == id.ToUpper()).ToList(); // the PO screen stores it upper-cased
+                int cstId = context.CustomerBillingAddresses.Where(d => d.Id == id).Select(d => d.CustomerId).FirstOrDefault();
                 if (lst.Count == 0)
                 {
                     BillingAddressDelete(id);
@@ -248,7 +249,7 @@ namespace Vendor_Zenrino.Controllers
                 {
                     TempData["ErrMsg"] = "You can't delete this record because this record is used with others.";
                 }
-                return RedirectToAction("BillingAddress");
+                return RedirectToAction("BillingAddress", new { id = cstId.ToString() });
             }
             catch (Exception ex)
             {

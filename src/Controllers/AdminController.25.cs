@@ -185,7 +185,7 @@ namespace Vendor_Zenrino.Controllers
                 }
                 model = BindShippingAddressViewModel(model, id);
                 SetShippingAddressValue(id.ToString() ?? "");
-                return RedirectToAction("ShippingAddress", new { q = id.ToString() ?? "" });
+                return RedirectToAction("ShippingAddress", new { id = id.ToString() ?? "" });
             }
             catch (Exception ex)
             {
@@ -258,7 +258,8 @@ namespace Vendor_Zenrino.Controllers
             {
                 SetDefaultInfo();
 
-                List<PurOrd> puLst = context.PurOrds.Where(d => d.CustomerBillAdd == id).ToList();
+                List<PurOrd> puLst = context.PurOrds.Where(d => d.CustomerShipAdd.ToUpper() == id.ToUpper()).ToList(); // the PO screen stores it upper-cased
+                int cstId = context.CustomerShippingAddresses.Where(d => d.Id == id).Select(d => d.CustomerId).FirstOrDefault();
                 if (puLst.Count == 0)
                 {
                     ShippingAddressDelete(id);
@@ -269,7 +270,7 @@ namespace Vendor_Zenrino.Controllers
                     TempData["ErrMsg"] = "You can't delete this record because this record is used with others.";
                 }
 
-                return RedirectToAction("ShippingAddress");
+                return RedirectToAction("ShippingAddress", new { id = cstId.ToString() });
             }
             catch (Exception ex)
             {

@@ -213,7 +213,9 @@ namespace Vendor_Zenrino.Controllers
             {
                 SetDefaultInfo();
 
-                var moduleUseCheck = context.PurOrds.Where(d => d.CustomerId == id).ToList();
+                int cstId = context.CustomerContactDetails.Where(d => d.Id == id).Select(d => d.CustomerId).FirstOrDefault();
+                string cstNo = cstId.ToString();
+                var moduleUseCheck = context.PurOrds.Where(d => d.CustomerId == cstNo).ToList();
                 if (moduleUseCheck.Count == 0)
                 {
                     CustomerContactDetailDelete(id);
@@ -224,7 +226,7 @@ namespace Vendor_Zenrino.Controllers
                     TempData["ErrMsg"] = "You can't delete this record because this record is used with others.";
                 }
 
-                return RedirectToAction("CustomerContactDetail");
+                return RedirectToAction("CustomerContactDetail", new { id = cstId.ToString() });
             }
             catch (Exception ex)
             {
