@@ -80,8 +80,7 @@ namespace Vendor_Zenrino.Controllers
         }
 
         /// <summary>
-        /// Builds the invoice-request screen. Only the model is passed to the binder; the trimmed
-        /// PO and customer PO values below are not passed on.
+        /// Builds the invoice-request screen, filtered by the trimmed PO id and customer PO number.
         /// </summary>
         [HttpPost]
         public async Task<ActionResult> RequestInvoice(RequestInvoiceViewModel model)
@@ -95,7 +94,7 @@ namespace Vendor_Zenrino.Controllers
                 if (!string.IsNullOrWhiteSpace((model.POId ?? "").Trim())) { pOid = (model.POId ?? "").Trim(); }
                 if (!string.IsNullOrWhiteSpace((model.CustomerPO ?? "").Trim())) { CPO = (model.CustomerPO ?? "").Trim(); }
 
-                model = BindRequestInvoiceViewModel(model);
+                model = BindRequestInvoiceViewModel(model, pOid, CPO);
                 model.UserProfileModels = GetUserProfileModels(cUserId);
                 return View("RequestInvoice", model);
             }
@@ -122,7 +121,7 @@ namespace Vendor_Zenrino.Controllers
                 if (!string.IsNullOrWhiteSpace((model.POId ?? "").Trim())) { pOid = (model.POId ?? "").Trim(); }
                 if (!string.IsNullOrWhiteSpace((model.CustomerPO ?? "").Trim())) { CPO = (model.CustomerPO ?? "").Trim(); }
 
-                model = BindRequestedInvoiceViewModel(model);
+                model = BindRequestedInvoiceViewModel(model, pOid, CPO);
                 model.UserProfileModels = GetUserProfileModels(cUserId);
                 return View("RequestedInvoice", model);
             }

@@ -295,6 +295,7 @@ namespace Vendor_Zenrino.Controllers
                                     j.Status = "RPP";
                                 }
                             }
+                            await context.SaveChangesAsync();
 
                             ViewBag.SucMsg = "Payment Request has been updated successfully.";
                             if (pslip != null && pslip.ContentLength > 0)
@@ -458,7 +459,7 @@ namespace Vendor_Zenrino.Controllers
                 PORequestPaymentViewModel model = new PORequestPaymentViewModel();
                 string poNumber = context.PORequestPayments.Where(d => d.Id==id).FirstOrDefault().VPONumber;
                 model = BindPORequestPaymentViewModel(model, poNumber);
-                model = PopPORequestPaymentModels(id);
+                model.PORequestPaymentModels = PopPORequestPaymentModels(id).PORequestPaymentModels;
                 return View("PORequestPayment", model);
             }
             catch (Exception ex)

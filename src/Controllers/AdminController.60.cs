@@ -81,7 +81,7 @@ namespace Vendor_Zenrino.Controllers
                         porequestpayment.Status = "RPA";
                         porequestpayment.PADate = localDateTime;
                         context.SaveChanges();
-                        List<POGenerate> pogenerate = context.POGenerates.Where(d => d.VPONumber == id && (d.Status == "RP" || d.Status == "RPP" || d.Status == "RPC")).ToList();
+                        List<POGenerate> pogenerate = context.POGenerates.Where(d => d.VPONumber == porequestpayment.VPONumber && (d.Status == "RP" || d.Status == "RPP" || d.Status == "RPC")).ToList();
                         if (pogenerate.Count() > 0)
                         {
                             foreach (POGenerate item in pogenerate)

@@ -433,7 +433,7 @@ namespace Vendor_Zenrino.Controllers
                 POPaymentViewModel model = new POPaymentViewModel();
                 string pmntReqNo = context.POPayments.Where(d => d.Id == id).FirstOrDefault().PmntReqNo;
                 model = BindPOPaymentViewModel(model, pmntReqNo);
-                model = PopPOPaymentModels(id);
+                model.POPaymentModels = PopPOPaymentModels(id).POPaymentModels;
                 return View("POPayment", model);
             }
             catch (Exception e)

@@ -20,7 +20,7 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 var popdet = context.POPayments.Where(d => d.Id == id).FirstOrDefault();
-                var pordet = context.PORequestPayments.Where(d => d.Id == popdet.PmntReqNo).FirstOrDefault();
+                var pordet = context.PORequestPayments.Where(d => d.PmntReqNo == popdet.PmntReqNo).FirstOrDefault();
                 var pogener = context.POGenerates.Where(d => d.VPONumber == pordet.VPONumber).ToList();
                 var amount = pogener.FirstOrDefault().NetAmount;
                 var model = new POPaymentViewModel()

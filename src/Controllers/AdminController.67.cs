@@ -26,7 +26,7 @@ namespace Vendor_Zenrino.Controllers
         /// failure is rethrown with the message, action, controller and method name joined by
         /// "@~@", and the original exception is kept as the inner exception.
         /// </summary>
-        private RequestInvoiceViewModel BindRequestInvoiceViewModel(RequestInvoiceViewModel model)
+        private RequestInvoiceViewModel BindRequestInvoiceViewModel(RequestInvoiceViewModel model, string poid = "", string cpo = "")
         {
             try
             {
@@ -86,7 +86,8 @@ namespace Vendor_Zenrino.Controllers
                 var listPOCreated = listPO.Join(listPurOrd, tbl => tbl.POPId, po => po.POPId, (tbl, po) => new { tbl, po })
                                           .Join(tblcmlist, c => c.po.CustomerId, cst => cst.customer_id, (c, cst) => new { c, cst })
                                           .Where(c => (c.c.tbl.Status == "MRC" || c.c.tbl.Status == "MRP" || c.c.tbl.Status == "MR")
-                                                      && c.c.po.POAssignTo == (loggedUserType == "User" ? loggedUserId : c.c.po.POAssignTo))
+                                                      && c.c.po.POAssignTo == (loggedUserType == "User" ? loggedUserId : c.c.po.POAssignTo)
+                                                      && c.c.tbl.POId == (poid == "" ? c.c.tbl.POId : poid) && c.c.po.PONumber == (cpo == "" ? c.c.po.PONumber : cpo))
                                           .GroupBy(c => new
                                           {
                                               c.c.po.OrderDate,

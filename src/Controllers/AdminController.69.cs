@@ -21,7 +21,7 @@ namespace Vendor_Zenrino.Controllers
     {
         #region Requested Invoice
 
-        private RequestInvoiceViewModel BindRequestedInvoiceViewModel(RequestInvoiceViewModel model)
+        private RequestInvoiceViewModel BindRequestedInvoiceViewModel(RequestInvoiceViewModel model, string poid = "", string cpo = "")
         {
             try
             {
@@ -77,6 +77,7 @@ namespace Vendor_Zenrino.Controllers
                           join cst in maincontext.tbl_customer_master.ToList()
                           on po.CustomerId equals cst.customer_id
                           where (tbl.Status == "MR" || tbl.Status == "MRP" || tbl.Status == "MRC") && po.POAssignTo == (Emptype == "User" ? Id : po.POAssignTo)
+                                && tbl.POId == (poid == "" ? tbl.POId : poid) && po.PONumber == (cpo == "" ? po.PONumber : cpo)
                           select new
                           {
                               // OrderDate is turned into a string here, so any ordering after this

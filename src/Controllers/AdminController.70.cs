@@ -216,7 +216,7 @@ namespace Vendor_Zenrino.Controllers
                 model.PODispatchDetailModels.RInvoiceNo = id;
                 var inv = context.RequestInvoiceUploads.Where(d => d.RInvoiceNo == id).FirstOrDefault();
                 model.PODispatchDetailModels.InvoiceNo = inv.InvoiceNo;
-                model.PODispatchDetailModels.InvoiceDate = inv.SysCreated.ToString(dpDateFormat);
+                model.PODispatchDetailModels.InvoiceDate = inv.InvoiceDate.ToString(dpDateFormat);
                 return View("POStockOut", model);
             }
             catch (Exception ex)
