@@ -102,7 +102,7 @@ if ! alive "$RUN/smtp.pid"; then
 fi
 
 # --- Upload folders the controllers write to ----------------------------------
-for d in upload/POPayment upload/popayment upload/adminexcel upload/employee upload/enqexcel \
+for d in upload/popayment upload/adminexcel upload/employee upload/enqexcel \
          upload/images upload/poexcel upload/poreqinvoice upload/posrcexcel upload/postockout \
          upload/poupload upload/srcexcel upload/vendor/doc upload/vendor/logo upload/veninvoice \
          Quotations; do
