@@ -192,7 +192,7 @@ namespace Vendor_Zenrino.Tests
         }
 
         [Fact]
-        public async Task RegisteredVendor_SearchFiltersNarrowTheReviewList()
+        public async Task RegisteredVendor_SearchFiltersNarrowTheReviewList_DeleteRemovesAVendor()
         {
             using var site = Site.Admin();
             var t = Vc.Uid();
@@ -212,6 +212,11 @@ namespace Vendor_Zenrino.Tests
             Assert.Contains("FILTER A " + t, byState);
             Assert.Empty(Vc.Rows(await List("State", "NO SUCH STATE", "CompanyName", t), t));
             Assert.Contains("FILTER B " + t, (await Vc.Ok(site.GetPage("Admin/RegisteredVendor"))).Body);
+
+            // Deleting a vendor under review removes it.
+            var afterDelete = await Vc.Ok(site.GetPage(Vc.Link(await Vc.ReviewRow(site, "FILTER B " + t), "DeleteVendor")));
+            Assert.DoesNotContain("FILTER B " + t, afterDelete.Body);
+            Assert.Null(await Vc.ReviewRow(site, "FILTER B " + t));
         }
 
         [Fact]
