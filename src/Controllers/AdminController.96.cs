@@ -312,10 +312,8 @@ namespace Vendor_Zenrino.Controllers
                 // instead of showing it.
                 Response.AppendHeader("Content-Disposition", "attachment; filename=" + fileName);
                 Response.BinaryWrite(result);
-                // Response.End stops the request after the PDF bytes are written, so the view
-                // returned below is not rendered in its place.
-                Response.End();
-                return View("QuotationApproved");
+                // The PDF bytes are the whole answer; nothing is rendered after them.
+                return new EmptyResult();
             }
             catch (Exception ex)
             {
