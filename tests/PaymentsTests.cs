@@ -31,6 +31,8 @@ namespace Vendor_Zenrino.Tests
             Assert.Equal("600", Outstanding(part.Body));
             Assert.Matches("PREQ-\\d{8}", part.Body);
             Assert.Contains(v.VPONumber + ".pdf", part.Body);
+            var pi = Regex.Match(part.Body, "href=\"([^\"]*/popayment/" + Regex.Escape(v.VPONumber) + "\\.pdf)\"").Groups[1].Value;
+            Assert.Equal("%PDF", (await Ok(site.GetPage(pi))).Body);
             Assert.Equal("Partial", await VpoStatusOnRequestPayment(site, v));
 
             var rest = await RequestPayment(site, v, 300, 300);
@@ -124,9 +126,12 @@ namespace Vendor_Zenrino.Tests
             var nothing = await Pay(site, v, reqNo, 0);
             Assert.Contains("Payment already done...!", nothing.Body);
 
-            var details = await Ok(site.PostForm("Admin/PaymentDetails", F("POPaymentModels.SubmitDate", Today)));
-            Assert.Equal(2, Regex.Matches(details.Body, Regex.Escape(v.VPONumber + "-" + reqNo + ".pdf") + "\"").Count);
-            Assert.Contains(v.PONumber, details.Body);
+            // The day's payments: today's list, and the search by submit date.
+            foreach (var details in new[] { await Ok(site.GetPage("Admin/PaymentDetails")), await Ok(site.PostForm("Admin/PaymentDetails", F("POPaymentModels.SubmitDate", Today))) })
+            {
+                Assert.Equal(2, Regex.Matches(details.Body, Regex.Escape(v.VPONumber + "-" + reqNo + ".pdf") + "\"").Count);
+                Assert.Contains(v.PONumber, details.Body);
+            }
 
             // Deleting a payment puts the VPO back to part paid.
             var after = await Ok(site.GetPage(Links(rest.Body, "DeletePOPayment").First()));

@@ -214,7 +214,7 @@ namespace Vendor_Zenrino.Controllers
                 model.POPaymentModelList = (from rt in context.POPayments.ToList()
                                             join pog in podetailsDistinct on rt.VPONumber equals pog.VPONumber
 
-                                            select new { rt, pog }).Where(c => c.rt.SysCreated.Date == (sdate != "" ? sdt.Date : DateTime.Now.Date)).Select(c => new POPaymentModel
+                                            select new { rt, pog }).Where(c => c.rt.SysCreated.Date == (sdate != "" ? sdt.Date : localDateTime.Date)).Select(c => new POPaymentModel
                                             {
                                                 Id = c.rt.Id,
                                                 VPONumber = c.rt.VPONumber,
