@@ -32,8 +32,17 @@ namespace Vendor_Zenrino.Tests
             return admin.PostMultipart("Admin/AddUser", fields, files ?? Array.Empty<(string, string, byte[], string)>());
         }
 
-        /// <summary>AddUser with the code the form offers (retried when a parallel test took that code).</summary>
+        // AddUser checks the offered code and then inserts, so two tests creating at once could store one code twice.
+        private static readonly SemaphoreSlim ProfileLock = new SemaphoreSlim(1, 1);
+
+        /// <summary>AddUser with the code the form offers (one at a time; retried when the code was taken meanwhile).</summary>
         internal static async Task<string> CreateProfile(Site admin, string name, string email)
+        {
+            await ProfileLock.WaitAsync();
+            try { return await CreateProfileNow(admin, name, email); } finally { ProfileLock.Release(); }
+        }
+
+        private static async Task<string> CreateProfileNow(Site admin, string name, string email)
         {
             for (int i = 0; ; i++)
             {
@@ -85,7 +94,8 @@ namespace Vendor_Zenrino.Tests
             var name = "Staff " + tag;
             var code = await CreateProfile(admin, name, email);
             var created = await PostLogin(admin, code, email, "Staff@123");
-            Assert.Contains("User Login has been created successfully.", created.Body);
+            Assert.True(created.Body.Contains("User Login has been created successfully."),
+                Regex.Match(created.Body, "validation-summary-errors.*?</ul>|errormessage\">[^<]*", RegexOptions.Singleline).Value);
             return (code, email, name);
         }
 
