@@ -34,6 +34,7 @@ namespace Vendor_Zenrino.Controllers
                 // afterwards to make sure it is on the object that is rendered.
                 model = BindMaterialPickupViewModel(model, pOid, strdate, enddate);
                 model.UserProfileModels = GetUserProfileModels(cUserId);
+                model.WarehouseModelList = GetWarehouses();
                 return View("MaterialPickup", model);
             }
             catch (Exception Ex)

@@ -297,6 +297,7 @@ namespace Vendor_Zenrino.Controllers
                     MaterialPickupViewModel model = new MaterialPickupViewModel();
                     model = BindMaterialPickupViewModel(model, "", "","");
                     model.UserProfileModels = GetUserProfileModels(cUserId);
+                    model.WarehouseModelList = GetWarehouses();
                     return View("MaterialPickup", model);
                 }
                 else

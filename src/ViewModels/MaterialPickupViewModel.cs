@@ -14,10 +14,15 @@ namespace Vendor_Zenrino.ViewModels
             PurOrdModels = new PurOrdModel();
             PurchaseOrdersModelList = new List<PurchaseOrdersModel>();
             UserProfileModels = new UserProfileModel();
+            WarehouseModelList = new List<KeysValuesModel>();
         }
         public PurOrdModel PurOrdModels { get; set; }
         public List<PurchaseOrdersModel> PurchaseOrdersModelList { get; set; }
         public UserProfileModel UserProfileModels { get; set; }
+        /// <summary>
+        /// Warehouses the received material can go into (key = warehouse id, as InvStock.Warehouse stores it).
+        /// </summary>
+        public List<KeysValuesModel> WarehouseModelList { get; set; }
         /// <summary>
         /// Filter values are kept as raw strings; a blank field binds to null rather than to a
         /// default date or status.
