@@ -16,7 +16,7 @@ namespace Vendor_Zenrino.Tests
         public const string Category = "QT Category", Brand = "QT Brand", Unit = "QTU";
         public const string CustomerId = "1001", CustomerName = "Northwind Traders";
         // Enquiry, quotation, PO and VPO numbers are "last number + 1"; one writer at a time from this process.
-        private static readonly SemaphoreSlim Gate = new SemaphoreSlim(1, 1);
+        public static readonly SemaphoreSlim Gate = new SemaphoreSlim(1, 1);
         private static string vendor;
 
         public static string Uid() => Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
@@ -109,6 +109,7 @@ namespace Vendor_Zenrino.Tests
         /// <summary>Inserts an enquiry of the given lines on the given day; returns its EnqPIds (in line order).</summary>
         public static async Task<List<string>> Enquiry(Site s, DateTime day, string enqType, params (string Product, double Qty, double Price)[] lines)
         {
+            await Vendor(s); // the masters the lines name
             var who = await AdminProfileId(s);
             var json = JsonSerializer.Serialize(lines.Select(l => new
             {
