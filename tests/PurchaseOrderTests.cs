@@ -66,7 +66,13 @@ namespace Vendor_Zenrino.Tests
                 if (masters != null) return masters;
                 var t = Uid();
                 var m = new Masters { Category = "PoCat " + t, Brand = "POBR" + t, Unit = "PU" + t, Vendor = "PO Vendor " + t };
-                await Submit(site, "Admin/ProductCategory", "Admin/ProductCategory", F("ProductCategoryModels.Code", "P" + t, "ProductCategoryModels.Description", m.Category));
+                for (int i = 0; i < 5; i++)   // with the code the form offers (IUSetting); again if a parallel test took it
+                {
+                    var form = await site.GetPage("Admin/ProductCategory");
+                    var saved = await site.PostForm("Admin/ProductCategory", F("__RequestVerificationToken", Site.Token(form.Body),
+                        "ProductCategoryModels.Code", StaffUsersTests.Field(form.Body, "ProductCategoryModels.Code"), "ProductCategoryModels.Description", m.Category));
+                    if (saved.Body.Contains("ProductCategory has been created successfully.")) break;
+                }
                 await Submit(site, "Admin/ProductBrand", "Admin/ProductBrand", F("ProductBrandModels.Name", m.Brand));
                 await Submit(site, "Admin/Uom", "Admin/Uom", F("UomModels.UOM", m.Unit));
                 var mail = "povendor" + t.ToLowerInvariant() + "@example.com";
@@ -99,18 +105,36 @@ namespace Vendor_Zenrino.Tests
             Discount = discount, Notes = ""
         };
 
+        private static readonly SemaphoreSlim CreateGate = new SemaphoreSlim(1, 1);
+
         /// <summary>The PurchaseOrder page's two calls: the lines (JSON), then the PO file for the POId it shows.
-        /// Returns the POId the page showed.</summary>
+        /// Returns the POId. PO ids are numbered from the last one, so a PO created at the same moment by
+        /// another test can take the same id: the lines are then lost or share the id, and the PO is made again.</summary>
         public static async Task<string> CreatePO(Site site, params object[] lines)
         {
-            var form = await Ok(site.GetPage("Admin/PurchaseOrder"));
-            var poId = StaffUsersTests.Field(form.Body, "PurOrdModels.POId");
-            var ins = await PostJson(site, "Admin/InsertPurchaseOrder", "po", Json(lines));
-            Assert.Equal("", ins.GetProperty("failed").GetString());
-            var upd = Site.Json(await Ok(site.PostMultipart("Admin/UpdatePurchaseOrder", F("POId", poId),
-                new[] { ("POFile", "customer-po.pdf", Encoding.ASCII.GetBytes("%PDF-1.4 customer PO"), "application/pdf") })));
-            Assert.Equal("", upd.GetProperty("failed").GetString());
-            return poId;
+            var no = (string)lines[0].GetType().GetProperty("PONumber").GetValue(lines[0]);
+            for (int attempt = 0; ; attempt++)
+            {
+                await CreateGate.WaitAsync();
+                try
+                {
+                    var form = await Ok(site.GetPage("Admin/PurchaseOrder"));
+                    var poId = StaffUsersTests.Field(form.Body, "PurOrdModels.POId");
+                    var ins = await PostJson(site, "Admin/InsertPurchaseOrder", "po", Json(lines));
+                    Assert.Equal("", ins.GetProperty("failed").GetString());
+                    var mine = await Listed(site, "PurchaseOrders", no);
+                    if (mine.Count == lines.Length && mine.All(r => r.Contains("<td>" + poId + "</td>")) && (await Listed(site, "PurchaseOrders", poId)).Count == lines.Length)
+                    {
+                        var upd = Site.Json(await Ok(site.PostMultipart("Admin/UpdatePurchaseOrder", F("POId", poId),
+                            new[] { ("POFile", "customer-po.pdf", Encoding.ASCII.GetBytes("%PDF-1.4 customer PO"), "application/pdf") })));
+                        Assert.Equal("", upd.GetProperty("failed").GetString());
+                        return poId;
+                    }
+                    Assert.True(attempt < 4, "PO " + no + " could not be created apart from other POs");
+                    foreach (var r in mine) await site.GetPage(Link(r, "DeletePurchaseOrder"));
+                }
+                finally { CreateGate.Release(); }
+            }
         }
 
         /// <summary>Lines of a PO on a list page (search by PO number).</summary>
