@@ -4,6 +4,10 @@ using System.Text;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 
+// The site numbers its documents "last number + 1" and every test class writes to one database:
+// the classes run one after another.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Vendor_Zenrino.Tests
 {
     /// <summary>
