@@ -73,6 +73,13 @@ namespace Vendor_Zenrino.Tests
             return reply.Body;
         }
 
+        /// <summary>The code offered after the given one was saved: its letters and its number plus one (WO100 → WO101).</summary>
+        private static string Next(string code)
+        {
+            var m = Regex.Match(code, "([a-zA-Z]+)(\\d+)");
+            return m.Groups[1].Value + (int.Parse(m.Groups[2].Value) + 1);
+        }
+
         private static Task<Site.Page> AddCountry(Site site, string name) => Save(site, "Country", ("CountryModels.Id", ""), ("CountryModels.Name", name));
 
         [Fact]
@@ -117,7 +124,7 @@ namespace Vendor_Zenrino.Tests
             await AddCountry(site, country);
             var form = (await site.GetPage("Admin/Warehouse")).Body;
             var code = Input(form, "WarehouseModels.WarehouseCode");
-            Assert.Matches("^WO\\d+$", code);
+            Assert.Matches("^[A-Za-z]+\\d+", code);
             var stateList = (await site.GetPage("Admin/State")).Body;
             var state = Uniq("WS");
             await Save(site, "State", ("StateModels.Id", ""), ("StateModels.CountryId", Option(stateList, "StateModels.CountryId", country)),
@@ -134,8 +141,7 @@ namespace Vendor_Zenrino.Tests
             Assert.NotNull(row);
             Assert.Contains(state, row);
             Assert.Contains(country, row);
-            var next = Input(saved.Body, "WarehouseModels.WarehouseCode");
-            Assert.True(int.Parse(next.Substring(2)) > int.Parse(code.Substring(2)), next + " after " + code);
+            Assert.Equal(Next(code), Input(saved.Body, "WarehouseModels.WarehouseCode"));
 
             var after = await Delete(site, "Warehouse", "<td>" + code + "</td>", "DeleteWarehouse");
             Assert.Contains("Deleted successfully.", after);
@@ -147,14 +153,13 @@ namespace Vendor_Zenrino.Tests
         {
             using var site = Site.Admin();
             var code = Input((await site.GetPage("Admin/ProductCategory")).Body, "ProductCategoryModels.Code");
-            Assert.Matches("^IU\\d+$", code);
+            Assert.Matches("^[A-Za-z]+\\d+", code);
             var description = Uniq("Cat");
             var saved = await Save(site, "ProductCategory", ("ProductCategoryModels.Id", ""), ("ProductCategoryModels.Code", code),
                 ("ProductCategoryModels.Description", description));
             Assert.Contains("ProductCategory has been created successfully.", saved.Body);
             Assert.Contains("<td>" + code + "</td>", Row(saved.Body, description.ToUpperInvariant()));
-            var next = Input(saved.Body, "ProductCategoryModels.Code");
-            Assert.True(int.Parse(next.Substring(2)) > int.Parse(code.Substring(2)), next + " after " + code);
+            Assert.Equal(Next(code), Input(saved.Body, "ProductCategoryModels.Code"));
         }
 
         [Fact]
@@ -184,45 +189,52 @@ namespace Vendor_Zenrino.Tests
         /// <summary>An "Administrator" profile made on the AddUser screen; returns its name.</summary>
         private static async Task<string> AddAdministrator(Site site)
         {
-            var form = (await site.GetPage("Admin/AddUser")).Body;
             var name = Uniq("Approver ");
-            var fields = new List<KeyValuePair<string, string>>
+            for (int attempt = 0; ; attempt++)
             {
-                new("__RequestVerificationToken", Site.Token(form)),
-                new("UserProfileModels.Id", ""),
-                new("UserProfileModels.SVCode", Input(form, "UserProfileModels.SVCode")),
-                new("UserProfileModels.Name", name),
-                new("UserProfileModels.MobileNo1", "9876543210"),
-                new("UserProfileModels.MobileNo2", "9876543210"),
-                new("UserProfileModels.Email", name.Replace(" ", "").ToLowerInvariant() + "@example.com"),
-                new("UserProfileModels.EmpType", "Administrator"),
-                new("UserProfileModels.Designation", "Manager"),
-            };
-            var reply = await site.PostMultipart("Admin/AddUser", fields, null);
-            Assert.Contains("User has been created successfully.", reply.Body);
-            return name;
+                var form = (await site.GetPage("Admin/AddUser")).Body;
+                var fields = new List<KeyValuePair<string, string>>
+                {
+                    new("__RequestVerificationToken", Site.Token(form)),
+                    new("UserProfileModels.Id", ""),
+                    new("UserProfileModels.SVCode", Input(form, "UserProfileModels.SVCode")),
+                    new("UserProfileModels.Name", name),
+                    new("UserProfileModels.MobileNo1", "9876543210"),
+                    new("UserProfileModels.MobileNo2", "9876543210"),
+                    new("UserProfileModels.Email", name.Replace(" ", "").ToLowerInvariant() + "@example.com"),
+                    new("UserProfileModels.EmpType", "Administrator"),
+                    new("UserProfileModels.Designation", "Manager"),
+                };
+                var reply = await site.PostMultipart("Admin/AddUser", fields, null);
+                if (reply.Body.Contains("User has been created successfully.")) return name;
+                // Another test may have taken the same generated user code meanwhile: take the next one.
+                Assert.True(attempt < 3 && reply.Body.Contains("User code already exists."), reply.ToString());
+            }
         }
+
+        /// <summary>The seeded SupAdmin's profile (seed-admin.sql).</summary>
+        private const string SupAdminProfileId = "832bc496-fd0a-4843-9ecd-7925caad0346";
 
         [Fact]
         public async Task ApprovalLevel_UpdateShowsTheRowsOwnApprovers()
         {
+            // The one seeded row is shared with the VPO approval tests: Level2 stays the SupAdmin and
+            // the value 10000, as they set it; Level1 gets a new "Administrator" profile.
             using var site = Site.Admin();
-            var first = await AddAdministrator(site);
-            var second = await AddAdministrator(site);
+            var approver = await AddAdministrator(site);
             var list = (await site.GetPage("Admin/ApprovalLevel")).Body;
             Assert.DoesNotContain("name=\"update\"", list);
             var edit = (await site.GetPage(Link(list, "EditApprovalLevel"))).Body;
-            var value = new Random().Next(1000, 900000).ToString();
             var saved = await Post(site, "ApprovalLevel", Site.Token(edit), ("ApprovalLevelModels.Id", Input(edit, "ApprovalLevelModels.Id")),
-                ("ApprovalLevelModels.Level1arr", Option(edit, "ApprovalLevelModels.Level1arr", first)),
-                ("ApprovalLevelModels.LevelValue", value),
-                ("ApprovalLevelModels.Level2arr", Option(edit, "ApprovalLevelModels.Level2arr", second)),
+                ("ApprovalLevelModels.Level1arr", Option(edit, "ApprovalLevelModels.Level1arr", approver)),
+                ("ApprovalLevelModels.LevelValue", "10000"),
+                ("ApprovalLevelModels.Level2arr", SupAdminProfileId),
                 ("update", "update"));
             Assert.Contains("Approval Level has been updated successfully.", saved.Body);
-            var row = Row(saved.Body, "<td>" + value + "</td>");
+            var row = Row(saved.Body, "<td>" + approver + "</td>");
             Assert.NotNull(row);
-            Assert.Contains("<td>" + first + "</td>", row);
-            Assert.Contains("<td>" + second + "</td>", row);
+            Assert.Contains("<td>10000</td>", row);
+            Assert.Contains("<td>Super Admin</td>", row);
         }
 
         [Fact]
@@ -260,6 +272,46 @@ namespace Vendor_Zenrino.Tests
             var deleted = await Delete(site, "Uom", spare, "DeleteUom");
             Assert.Contains("Deleted successfully.", deleted);
             Assert.Null(Row(deleted, spare));
+        }
+
+        [Fact]
+        public async Task InUse_CountryStateAndWarehouseOfAVendorCannotBeDeleted()
+        {
+            using var site = Site.Admin();
+            var country = Uniq("VC");
+            var state = Uniq("VS");
+            var brand = Uniq("VB");
+            var category = Uniq("VG");
+            await AddCountry(site, country);
+            await Save(site, "State", ("StateModels.Id", ""), ("StateModels.CountryId", Option((await site.GetPage("Admin/State")).Body, "StateModels.CountryId", country)),
+                ("StateModels.Region", "West"), ("StateModels.Name", state));
+            var form = (await site.GetPage("Admin/Warehouse")).Body;
+            var code = Input(form, "WarehouseModels.WarehouseCode");
+            await Save(site, "Warehouse", ("WarehouseModels.Id", ""), ("WarehouseModels.WarehouseCode", code), ("WarehouseModels.WarehouseName", "Depot " + state),
+                ("WarehouseModels.Incharge", "Ravi Kumar"), ("WarehouseModels.Contact1", "9876543210"), ("WarehouseModels.City", "Pune"),
+                ("WarehouseModels.State", Option(form, "WarehouseModels.State", state)), ("WarehouseModels.Country", Option(form, "WarehouseModels.Country", country)),
+                ("WarehouseModels.Pincode", "411001"));
+            await Save(site, "ProductBrand", ("ProductBrandModels.Id", ""), ("ProductBrandModels.Name", brand));
+            var categoryCode = Input((await site.GetPage("Admin/ProductCategory")).Body, "ProductCategoryModels.Code");
+            await Save(site, "ProductCategory", ("ProductCategoryModels.Id", ""), ("ProductCategoryModels.Code", categoryCode), ("ProductCategoryModels.Description", category));
+
+            var vendorForm = (await site.GetPage("Admin/VendorInfo")).Body;
+            var mail = state.ToLowerInvariant() + "@example.com";
+            var fields = Vc.VendorFields(vendorForm, "Company " + state, mail, "Pune", brand, category)
+                .Where(f => f.Key != "VendorInfoModels.Country" && f.Key != "VendorInfoModels.State").ToList();
+            fields.Add(new("VendorInfoModels.Country", Option(vendorForm, "VendorInfoModels.Country", country)));
+            fields.Add(new("VendorInfoModels.State", Option(vendorForm, "VendorInfoModels.State", state)));
+            fields.Add(new("VendorInfoModels.WarehouseCode", Regex.Match(vendorForm, "<option value=\"([^\"]*)\">" + code + "-").Groups[1].Value));
+            fields.Add(new("__RequestVerificationToken", Site.Token(vendorForm)));
+            var registered = await site.PostMultipart("Admin/VendorInfo", fields, null);
+            Assert.True(registered.Status == HttpStatusCode.OK, registered.ToString());
+
+            var refused = "You can&#39;t delete this record because this record";
+            Assert.Contains(refused, await Delete(site, "Warehouse", "<td>" + code + "</td>", "DeleteWarehouse"));
+            Assert.Contains(refused, await Delete(site, "State", state, "DeleteState"));
+            var countries = await Delete(site, "Country", country, "DeleteCountry");
+            Assert.Contains(refused, countries);
+            Assert.NotNull(Row(countries, country));
         }
     }
 }
