@@ -66,12 +66,13 @@ namespace Vendor_Zenrino.Tests
                 if (masters != null) return masters;
                 var t = Uid();
                 var m = new Masters { Category = "PoCat " + t, Brand = "POBR" + t, Unit = "PU" + t, Vendor = "PO Vendor " + t };
-                for (int i = 0; i < 5; i++)   // with the code the form offers (IUSetting); again if a parallel test took it
+                for (int i = 0; ; i++)   // with the code the form offers (IUSetting); again if a parallel test took it
                 {
                     var form = await site.GetPage("Admin/ProductCategory");
                     var saved = await site.PostForm("Admin/ProductCategory", F("__RequestVerificationToken", Site.Token(form.Body),
                         "ProductCategoryModels.Code", StaffUsersTests.Field(form.Body, "ProductCategoryModels.Code"), "ProductCategoryModels.Description", m.Category));
                     if (saved.Body.Contains("ProductCategory has been created successfully.")) break;
+                    Assert.True(i < 4, "category not created: " + saved.ToString().Substring(0, Math.Min(2000, saved.ToString().Length)));
                 }
                 await Submit(site, "Admin/ProductBrand", "Admin/ProductBrand", F("ProductBrandModels.Name", m.Brand));
                 await Submit(site, "Admin/Uom", "Admin/Uom", F("UomModels.UOM", m.Unit));
@@ -357,7 +358,11 @@ namespace Vendor_Zenrino.Tests
             var r1 = await Po.Source(buyer, ids[0], m.Vendor, 100, 6);
             Assert.True(r1.GetProperty("success").GetBoolean(), r1.ToString());
             Assert.DoesNotContain(ids[0] + "\"", (await Po.Ok(buyer.GetPage("Admin/POSourced"))).Body);   // a sourced line leaves the list
-            Assert.Contains("<td>Generate</td>", (await Po.Listed(admin, "PurchaseOrders", no)).Single(r => r.Contains(ids[0] + "<")));
+            Assert.Contains("<td>Generate</td>", (await Po.Listed(admin, "PurchaseOrders", no)).Single(r => r.Contains(ids[0] + "<")));   // next step
+            var sourced = (await Po.Listed(admin, "POGenerate", no)).Single();
+            Assert.Contains("<td>Sourced</td>", sourced);
+            Assert.Contains(staff.Name, sourced);   // sourced by
+            Assert.Contains(m.Vendor, sourced);
         }
 
         [Fact]
