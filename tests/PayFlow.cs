@@ -128,7 +128,7 @@ namespace Vendor_Zenrino.Tests
             var ins = Site.Json(await Ok(site.PostForm("Admin/InsertPurchaseOrder", F("po", Json(new[] { line })))));
             Assert.Equal("", ins.GetProperty("failed").GetString());
 
-            var assign = await Ok(site.GetPage("Admin/POAssign"));
+            var assign = await Ok(site.PostForm("Admin/POAssign", F("Search", v.PONumber)));
             var row = Row(assign.Body, v.PONumber);
             Assert.True(row != null, "PO " + v.PONumber + " not on POAssign");
             v.POPId = Regex.Match(row, "PO-\\d{8}/\\d+").Value;
