@@ -171,7 +171,7 @@ namespace Vendor_Zenrino.Tests
         }
 
         /// <summary>Posts a new payment request (advance and credit values) with a PI file; returns the page shown after it.</summary>
-        public static async Task<Site.Page> RequestPayment(Site site, Vpo v, double advance, double credit, string extraField = null, string extraValue = null)
+        public static async Task<Site.Page> RequestPayment(Site site, Vpo v, double advance, double credit)
         {
             var form = await RequestForm(site, v);
             var fields = F("__RequestVerificationToken", Site.Token(form.Body), "PORequestPaymentModels.Id", "", "PORequestPaymentModels.VPONumber", v.VPONumber,
@@ -220,11 +220,11 @@ namespace Vendor_Zenrino.Tests
             return v;
         }
 
-        /// <summary>Warehouse id (the Stock filter's option value) of a warehouse code.</summary>
+        /// <summary>Warehouse id (the Stock filter's option value, shown as "code-name") of a warehouse made by GetMasters.</summary>
         public static async Task<string> WarehouseId(Site site, string code)
         {
             var stock = await Ok(site.GetPage("Admin/Stock"));
-            var m = Regex.Match(stock.Body, "<option value=\"([^\"]+)\">" + Regex.Escape(code) + "-");
+            var m = Regex.Match(stock.Body, "<option value=\"([^\"]+)\">[^<]*-Store " + Regex.Escape(code) + "</option>", RegexOptions.IgnoreCase);
             Assert.True(m.Success, "warehouse " + code + " not in the Stock filter");
             return m.Groups[1].Value;
         }
