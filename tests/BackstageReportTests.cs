@@ -137,7 +137,7 @@ namespace Vendor_Zenrino.Tests
             var list = await QuotFlow.SearchPage(s, "POReport", "", QuotFlow.D(day), QuotFlow.D(day), "Customer", "", "User", "");
             var r1 = QuotFlow.Row(list, "data-popid", popid1);
             Assert.Contains("<td>" + po1 + "</td>", r1);
-            Assert.Contains("<td>" + QuotFlow.Shown(day) + "</td>", r1);
+            Assert.Contains("<td>" + QuotFlow.D(day) + "</td>", r1);
             Assert.Contains("<td>2</td><td>100</td><td>0</td><td>200</td>", r1);
             Assert.Contains("<td>Generate</td>", r1);
             Assert.Contains("<td>5</td><td>10</td><td>0</td><td>50</td>", QuotFlow.Row(list, "data-popid", popid2));
@@ -168,7 +168,7 @@ namespace Vendor_Zenrino.Tests
             var row = QuotFlow.Row(quoted, "data-enqpid", ids[0]);
             var tat = (QuotFlow.IstNow.Date - day.Date).TotalDays;
             Assert.Contains("<td>120</td><td>360</td>", row);
-            Assert.Contains("<td>" + QuotFlow.Shown(QuotFlow.IstNow) + "</td><td>" + tat + "</td>", row);
+            Assert.Contains("<td>" + QuotFlow.D(QuotFlow.IstNow) + "</td><td>" + tat + "</td>", row);
             // The day holds only this enquiry: the quote value is its 3 × 120, the average TAT its own.
             Assert.Contains("<span id=\"quoteprice\">360</span>", quoted);
             Assert.Contains("<span id=\"tat\">" + tat + "</span>", quoted);

@@ -22,8 +22,6 @@ namespace Vendor_Zenrino.Tests
         public static string Uid() => Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
         public static DateTime IstNow => DateTime.UtcNow.AddHours(5.5);
         public static string D(DateTime d) => d.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
-        /// <summary>Dates as the lists show them: dd/MM/yyyy with the date separator of Mono's en-IN culture, "-".</summary>
-        public static string Shown(DateTime d) => d.ToString("dd-MM-yyyy", CultureInfo.InvariantCulture);
         /// <summary>A day of its own for one test's rows, so date-range searches find just them.</summary>
         public static DateTime OwnDay() => new DateTime(2001, 1, 1).AddDays(Random.Shared.Next(0, 9000));
 
@@ -268,7 +266,7 @@ namespace Vendor_Zenrino.Tests
             var today = QuotFlow.D(QuotFlow.IstNow);
             var row = QuotFlow.Row(await QuotFlow.SearchPage(s, "QuotationApproved", enqId, today, today), "data-quotno", qt);
             Assert.NotNull(row);
-            Assert.Contains("<td>" + QuotFlow.Shown(QuotFlow.IstNow) + "</td><td>" + enqId + "</td>", row);
+            Assert.Contains("<td>" + QuotFlow.D(QuotFlow.IstNow) + "</td><td>" + enqId + "</td>", row);
             Assert.Contains("Super Admin", row);
         }
 
