@@ -22,10 +22,14 @@ namespace Vendor_Zenrino.Tests
             Assert.Contains("<span id=\"nav-name\">Super Admin</span>", home.Body);
             Assert.Contains("<h2>Dashboard</h2>", home.Body);
 
-            var pages = await admin.GetPage("Admin/PageName");
-            var names = Regex.Matches(pages.Body, "<tr>\\s*<td>([^<]*)</td>").Select(m => "/Admin/" + m.Groups[1].Value.Replace(" ", "")).ToList();
-            Assert.NotEmpty(names);
-            Assert.Equal(names.OrderBy(n => n), MenuLinks(home.Body).OrderBy(n => n));
+            // Every page of the menu opens; pages opened from another list's row (with their id) are not in it.
+            var links = MenuLinks(home.Body);
+            Assert.Contains("/Admin/PurchaseOrders", links);
+            Assert.DoesNotContain("/Admin/BillingAddress", links);
+            foreach (var link in links)
+            {
+                Assert.Equal((link, HttpStatusCode.OK), (link, (await admin.GetPage(link.TrimStart('/'))).Status));
+            }
         }
 
         [Fact]

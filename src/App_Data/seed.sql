@@ -76,7 +76,6 @@ FROM (VALUES
     ('Enquiries', 6, 'Sourced'),
     ('Enquiries', 7, 'Enquiry Regret'),
     ('Enquiries', 8, 'Enquiry Hold'),
-    ('Enquiries', 9, 'Closed Enquiry'),
     ('Quotations', 1, 'Quoted'),
     ('Quotations', 2, 'Quotation'),
     ('Quotations', 3, 'Quotation Approve'),
@@ -93,6 +92,7 @@ FROM (VALUES
     ('Purchase Orders', 9, 'PO Margin'),
     ('Purchase Orders', 10, 'PO Backstage'),
     ('Purchase Orders', 11, 'Dispatched'),
+    ('Payments', 0, 'Request Payment'),
     ('Payments', 1, 'PO Request Payment'),
     ('Payments', 2, 'PO Payment'),
     ('Payments', 3, 'Payment Processing'),
@@ -106,6 +106,11 @@ FROM (VALUES
     ('Reports', 2, 'Enquiry Report')
 ) AS p ("GroupName", "SeqNo", "Name")
 JOIN "dbo"."Tbl_PageGroups" g ON g."Name" = p."GroupName";
+
+-- Pages opened from a row of another list, with the id they need (a customer's addresses and contacts,
+-- a VPO's payment request, a request's payment): granted like the others, left out of the menu.
+UPDATE "dbo"."Tbl_PageNames" SET "IsSubPage" = true
+WHERE "Name" IN ('Billing Address', 'Shipping Address', 'Customer Contact Detail', 'PO Request Payment', 'PO Payment');
 
 -- Settings read by the code-number generators
 INSERT INTO "dbo"."Tbl_Settings" ("Id", "StgGroup", "StgName", "ValueType", "StgValue", "Status", "SysCreated", "SysCreator", "SysModified", "SysModifier") VALUES
