@@ -79,7 +79,7 @@ namespace Vendor_Zenrino.Tests
                 if (setup != null) return setup;
                 var t = Uid();
                 var s = new Setup { Category = "Enq Cat " + t, Brand = "EBR" + t, Unit = "EU" + t, Vendors = new[] { "EnqVen A " + t, "EnqVen B " + t, "EnqVen C " + t } };
-                await PostForm(site, "Admin/ProductCategory", "Admin/ProductCategory", F("ProductCategoryModels.Code", "EC" + t, "ProductCategoryModels.Description", s.Category));
+                await PostForm(site, "Admin/ProductCategory", "Admin/ProductCategory", F("ProductCategoryModels.Code", StaffUsersTests.Field((await site.GetPage("Admin/ProductCategory")).Body, "ProductCategoryModels.Code"), "ProductCategoryModels.Description", s.Category));
                 await PostForm(site, "Admin/ProductBrand", "Admin/ProductBrand", F("ProductBrandModels.Name", s.Brand));
                 await PostForm(site, "Admin/Uom", "Admin/Uom", F("UomModels.UOM", s.Unit));
                 foreach (var v in s.Vendors)

@@ -81,12 +81,12 @@ namespace Vendor_Zenrino.Tests
                 if (masters != null) return masters;
                 var t = Uid();
                 var m = new Masters { Tag = t, Category = "Cat " + t, Brand = "BR" + t, Unit = "U" + t, Vendor = "Vendor " + t, WarehouseA = "WA" + t, WarehouseB = "WB" + t };
-                await PostWithToken(site, "Admin/ProductCategory", "Admin/ProductCategory", F("ProductCategoryModels.Code", "C" + t, "ProductCategoryModels.Description", m.Category));
+                await PostWithToken(site, "Admin/ProductCategory", "Admin/ProductCategory", F("ProductCategoryModels.Code", StaffUsersTests.Field((await site.GetPage("Admin/ProductCategory")).Body, "ProductCategoryModels.Code"), "ProductCategoryModels.Description", m.Category));
                 await PostWithToken(site, "Admin/ProductBrand", "Admin/ProductBrand", F("ProductBrandModels.Name", m.Brand));
                 await PostWithToken(site, "Admin/Uom", "Admin/Uom", F("UomModels.UOM", m.Unit));
                 foreach (var w in new[] { m.WarehouseA, m.WarehouseB })
                 {
-                    await PostWithToken(site, "Admin/Warehouse", "Admin/Warehouse", F("WarehouseModels.WarehouseCode", w, "WarehouseModels.WarehouseName", "Store " + w,
+                    await PostWithToken(site, "Admin/Warehouse", "Admin/Warehouse", F("WarehouseModels.WarehouseCode", StaffUsersTests.Field((await site.GetPage("Admin/Warehouse")).Body, "WarehouseModels.WarehouseCode"), "WarehouseModels.WarehouseName", "Store " + w,
                         "WarehouseModels.Incharge", "Store Keeper", "WarehouseModels.Contact1", "9876543210", "WarehouseModels.City", "Noida",
                         "WarehouseModels.State", "UP", "WarehouseModels.Country", "IN", "WarehouseModels.Pincode", "201301"));
                 }

@@ -73,7 +73,7 @@ namespace Vendor_Zenrino.Tests
             {
                 if (vendor != null) return vendor;
                 var token = await s.GetToken("Admin/Quoted");
-                await s.PostForm("Admin/ProductCategory", F("__RequestVerificationToken", token, "ProductCategoryModels.Code", "QTCAT", "ProductCategoryModels.Description", Category));
+                await s.PostForm("Admin/ProductCategory", F("__RequestVerificationToken", token, "ProductCategoryModels.Code", StaffUsersTests.Field((await s.GetPage("Admin/ProductCategory")).Body, "ProductCategoryModels.Code"), "ProductCategoryModels.Description", Category));
                 await s.PostForm("Admin/ProductBrand", F("__RequestVerificationToken", token, "ProductBrandModels.Name", Brand));
                 await s.PostForm("Admin/Uom", F("__RequestVerificationToken", token, "UomModels.UOM", Unit));
 

@@ -60,7 +60,7 @@ namespace Vendor_Zenrino.Tests
         public static async Task<(string Brand, string Category, string Unit)> ProductMasters(Site site, string t)
         {
             await Master(site, "ProductBrand", "ProductBrandModels.Name", "BRAND " + t);
-            await Master(site, "ProductCategory", "ProductCategoryModels.Code", "C" + t, "ProductCategoryModels.Description", "CATEGORY " + t);
+            await Master(site, "ProductCategory", "ProductCategoryModels.Code", StaffUsersTests.Field((await site.GetPage("Admin/ProductCategory")).Body, "ProductCategoryModels.Code"), "ProductCategoryModels.Description", "CATEGORY " + t);
             await Master(site, "Uom", "UomModels.UOM", "U" + t);
             return ("BRAND " + t, "CATEGORY " + t, "U" + t);
         }
