@@ -253,16 +253,23 @@ namespace Vendor_Zenrino.Tests
             Assert.Null(Row(venSource, product));
             Assert.NotNull(Row(venSource, other)); // no known vendor: not requested
 
+            // A second batch of two vendors: every request of both batches has a number of its own.
+            var pid3 = await NewEnquiry(site, s, "ENQ VS TWO " + Uid(), s.Admin);
+            reply = await Ajax(site, "Admin/UpdateVenSource", "enqs", JsonSerializer.Serialize(new[] { new { EnqPId = pid3, Vendor1Id = s.Vendors[0], Vendor2Id = s.Vendors[1], Vendor3Id = "", Quantity = 5, Price = 100 } }));
+            Assert.True(reply.GetProperty("success").GetBoolean(), reply.ToString());
+
             var made = (await Ok(site.GetPage("Admin/VenSourced"))).Body;
             var vs = new List<string>();
+            foreach (var line in new[] { pid, pid3 })
             foreach (var v in s.Vendors.Take(2))
             {
-                var row = Regex.Matches(made, "<tr>.*?</tr>", RegexOptions.Singleline).Select(m => m.Value).FirstOrDefault(r => r.Contains(pid) && r.Contains(v));
+                var row = Regex.Matches(made, "<tr>.*?</tr>", RegexOptions.Singleline).Select(m => m.Value).FirstOrDefault(r => r.Contains(line) && r.Contains(v));
                 Assert.True(row != null, "no request of " + v);
                 var no = Regex.Match(row, "VS-" + DateTime.Now.ToString("yyMM") + @"\d{4}");
                 Assert.True(no.Success, row);
                 vs.Add(no.Value);
             }
+            Assert.Equal(4, vs.Distinct().Count());
             Assert.DoesNotContain(s.Vendors[2], Row(made, pid) ?? "");
 
             // The search finds a request by its number.

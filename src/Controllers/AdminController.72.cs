@@ -455,7 +455,7 @@ namespace Vendor_Zenrino.Controllers
                     }
                     this.context.SaveChanges();
                     this.transaction.Commit();
-                    TempData["SucMsg"] = "Quotation has been inserted successfully.";
+                    TempData["SucMsg"] = "Enquiry has been inserted successfully.";
                     return Json(new { success = "", fail = "" }, JsonRequestBehavior.AllowGet);
                 }
                 catch (Exception e)

@@ -208,7 +208,7 @@ namespace Vendor_Zenrino.Controllers
             var v = context.VenSources.Where(d => d.SysCreated.Month == invDate.Month && d.SysCreated.Year == invDate.Year
                                      && d.VSNo != "").OrderByDescending(d => d.SysCreated).Distinct().ToList();
 
-            var result = v.Select(rt => rt).OrderByDescending(d => d.Ranking).FirstOrDefault();
+            var result = v.Select(rt => rt).OrderByDescending(d => d.VSNo).FirstOrDefault();
 
             if (result != null)
             {
