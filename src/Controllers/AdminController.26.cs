@@ -389,118 +389,57 @@ namespace Vendor_Zenrino.Controllers
 
         private ProductsViewModel BindApprovedProductViewModel(ProductsViewModel model)
         {
-            try
-            {
-                // Products approved into stock (Status "1"), newest first.
-                model.ProductModelList = (from tbl in context.Products
-                                         join ven in context.VendorInfos on tbl.VendorCode equals ven.VendorCode
-                                         join ctg in context.ProductCategorys on tbl.Category equals ctg.Id
-                                         join brd in context.ProductBrands on tbl.Brand equals brd.Id
-                                         join uom in context.Uoms on tbl.UOM equals uom.Id
-                                         where tbl.Status == "1"
-                                         orderby tbl.SysCreated descending
-                                         select new ProductModel
-                                         {
-                                             Id = tbl.Id,
-                                             VendorCode = tbl.VendorCode,
-                                             CompanyName = ven.CompanyName,
-                                             SKU = tbl.SKU,
-                                             Name = tbl.Name,
-                                             Description = tbl.Description,
-                                             Category = ctg.Description,
-                                             Brand = brd.Name,
-                                             UOM = uom.UOM,
-                                             TransferPrice = tbl.TransferPrice,
-                                             MRP = tbl.MRP,
-                                             HSN = tbl.HSN,
-                                             GST = tbl.GST,
-                                             Inventory = tbl.Inventory,
-                                             LeadTime = tbl.LeadTime,
-                                             Status = tbl.Status,
-                                             SysCreated = tbl.SysCreated
-                                         }).ToList();
-                return model;
-            }
-            catch (Exception ex)
-            {
-                string msg = ex.Message + "@~@" + this.actionType + "@~@" + this.actionName + "@~@" + this.controllerName + "@~@" + System.Reflection.MethodBase.GetCurrentMethod().Name;
-                throw new Exception(msg, ex);
-            }
+            // Products approved into stock (Status "1").
+            model.ProductModelList = GetProductModelList("1");
+            return model;
         }
 
         private ProductsViewModel BindApproveProductsViewModel(ProductsViewModel model)
         {
-            try
-            {
-                // Products read from a sheet and waiting for approval (Status "0"), newest first.
-                model.ProductModelList = (from tbl in context.Products
-                                         join ven in context.VendorInfos on tbl.VendorCode equals ven.VendorCode
-                                         join ctg in context.ProductCategorys on tbl.Category equals ctg.Id
-                                         join brd in context.ProductBrands on tbl.Brand equals brd.Id
-                                         join uom in context.Uoms on tbl.UOM equals uom.Id
-                                         where tbl.Status == "0"
-                                         orderby tbl.SysCreated descending
-                                         select new ProductModel
-                                         {
-                                             Id = tbl.Id,
-                                             VendorCode = tbl.VendorCode,
-                                             CompanyName = ven.CompanyName,
-                                             SKU = tbl.SKU,
-                                             Name = tbl.Name,
-                                             Description = tbl.Description,
-                                             Category = ctg.Description,
-                                             Brand = brd.Name,
-                                             UOM = uom.UOM,
-                                             TransferPrice = tbl.TransferPrice,
-                                             MRP = tbl.MRP,
-                                             HSN = tbl.HSN,
-                                             GST = tbl.GST,
-                                             Inventory = tbl.Inventory,
-                                             LeadTime = tbl.LeadTime,
-                                             Status = tbl.Status,
-                                             SysCreated = tbl.SysCreated
-                                         }).ToList();
-                return model;
-            }
-            catch (Exception ex)
-            {
-                string msg = ex.Message + "@~@" + this.actionType + "@~@" + this.actionName + "@~@" + this.controllerName + "@~@" + System.Reflection.MethodBase.GetCurrentMethod().Name;
-                throw new Exception(msg, ex);
-            }
+            // Products read from a sheet and waiting for approval (Status "0").
+            model.ProductModelList = GetProductModelList("0");
+            return model;
         }
 
         private ProductsViewModel BindProductsViewModel(ProductsViewModel model)
         {
+            // Every product, approved or waiting.
+            model.ProductModelList = GetProductModelList(null);
+            return model;
+        }
+
+        /// <summary>Products of the given Status (all when null) with their vendor, category, brand and UOM names, newest first.</summary>
+        private List<ProductModel> GetProductModelList(string status)
+        {
             try
             {
-                // Every product, approved or waiting, newest first.
-                model.ProductModelList = (from tbl in context.Products
-                                         join ven in context.VendorInfos on tbl.VendorCode equals ven.VendorCode
-                                         join ctg in context.ProductCategorys on tbl.Category equals ctg.Id
-                                         join brd in context.ProductBrands on tbl.Brand equals brd.Id
-                                         join uom in context.Uoms on tbl.UOM equals uom.Id
-                                         orderby tbl.SysCreated descending
-                                         select new ProductModel
-                                         {
-                                             Id = tbl.Id,
-                                             VendorCode = tbl.VendorCode,
-                                             CompanyName = ven.CompanyName,
-                                             SKU = tbl.SKU,
-                                             Name = tbl.Name,
-                                             Description = tbl.Description,
-                                             Category = ctg.Description,
-                                             Brand = brd.Name,
-                                             UOM = uom.UOM,
-                                             TransferPrice = tbl.TransferPrice,
-                                             MRP = tbl.MRP,
-                                             HSN = tbl.HSN,
-                                             GST = tbl.GST,
-                                             Inventory = tbl.Inventory,
-                                             LeadTime = tbl.LeadTime,
-                                             Status = tbl.Status,
-                                             SysCreated = tbl.SysCreated
-                                         }).ToList();
-                return model;
+                return (from tbl in context.Products
+                        join ven in context.VendorInfos on tbl.VendorCode equals ven.VendorCode
+                        join ctg in context.ProductCategorys on tbl.Category equals ctg.Id
+                        join brd in context.ProductBrands on tbl.Brand equals brd.Id
+                        join uom in context.Uoms on tbl.UOM equals uom.Id
+                        where status == null || tbl.Status == status
+                        orderby tbl.SysCreated descending
+                        select new ProductModel
+                        {
+                            Id = tbl.Id,
+                            VendorCode = tbl.VendorCode,
+                            CompanyName = ven.CompanyName,
+                            SKU = tbl.SKU,
+                            Name = tbl.Name,
+                            Description = tbl.Description,
+                            Category = ctg.Description,
+                            Brand = brd.Name,
+                            UOM = uom.UOM,
+                            TransferPrice = tbl.TransferPrice,
+                            MRP = tbl.MRP,
+                            HSN = tbl.HSN,
+                            GST = tbl.GST,
+                            Inventory = tbl.Inventory,
+                            LeadTime = tbl.LeadTime,
+                            Status = tbl.Status,
+                            SysCreated = tbl.SysCreated
+                        }).ToList();
             }
             catch (Exception ex)
             {

@@ -158,46 +158,22 @@ namespace Vendor_Zenrino.Controllers
             try
                 {
                 // First sheet of the uploaded .xls/.xlsx (the format is found from the file), first
-                // row as the header giving the column names, cells by position. Each later row with
+                // row as the header, cells by position. Each later row with
                 // a SKU or a Name becomes a ProductModel in prdcol, by column position:
                 // SKU, Name, Description, Category, Brand, UOM, MRP, TransferPrice, GST, HSN,
                 // LeadTime, Inventory. Category, Brand and UOM may be given by Id or by their
                 // description / name / UOM text; prdcol holds the Id.
-                DataTable table = new DataTable();
+                DataTable table;
                 using (FileStream stream = System.IO.File.Open(path, FileMode.Open, FileAccess.Read))
                 using (ExcelDataReader.IExcelDataReader reader = ExcelDataReader.ExcelReaderFactory.CreateReader(stream))
                     {
-                    bool isHeader = true;
-                    while (reader.Read())
-                        {
-                        for (int i = table.Columns.Count; i < reader.FieldCount; i++)
-                            {
-                            string colName = isHeader ? Convert.ToString(reader.GetValue(i), System.Globalization.CultureInfo.InvariantCulture).Trim() : "";
-                            if (colName == "" || table.Columns.Contains(colName))
-                                {
-                                colName = "Column" + (i + 1).ToString();
-                                }
-                            table.Columns.Add(colName, typeof(string));
-                            }
-                        if (isHeader)
-                            {
-                            isHeader = false;
-                            continue;
-                            }
-                        DataRow row = table.NewRow();
-                        for (int i = 0; i < reader.FieldCount; i++)
-                            {
-                            object cell = reader.GetValue(i);
-                            row[i] = cell == null ? "" : Convert.ToString(cell, System.Globalization.CultureInfo.InvariantCulture).Trim();
-                            }
-                        table.Rows.Add(row);
-                        }
+                    table = ReadFirstSheet(reader);
                     }
 
                 var categories = context.ProductCategorys.Select(d => new { d.Id, d.Description }).ToList();
                 var brands = context.ProductBrands.Select(d => new { d.Id, d.Name }).ToList();
                 var uoms = context.Uoms.Select(d => new { d.Id, d.UOM }).ToList();
-                Func<DataRow, int, string> cellText = (r, i) => i < table.Columns.Count ? Convert.ToString(r[i]).Trim() : "";
+                Func<DataRow, int, string> cellText = (r, i) => i < table.Columns.Count ? Convert.ToString(r[i], System.Globalization.CultureInfo.InvariantCulture).Trim() : "";
                 Func<string, double> toDouble = s => s == "" ? 0 : Convert.ToDouble(s, System.Globalization.CultureInfo.InvariantCulture);
 
                 prdcol = new List<ProductModel>();

@@ -220,10 +220,7 @@ namespace Vendor_Zenrino.Controllers
                 var qtnid = this.GetEnqId().ToUpper();
                 using (ExcelDataReader.IExcelDataReader excelDataReader = ExcelDataReader.ExcelReaderFactory.CreateReader(excelStream))
                 {
-                    DataTable data = new DataTable();
-                    excelDataReader.Read();
-                    while (data.Columns.Count < excelDataReader.FieldCount) { data.Columns.Add(); }
-                    while (excelDataReader.Read()) { data.Rows.Add(Enumerable.Range(0, data.Columns.Count).Select(c => excelDataReader.GetValue(c)).ToArray()); }
+                    DataTable data = ReadFirstSheet(excelDataReader);
                     for (int j = 0; j < data.Rows.Count; j++)
                     {
                         var eQotationId = (data.Rows[j][0]?.ToString() ?? "").Trim();

@@ -39,12 +39,9 @@ namespace Vendor_Zenrino.Controllers
                 // The first worksheet is read with ExcelDataReader; its first row is the header.
                 using (ExcelDataReader.IExcelDataReader dr = ExcelDataReader.ExcelReaderFactory.CreateReader(excelStream))
                 {
-                    DataTable dt = new DataTable();
                     // The whole sheet is loaded into memory before any lookups run, so each data
                     // row costs a database query for the customer, the brand and three vendors.
-                    dr.Read();
-                    while (dt.Columns.Count < dr.FieldCount) { dt.Columns.Add(); }
-                    while (dr.Read()) { dt.Rows.Add(Enumerable.Range(0, dt.Columns.Count).Select(c => dr.GetValue(c)).ToArray()); }
+                    DataTable dt = ReadFirstSheet(dr);
 
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {

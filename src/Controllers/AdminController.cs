@@ -306,53 +306,14 @@ namespace Vendor_Zenrino.Controllers
                 // Pending orders: order lines with no invoice request yet (the complement of
                 // BindPOCompleteViewModel), counted and valued by OrderDate over the same periods
                 // as BindPOCountViewModel.
-                DateTime currDt = DateTime.Now;
-                string strYr = currDt.Month > 3 ? "01-04-" + currDt.Year.ToString() : "01-04-" + (currDt.Year - 1).ToString();
-                string endYr = currDt.Month > 3 ? "31-03-" + (currDt.Year + 1).ToString() : "31-03-" + (currDt.Year).ToString();
-                DateTime strYre = DateTime.ParseExact(strYr, "dd-MM-yyyy", CultureInfo.InvariantCulture);
-                DateTime endYre = DateTime.ParseExact(endYr, "dd-MM-yyyy", CultureInfo.InvariantCulture);
-                DateTime lstrYr = strYre.AddYears(-1);
-                DateTime lendYr = endYre.AddYears(-1);
-                DateTime lMonth = localDateTime.AddMonths(-1);
-                DateTime yesterDay = localDateTime.AddDays(-1);
-
                 HashSet<string> invoiced = new HashSet<string>(context.RequestInvoices.Select(ri => ri.POPId).ToList());
                 var pending = context.PurOrds
                     .Select(po => new { po.POPId, po.OrderDate, Amount = po.Quantity * po.Price })
                     .ToList()
                     .Where(po => !invoiced.Contains(po.POPId))
+                    .Select(po => new KeyValuePair<DateTime, double>(po.OrderDate, po.Amount))
                     .ToList();
-
-                var lastYear = pending.Where(po => po.OrderDate >= lstrYr.Date && po.OrderDate <= lendYr.Date).ToList();
-                model.POPendingCountModels.OLastYear = lastYear.Count();
-                model.POPendingCountModels.OLastYearValue = Math.Round(lastYear.Sum(d => d.Amount));
-
-                var lastMonth = pending.Where(po => po.OrderDate.Year == lMonth.Year && po.OrderDate.Month == lMonth.Month).ToList();
-                model.POPendingCountModels.OLastMonth = lastMonth.Count();
-                model.POPendingCountModels.OLastMonthValue = Math.Round(lastMonth.Sum(d => d.Amount));
-
-                var last7Days = pending.Where(po => po.OrderDate.Date >= localDateTime.Date.AddDays(-7) && po.OrderDate.Date < localDateTime.Date).ToList();
-                model.POPendingCountModels.OLast7Days = last7Days.Count();
-                model.POPendingCountModels.OLast7DaysValue = Math.Round(last7Days.Sum(d => d.Amount));
-
-                var yesterday = pending.Where(po => po.OrderDate.Date == yesterDay.Date).ToList();
-                model.POPendingCountModels.OYesterday = yesterday.Count();
-                model.POPendingCountModels.OYesterdayValue = Math.Round(yesterday.Sum(d => d.Amount));
-
-                var today = pending.Where(po => po.OrderDate.Date == localDateTime.Date).ToList();
-                model.POPendingCountModels.OToday = today.Count();
-                model.POPendingCountModels.OTodayValue = Math.Round(today.Sum(d => d.Amount));
-
-                var thisMonth = pending.Where(po => po.OrderDate.Year == localDateTime.Year && po.OrderDate.Month == localDateTime.Month).ToList();
-                model.POPendingCountModels.OCMonth = thisMonth.Count();
-                model.POPendingCountModels.OCMonthValue = Math.Round(thisMonth.Sum(d => d.Amount));
-
-                var thisYear = pending.Where(po => po.OrderDate >= strYre.Date && po.OrderDate <= endYre.Date).ToList();
-                model.POPendingCountModels.OCYear = thisYear.Count();
-                model.POPendingCountModels.OCYearValue = Math.Round(thisYear.Sum(d => d.Amount));
-
-                model.POPendingCountModels.OTotal = pending.Count();
-                model.POPendingCountModels.OTotalValue = Math.Round(pending.Sum(d => d.Amount));
+                FillPOCountModel(model.POPendingCountModels, pending);
                 return model;
             }
             catch (Exception ex)
@@ -371,16 +332,6 @@ namespace Vendor_Zenrino.Controllers
                 // invoice request's SysCreated over the same periods as BindPOCompleteViewModel;
                 // the value is the margin amount, sale (price less discount) minus vendor cost of
                 // the billed quantity.
-                DateTime currDt = DateTime.Now;
-                string strYr = currDt.Month > 3 ? "01-04-" + currDt.Year.ToString() : "01-04-" + (currDt.Year - 1).ToString();
-                string endYr = currDt.Month > 3 ? "31-03-" + (currDt.Year + 1).ToString() : "31-03-" + (currDt.Year).ToString();
-                DateTime strYre = DateTime.ParseExact(strYr, "dd-MM-yyyy", CultureInfo.InvariantCulture);
-                DateTime endYre = DateTime.ParseExact(endYr, "dd-MM-yyyy", CultureInfo.InvariantCulture);
-                DateTime lstrYr = strYre.AddYears(-1);
-                DateTime lendYr = endYre.AddYears(-1);
-                DateTime lMonth = localDateTime.AddMonths(-1);
-                DateTime yesterDay = localDateTime.AddDays(-1);
-
                 var margins = (from tbl in context.POGenerates
                                join po in context.PurOrds on tbl.POPId equals po.POPId
                                join ri in context.RequestInvoices on tbl.POPId equals ri.POPId
@@ -393,42 +344,10 @@ namespace Vendor_Zenrino.Controllers
                                    tbl.VendorPrice,
                                    tbl.Quantity
                                }).ToList()
-                               .Select(d => new
-                               {
-                                   d.SysCreated,
-                                   Amount = (d.BillQuantity * (d.Price - d.Discount)) - (d.Quantity == 0 ? 0 : (d.VendorPrice / d.Quantity) * d.BillQuantity)
-                               }).ToList();
-
-                var lastYear = margins.Where(d => d.SysCreated >= lstrYr.Date && d.SysCreated <= lendYr.Date).ToList();
-                model.POMarginCountModels.OLastYear = lastYear.Count();
-                model.POMarginCountModels.OLastYearValue = Math.Round(lastYear.Sum(d => d.Amount));
-
-                var lastMonth = margins.Where(d => d.SysCreated.Year == lMonth.Year && d.SysCreated.Month == lMonth.Month).ToList();
-                model.POMarginCountModels.OLastMonth = lastMonth.Count();
-                model.POMarginCountModels.OLastMonthValue = Math.Round(lastMonth.Sum(d => d.Amount));
-
-                var last7Days = margins.Where(d => d.SysCreated.Date >= localDateTime.Date.AddDays(-7) && d.SysCreated.Date < localDateTime.Date).ToList();
-                model.POMarginCountModels.OLast7Days = last7Days.Count();
-                model.POMarginCountModels.OLast7DaysValue = Math.Round(last7Days.Sum(d => d.Amount));
-
-                var yesterday = margins.Where(d => d.SysCreated.Date == yesterDay.Date).ToList();
-                model.POMarginCountModels.OYesterday = yesterday.Count();
-                model.POMarginCountModels.OYesterdayValue = Math.Round(yesterday.Sum(d => d.Amount));
-
-                var today = margins.Where(d => d.SysCreated.Date == localDateTime.Date).ToList();
-                model.POMarginCountModels.OToday = today.Count();
-                model.POMarginCountModels.OTodayValue = Math.Round(today.Sum(d => d.Amount));
-
-                var thisMonth = margins.Where(d => d.SysCreated.Year == localDateTime.Year && d.SysCreated.Month == localDateTime.Month).ToList();
-                model.POMarginCountModels.OCMonth = thisMonth.Count();
-                model.POMarginCountModels.OCMonthValue = Math.Round(thisMonth.Sum(d => d.Amount));
-
-                var thisYear = margins.Where(d => d.SysCreated >= strYre.Date && d.SysCreated <= endYre.Date).ToList();
-                model.POMarginCountModels.OCYear = thisYear.Count();
-                model.POMarginCountModels.OCYearValue = Math.Round(thisYear.Sum(d => d.Amount));
-
-                model.POMarginCountModels.OTotal = margins.Count();
-                model.POMarginCountModels.OTotalValue = Math.Round(margins.Sum(d => d.Amount));
+                               .Select(d => new KeyValuePair<DateTime, double>(d.SysCreated,
+                                   (d.BillQuantity * (d.Price - d.Discount)) - (d.Quantity == 0 ? 0 : (d.VendorPrice / d.Quantity) * d.BillQuantity)))
+                               .ToList();
+                FillPOCountModel(model.POMarginCountModels, margins);
                 return model;
             }
             catch (Exception ex)
@@ -436,6 +355,53 @@ namespace Vendor_Zenrino.Controllers
                 string msz = ex.Message + "@~@" + actionType + "@~@" + actionName + "@~@" + controllerName + "@~@" + MethodInfo.GetCurrentMethod().Name;
                 throw new Exception(msz, ex);
             }
+        }
+        /// <summary>
+        /// Counts and sums dated amounts into the dashboard's periods: last financial year, last month,
+        /// the last 7 days, yesterday, today, this month, this financial year (April to March) and in all.
+        /// </summary>
+        private void FillPOCountModel(POCountModel count, List<KeyValuePair<DateTime, double>> rows)
+        {
+            DateTime currDt = DateTime.Now;
+            string strYr = currDt.Month > 3 ? "01-04-" + currDt.Year.ToString() : "01-04-" + (currDt.Year - 1).ToString();
+            string endYr = currDt.Month > 3 ? "31-03-" + (currDt.Year + 1).ToString() : "31-03-" + (currDt.Year).ToString();
+            DateTime strYre = DateTime.ParseExact(strYr, "dd-MM-yyyy", CultureInfo.InvariantCulture);
+            DateTime endYre = DateTime.ParseExact(endYr, "dd-MM-yyyy", CultureInfo.InvariantCulture);
+            DateTime lstrYr = strYre.AddYears(-1);
+            DateTime lendYr = endYre.AddYears(-1);
+            DateTime lMonth = localDateTime.AddMonths(-1);
+            DateTime yesterDay = localDateTime.AddDays(-1);
+
+            var lastYear = rows.Where(d => d.Key >= lstrYr.Date && d.Key <= lendYr.Date).ToList();
+            count.OLastYear = lastYear.Count();
+            count.OLastYearValue = Math.Round(lastYear.Sum(d => d.Value));
+
+            var lastMonth = rows.Where(d => d.Key.Year == lMonth.Year && d.Key.Month == lMonth.Month).ToList();
+            count.OLastMonth = lastMonth.Count();
+            count.OLastMonthValue = Math.Round(lastMonth.Sum(d => d.Value));
+
+            var last7Days = rows.Where(d => d.Key.Date >= localDateTime.Date.AddDays(-7) && d.Key.Date < localDateTime.Date).ToList();
+            count.OLast7Days = last7Days.Count();
+            count.OLast7DaysValue = Math.Round(last7Days.Sum(d => d.Value));
+
+            var yesterday = rows.Where(d => d.Key.Date == yesterDay.Date).ToList();
+            count.OYesterday = yesterday.Count();
+            count.OYesterdayValue = Math.Round(yesterday.Sum(d => d.Value));
+
+            var today = rows.Where(d => d.Key.Date == localDateTime.Date).ToList();
+            count.OToday = today.Count();
+            count.OTodayValue = Math.Round(today.Sum(d => d.Value));
+
+            var thisMonth = rows.Where(d => d.Key.Year == localDateTime.Year && d.Key.Month == localDateTime.Month).ToList();
+            count.OCMonth = thisMonth.Count();
+            count.OCMonthValue = Math.Round(thisMonth.Sum(d => d.Value));
+
+            var thisYear = rows.Where(d => d.Key >= strYre.Date && d.Key <= endYre.Date).ToList();
+            count.OCYear = thisYear.Count();
+            count.OCYearValue = Math.Round(thisYear.Sum(d => d.Value));
+
+            count.OTotal = rows.Count();
+            count.OTotalValue = Math.Round(rows.Sum(d => d.Value));
         }
     }
 }
