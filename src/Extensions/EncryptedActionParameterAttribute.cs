@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Web;
@@ -18,15 +19,19 @@ namespace Vendor_Zenrino.Extensions
         public override void OnActionExecuting(ActionExecutingContext filterContext)
         {
             string q = filterContext.HttpContext.Request.QueryString["q"];
-            if (!string.IsNullOrWhiteSpace(q))
+            // The attribute stands on many pieces of the controller, and each copy runs with the same
+            // context: the first one decrypts, the others find it done.
+            if (!string.IsNullOrWhiteSpace(q) && !filterContext.HttpContext.Items.Contains(filterContext))
             {
+                filterContext.HttpContext.Items[filterContext] = true;
                 string decrypted = EncDecExtensions.DecryptReqUrl(q);
                 foreach (string pair in decrypted.Split('&'))
                 {
                     string[] kv = pair.Split(new[] { '=' }, 2);
-                    if (kv.Length == 2 && filterContext.ActionParameters.ContainsKey(kv[0]))
+                    ParameterDescriptor parameter = filterContext.ActionDescriptor.GetParameters().FirstOrDefault(p => p.ParameterName == kv[0]);
+                    if (kv.Length == 2 && parameter != null)
                     {
-                        Type type = filterContext.ActionDescriptor.GetParameters()[Array.FindIndex(filterContext.ActionDescriptor.GetParameters(), p => p.ParameterName == kv[0])].ParameterType;
+                        Type type = parameter.ParameterType;
                         string value = HttpUtility.UrlDecode(kv[1]);
                         filterContext.ActionParameters[kv[0]] = type == typeof(string) ? value : Convert.ChangeType(value, Nullable.GetUnderlyingType(type) ?? type);
                     }
