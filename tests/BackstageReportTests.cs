@@ -10,7 +10,7 @@ namespace Vendor_Zenrino.Tests
         /// (when generate) put on a VPO as the PO screens do; returns PO number and line id.</summary>
         private static async Task<(string PONumber, string POPId)> PurchaseOrder(Site s, DateTime day, double qty, double price, double vendorTotal, bool generate)
         {
-            var poNumber = "CPO" + QuotFlow.Uid();
+            var poNumber = "CPO" + Site.Uid();
             var who = await QuotFlow.AdminProfileId(s);
             var ven = await QuotFlow.Vendor(s);
             var json = JsonSerializer.Serialize(new[] { new {
@@ -79,7 +79,7 @@ namespace Vendor_Zenrino.Tests
         public async Task QuotationBackstage_QuotedAndGeneratedLines_BackOneStage()
         {
             using var s = Site.Admin();
-            var p = "QB" + QuotFlow.Uid();
+            var p = "QB" + Site.Uid();
             var ids = await QuotFlow.Enquiry(s, QuotFlow.OwnDay(), "RFQ", (p + "Q", 1, 100), (p + "G", 1, 100));
             var enqId = QuotFlow.EnqId(ids[0]);
             await QuotFlow.Sourced(s, ids, 1, 80, 80);
@@ -153,8 +153,8 @@ namespace Vendor_Zenrino.Tests
         {
             using var s = Site.Admin();
             var day = QuotFlow.OwnDay();
-            var p = "ER" + QuotFlow.Uid();
-            var type = "T" + QuotFlow.Uid();
+            var p = "ER" + Site.Uid();
+            var type = "T" + Site.Uid();
             var ids = await QuotFlow.Enquiry(s, day, type, (p + "Q", 3, 100), (p + "O", 1, 100));
             await QuotFlow.Sourced(s, new List<string> { ids[0] }, 3, 90);
             await QuotFlow.Quote(s, new List<string> { ids[0] }, 90, 120);

@@ -21,11 +21,11 @@ namespace Vendor_Zenrino.Tests
         {
             await Vc.Master(site, "CompanyGroup", "CompanyGroupModels.GroupName", "GROUP " + t);
             await Vc.Master(site, "IndustryType", "IndustryTypeModels.IndType", "INDUSTRY " + t);
-            var form = (await Vc.Ok(site.GetPage("Admin/AddCustomer"))).Body;
+            var form = (await Site.Ok(site.GetPage("Admin/AddCustomer"))).Body;
             var state = Vc.Option(form, "CustomerModels.State", "DELHI");
             var districts = await Cascade(site, "Admin/GetJsonDistrict?stsid=" + state);
-            var c = new Cust { Id = int.Parse(Vc.Value(form, "CustomerModels.CustomerId")), Company = "CUSTOMER " + t, State = state, District = districts.First(d => d.Text == "NEW DELHI").Id };
-            var fields = Vc.F("CustomerModels.CustomerId", c.Id.ToString(), "CustomerModels.CompanyName", c.Company,
+            var c = new Cust { Id = int.Parse(Site.Field(form, "CustomerModels.CustomerId")), Company = "CUSTOMER " + t, State = state, District = districts.First(d => d.Text == "NEW DELHI").Id };
+            var fields = Site.F("CustomerModels.CustomerId", c.Id.ToString(), "CustomerModels.CompanyName", c.Company,
                 "CustomerModels.CountryId", Vc.Option(form, "CustomerModels.CountryId", "INDIA"), "CustomerModels.Region", "North", "CustomerModels.State", state,
                 "CustomerModels.GroupName", Vc.Option(form, "CustomerModels.GroupName", "GROUP " + t), "CustomerModels.IndType", Vc.Option(form, "CustomerModels.IndType", "INDUSTRY " + t),
                 "CustomerModels.IndNature", "Manufacturing", "CustomerModels.Turnover", "12", "CustomerModels.CINNo", "u12345dl2000ptc000001",
@@ -39,9 +39,9 @@ namespace Vendor_Zenrino.Tests
                 "CustomerContactDetailModels.Name", "CONTACT " + t, "CustomerContactDetailModels.Email", "Contact" + t + "@Example.com", "CustomerContactDetailModels.MobileNo", "9876543210",
                 "CustomerContactDetailModels.Department", "Purchase", "CustomerContactDetailModels.Designation", "Manager", "save", "save",
                 "__RequestVerificationToken", Site.Token(form));
-            var reply = await Vc.Ok(site.PostForm("Admin/AddCustomer", fields));
+            var reply = await Site.Ok(site.PostForm("Admin/AddCustomer", fields));
             Assert.Contains("Customer has been added successfully.", reply.Body);
-            var row = Vc.Rows((await Vc.Ok(site.GetPage("Admin/Customers"))).Body, c.Company).Single();
+            var row = Vc.Rows((await Site.Ok(site.GetPage("Admin/Customers"))).Body, c.Company).Single();
             c.Q = Vc.Link(row, "BillingAddress").Split("?")[1];
             return c;
         }
@@ -57,7 +57,7 @@ namespace Vendor_Zenrino.Tests
                 POSentBy = "", PrdCtgryId = category, BrandId = brand, UnitId = unit, SKUNo = "", ProductId = "VALVE " + t, ModelNo = "M1", HSNCode = "8481", SpcRemark = "",
                 Quantity = 2.0, Price = 100.0, GST = "18", CstMtrlCode = "MC-" + t, Discount = 0.0, Notes = ""
             };
-            var reply = Site.Json(await Vc.Ok(site.PostForm("Admin/InsertPurchaseOrder", Vc.F("po", JsonSerializer.Serialize(new[] { line })))));
+            var reply = Site.Json(await Site.Ok(site.PostForm("Admin/InsertPurchaseOrder", Site.F("po", JsonSerializer.Serialize(new[] { line })))));
             Assert.Equal("", reply.GetProperty("failed").GetString());
         }
 
@@ -65,53 +65,53 @@ namespace Vendor_Zenrino.Tests
         public async Task AddCustomer_CreatesTheCustomerWithItsFirstAddressesAndContact_SameAsBillingCopiesTheBillingAddress()
         {
             using var site = Site.Admin();
-            var t = Vc.Uid();
+            var t = Site.Uid();
             var c = await AddCustomer(site, t, isSame: true);
             Assert.True(c.Id > 1002, "a new customer's id follows the main database's customers (1001, 1002): " + c.Id);
 
-            var row = Vc.Rows((await Vc.Ok(site.GetPage("Admin/Customers"))).Body, c.Company).Single();
+            var row = Vc.Rows((await Site.Ok(site.GetPage("Admin/Customers"))).Body, c.Company).Single();
             foreach (var text in new[] { "<td>" + c.Id + "</td>", "GROUP " + t, "INDUSTRY " + t, "<td>DELHI</td>", "<td>Super Admin</td>", "<td>North</td>" })
                 Assert.Contains(text, row);
 
-            var bill = Vc.Rows((await Vc.Ok(site.GetPage("Admin/BillingAddress?" + c.Q))).Body, "BILL ROAD " + t).Single();
+            var bill = Vc.Rows((await Site.Ok(site.GetPage("Admin/BillingAddress?" + c.Q))).Body, "BILL ROAD " + t).Single();
             Assert.Contains("07AAACN1234F1Z5", bill);
-            var ships = (await Vc.Ok(site.GetPage("Admin/ShippingAddress?" + c.Q))).Body;
+            var ships = (await Site.Ok(site.GetPage("Admin/ShippingAddress?" + c.Q))).Body;
             Assert.DoesNotContain("SHIP ROAD " + t, ships);
             var ship = Vc.Rows(ships, "BILL ROAD " + t).Single();
             Assert.Contains("<td>New Delhi</td>", ship);
             Assert.Contains("<td>110001</td>", ship);
-            var contact = Vc.Rows((await Vc.Ok(site.GetPage("Admin/CustomerContactDetail?" + c.Q))).Body, "CONTACT " + t).Single();
+            var contact = Vc.Rows((await Site.Ok(site.GetPage("Admin/CustomerContactDetail?" + c.Q))).Body, "CONTACT " + t).Single();
             Assert.Contains("contact" + t.ToLowerInvariant() + "@example.com", contact);
 
             // Without "same as billing" the shipping address is the one typed.
-            var t2 = Vc.Uid();
+            var t2 = Site.Uid();
             var c2 = await AddCustomer(site, t2, isSame: false);
             Assert.True(c2.Id > c.Id);
-            Assert.Single(Vc.Rows((await Vc.Ok(site.GetPage("Admin/ShippingAddress?" + c2.Q))).Body, "SHIP ROAD " + t2));
+            Assert.Single(Vc.Rows((await Site.Ok(site.GetPage("Admin/ShippingAddress?" + c2.Q))).Body, "SHIP ROAD " + t2));
         }
 
         [Fact]
         public async Task EditCustomer_UpdatesTheCustomerAndReShowsTheFormWithItsLists()
         {
             using var site = Site.Admin();
-            var t = Vc.Uid();
+            var t = Site.Uid();
             var c = await AddCustomer(site, t, isSame: true);
-            var row = Vc.Rows((await Vc.Ok(site.GetPage("Admin/Customers"))).Body, c.Company).Single();
-            var form = (await Vc.Ok(site.GetPage(Vc.Link(row, "EditCustomer")))).Body;
+            var row = Vc.Rows((await Site.Ok(site.GetPage("Admin/Customers"))).Body, c.Company).Single();
+            var form = (await Site.Ok(site.GetPage(Vc.Link(row, "EditCustomer")))).Body;
             Assert.Contains("value=\"" + c.Company + "\"", form);
             string Selected(string name) => WebUtility.HtmlDecode(Regex.Match(Regex.Match(form, "<select[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>(.*?)</select>", RegexOptions.Singleline).Groups[1].Value,
                 "<option selected=\"selected\" value=\"([^\"]*)\"").Groups[1].Value);
-            var fields = Vc.F("CustomerModels.Id", Vc.Value(form, "CustomerModels.Id"), "CustomerModels.CustomerId", Vc.Value(form, "CustomerModels.CustomerId"), "CustomerModels.Region", "North",
-                "CustomerModels.IndNature", Vc.Value(form, "CustomerModels.IndNature"), "CustomerModels.Turnover", Vc.Value(form, "CustomerModels.Turnover"), "CustomerModels.CINNo", Vc.Value(form, "CustomerModels.CINNo"));
+            var fields = Site.F("CustomerModels.Id", Site.Field(form, "CustomerModels.Id"), "CustomerModels.CustomerId", Site.Field(form, "CustomerModels.CustomerId"), "CustomerModels.Region", "North",
+                "CustomerModels.IndNature", Site.Field(form, "CustomerModels.IndNature"), "CustomerModels.Turnover", Site.Field(form, "CustomerModels.Turnover"), "CustomerModels.CINNo", Site.Field(form, "CustomerModels.CINNo"));
             foreach (var n in new[] { "CountryId", "State", "GroupName", "IndType", "AssignUser" })
                 fields.Add(new("CustomerModels." + n, Selected("CustomerModels." + n)));
-            fields.AddRange(Vc.F("CustomerModels.CompanyName", "RENAMED " + t, "update", "update", "__RequestVerificationToken", Site.Token(form)));
-            var reply = (await Vc.Ok(site.PostForm("Admin/EditCustomer", fields))).Body;
+            fields.AddRange(Site.F("CustomerModels.CompanyName", "RENAMED " + t, "update", "update", "__RequestVerificationToken", Site.Token(form)));
+            var reply = (await Site.Ok(site.PostForm("Admin/EditCustomer", fields))).Body;
             Assert.Contains("Customer has been updated successfully.", reply);
             Assert.Contains("value=\"RENAMED " + t + "\"", reply);
             Assert.Contains(">INDIA</option>", reply);
             Assert.Contains(">GROUP " + t + "</option>", reply);
-            var renamed = Vc.Rows((await Vc.Ok(site.GetPage("Admin/Customers"))).Body, "RENAMED " + t).Single();
+            var renamed = Vc.Rows((await Site.Ok(site.GetPage("Admin/Customers"))).Body, "RENAMED " + t).Single();
             Assert.Contains("GROUP " + t, renamed);
         }
 
@@ -121,45 +121,45 @@ namespace Vendor_Zenrino.Tests
         public async Task AddressScreen_AddsEditsDeletesAddresses_AndKeepsOneInUseByAPO(string kind)
         {
             using var site = Site.Admin();
-            var t = Vc.Uid();
+            var t = Site.Uid();
             var c = await AddCustomer(site, t, isSame: false);
             var screen = "Admin/" + kind + "Address";
             var p = "Customer" + kind + "AddressModels.";
-            var form = (await Vc.Ok(site.GetPage(screen + "?" + c.Q))).Body;
+            var form = (await Site.Ok(site.GetPage(screen + "?" + c.Q))).Body;
             Assert.Contains(c.Company, form);
 
             async Task<Site.Page> Post(string address, params string[] extra)
             {
-                var fields = Vc.F("CustomerModels.CustomerId", c.Id.ToString(), "CustomerModels.CompanyName", c.Company, p + "Address", address, p + "Region", "North",
+                var fields = Site.F("CustomerModels.CustomerId", c.Id.ToString(), "CustomerModels.CompanyName", c.Company, p + "Address", address, p + "Region", "North",
                     p + "State", c.State, p + "District", c.District, p + "City", "Dwarka", p + "Pincode", "110075", "__RequestVerificationToken", Site.Token(form));
-                fields.AddRange(Vc.F(extra));
+                fields.AddRange(Site.F(extra));
                 var reply = await site.PostForm(screen, fields);
                 Assert.Equal(HttpStatusCode.Redirect, reply.Status);
-                return await Vc.Ok(site.GetFollowing(reply.Location.ToString()));
+                return await Site.Ok(site.GetFollowing(reply.Location.ToString()));
             }
             string Row(string html, string text) => Vc.Rows(html, text).SingleOrDefault();
 
             var list = await Post("NEW ROAD " + t, "save", "save");
             Assert.Contains("<td>Dwarka</td>", Row(list.Body, "NEW ROAD " + t));
-            var edit = (await Vc.Ok(site.GetPage(Vc.Link(Row(list.Body, "NEW ROAD " + t), "Edit" + kind + "Address")))).Body;
+            var edit = (await Site.Ok(site.GetPage(Vc.Link(Row(list.Body, "NEW ROAD " + t), "Edit" + kind + "Address")))).Body;
             Assert.Contains("value=\"NEW ROAD " + t + "\"", edit);
-            list = await Post("MOVED ROAD " + t, p + "Id", Vc.Value(edit, p + "Id"), "update", "update");
+            list = await Post("MOVED ROAD " + t, p + "Id", Site.Field(edit, p + "Id"), "update", "update");
             Assert.Null(Row(list.Body, "NEW ROAD " + t));
             Assert.NotNull(Row(list.Body, "MOVED ROAD " + t));
 
             // Delete comes back to this customer's list without the row.
             var deleted = await site.GetPage(Vc.Link(Row(list.Body, "MOVED ROAD " + t), "Delete" + kind + "Address"));
             Assert.Equal(HttpStatusCode.Redirect, deleted.Status);
-            var after = await Vc.Ok(site.GetFollowing(deleted.Location.ToString()));
+            var after = await Site.Ok(site.GetFollowing(deleted.Location.ToString()));
             Assert.Contains("Deleted successfully.", after.Body);
             Assert.Contains(c.Company, after.Body);
             Assert.Null(Row(after.Body, "MOVED ROAD " + t));
 
             // The customer's first address, once a PO uses it, stays.
             var first = Vc.Rows(after.Body, kind == "Billing" ? "BILL ROAD " + t : "SHIP ROAD " + t).Single();
-            var firstId = Vc.Value((await Vc.Ok(site.GetPage(Vc.Link(first, "Edit" + kind + "Address")))).Body, p + "Id");
+            var firstId = Site.Field((await Site.Ok(site.GetPage(Vc.Link(first, "Edit" + kind + "Address")))).Body, p + "Id");
             await PurchaseOrder(site, t, c.Id.ToString(), kind == "Billing" ? firstId : "1", kind == "Shipping" ? firstId : "1");
-            var refused = await Vc.Ok(site.GetFollowing(Vc.Link(first, "Delete" + kind + "Address")));
+            var refused = await Site.Ok(site.GetFollowing(Vc.Link(first, "Delete" + kind + "Address")));
             Assert.Contains("delete this record because this record is used with others.", refused.Body);
             Assert.Single(Vc.Rows(refused.Body, kind == "Billing" ? "BILL ROAD " + t : "SHIP ROAD " + t));
         }
@@ -168,32 +168,32 @@ namespace Vendor_Zenrino.Tests
         public async Task ContactScreen_AddsEditsDeletesContacts_ButNotOnceTheCustomerHasAPO()
         {
             using var site = Site.Admin();
-            var t = Vc.Uid();
+            var t = Site.Uid();
             var c = await AddCustomer(site, t, isSame: true);
-            var form = (await Vc.Ok(site.GetPage("Admin/CustomerContactDetail?" + c.Q))).Body;
+            var form = (await Site.Ok(site.GetPage("Admin/CustomerContactDetail?" + c.Q))).Body;
             async Task<Site.Page> Post(string name, params string[] extra)
             {
-                var fields = Vc.F("CustomerModels.CustomerId", c.Id.ToString(), "CustomerModels.CompanyName", c.Company, "CustomerContactDetailModels.Name", name,
+                var fields = Site.F("CustomerModels.CustomerId", c.Id.ToString(), "CustomerModels.CompanyName", c.Company, "CustomerContactDetailModels.Name", name,
                     "CustomerContactDetailModels.Email", "buyer@example.com", "CustomerContactDetailModels.MobileNo", "9123456780",
                     "CustomerContactDetailModels.Department", "Stores", "CustomerContactDetailModels.Designation", "Buyer", "__RequestVerificationToken", Site.Token(form));
-                fields.AddRange(Vc.F(extra));
+                fields.AddRange(Site.F(extra));
                 var reply = await site.PostForm("Admin/CustomerContactDetail", fields);
                 Assert.Equal(HttpStatusCode.Redirect, reply.Status);
-                return await Vc.Ok(site.GetFollowing(reply.Location.ToString()));
+                return await Site.Ok(site.GetFollowing(reply.Location.ToString()));
             }
 
             var list = await Post("BUYER " + t, "save", "save");
             Assert.Contains("<td>9123456780</td>", Vc.Rows(list.Body, "BUYER " + t).Single());
-            var edit = (await Vc.Ok(site.GetPage(Vc.Link(Vc.Rows(list.Body, "BUYER " + t).Single(), "EditCustomerContactDetail")))).Body;
-            list = await Post("CHIEF BUYER " + t, "CustomerContactDetailModels.Id", Vc.Value(edit, "CustomerContactDetailModels.Id"), "update", "update");
+            var edit = (await Site.Ok(site.GetPage(Vc.Link(Vc.Rows(list.Body, "BUYER " + t).Single(), "EditCustomerContactDetail")))).Body;
+            list = await Post("CHIEF BUYER " + t, "CustomerContactDetailModels.Id", Site.Field(edit, "CustomerContactDetailModels.Id"), "update", "update");
             Assert.Single(Vc.Rows(list.Body, "CHIEF BUYER " + t));
 
-            var deleted = await Vc.Ok(site.GetFollowing(Vc.Link(Vc.Rows(list.Body, "CHIEF BUYER " + t).Single(), "DeleteCustomerContactDetail")));
+            var deleted = await Site.Ok(site.GetFollowing(Vc.Link(Vc.Rows(list.Body, "CHIEF BUYER " + t).Single(), "DeleteCustomerContactDetail")));
             Assert.Contains("Deleted successfully.", deleted.Body);
             Assert.Empty(Vc.Rows(deleted.Body, "CHIEF BUYER " + t));
 
             await PurchaseOrder(site, t, c.Id.ToString(), "1", "1");
-            var refused = await Vc.Ok(site.GetFollowing(Vc.Link(Vc.Rows(deleted.Body, "CONTACT " + t).Single(), "DeleteCustomerContactDetail")));
+            var refused = await Site.Ok(site.GetFollowing(Vc.Link(Vc.Rows(deleted.Body, "CONTACT " + t).Single(), "DeleteCustomerContactDetail")));
             Assert.Contains("delete this record because this record is used with others.", refused.Body);
             Assert.Single(Vc.Rows(refused.Body, "CONTACT " + t));
         }

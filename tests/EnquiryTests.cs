@@ -2,6 +2,7 @@ using System.Net;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using ClosedXML.Excel;
+using static Vendor_Zenrino.Tests.Site;
 
 namespace Vendor_Zenrino.Tests
 {
@@ -17,17 +18,8 @@ namespace Vendor_Zenrino.Tests
         private static readonly SemaphoreSlim Gate = new SemaphoreSlim(1, 1);
         private static Setup setup;
 
-        private static string Uid() => Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
 
-        private static List<KeyValuePair<string, string>> F(params string[] kv) =>
-            Enumerable.Range(0, kv.Length / 2).Select(i => new KeyValuePair<string, string>(kv[2 * i], kv[2 * i + 1])).ToList();
 
-        private static async Task<Site.Page> Ok(Task<Site.Page> call)
-        {
-            var page = await call;
-            Assert.True(page.Status == HttpStatusCode.OK, page.ToString().Substring(0, Math.Min(3000, page.ToString().Length)));
-            return page;
-        }
 
         /// <summary>Posts form fields with the anti-forgery token of the given page.</summary>
         private static async Task<Site.Page> PostForm(Site site, string tokenPage, string url, List<KeyValuePair<string, string>> fields)
@@ -79,7 +71,7 @@ namespace Vendor_Zenrino.Tests
                 if (setup != null) return setup;
                 var t = Uid();
                 var s = new Setup { Category = "Enq Cat " + t, Brand = "EBR" + t, Unit = "EU" + t, Vendors = new[] { "EnqVen A " + t, "EnqVen B " + t, "EnqVen C " + t } };
-                await PostForm(site, "Admin/ProductCategory", "Admin/ProductCategory", F("ProductCategoryModels.Code", StaffUsersTests.Field((await site.GetPage("Admin/ProductCategory")).Body, "ProductCategoryModels.Code"), "ProductCategoryModels.Description", s.Category));
+                await PostForm(site, "Admin/ProductCategory", "Admin/ProductCategory", F("ProductCategoryModels.Code", Site.Field((await site.GetPage("Admin/ProductCategory")).Body, "ProductCategoryModels.Code"), "ProductCategoryModels.Description", s.Category));
                 await PostForm(site, "Admin/ProductBrand", "Admin/ProductBrand", F("ProductBrandModels.Name", s.Brand));
                 await PostForm(site, "Admin/Uom", "Admin/Uom", F("UomModels.UOM", s.Unit));
                 foreach (var v in s.Vendors)

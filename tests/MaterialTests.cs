@@ -1,6 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 using static Vendor_Zenrino.Tests.PayFlow;
+using static Vendor_Zenrino.Tests.Site;
 
 namespace Vendor_Zenrino.Tests
 {

@@ -3,6 +3,7 @@ using System.Net;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Vendor_Zenrino.Tests.Site;
 
 namespace Vendor_Zenrino.Tests
 {
@@ -30,15 +31,10 @@ namespace Vendor_Zenrino.Tests
         private static readonly SemaphoreSlim Gate = new SemaphoreSlim(1, 1);
         private static Masters masters;
 
-        public static string Uid() => Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
 
         /// <summary>Today in the site's time zone (India Standard Time), as the forms write dates.</summary>
         public static string Today => DateTime.UtcNow.AddHours(5.5).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
 
-        public static IEnumerable<KeyValuePair<string, string>> F(params string[] kv)
-        {
-            for (int i = 0; i + 1 < kv.Length; i += 2) yield return new KeyValuePair<string, string>(kv[i], kv[i + 1]);
-        }
 
         public static string Json(object o) => JsonSerializer.Serialize(o);
 
@@ -56,12 +52,6 @@ namespace Vendor_Zenrino.Tests
         public static List<string> Links(string html, string action) =>
             Regex.Matches(html ?? "", "href=\"([^\"]*/" + action + "\\?[^\"]*)\"").Select(m => WebUtility.HtmlDecode(m.Groups[1].Value)).ToList();
 
-        public static async Task<Site.Page> Ok(Task<Site.Page> call)
-        {
-            var page = await call;
-            Assert.True(page.Status == HttpStatusCode.OK, page.ToString().Substring(0, Math.Min(3000, page.ToString().Length)));
-            return page;
-        }
 
         /// <summary>Posts a form with the anti-forgery token read from the given page.</summary>
         public static async Task<Site.Page> PostWithToken(Site site, string tokenPage, string url, IEnumerable<KeyValuePair<string, string>> fields)
@@ -81,12 +71,12 @@ namespace Vendor_Zenrino.Tests
                 if (masters != null) return masters;
                 var t = Uid();
                 var m = new Masters { Tag = t, Category = "Cat " + t, Brand = "BR" + t, Unit = "U" + t, Vendor = "Vendor " + t, WarehouseA = "WA" + t, WarehouseB = "WB" + t };
-                await PostWithToken(site, "Admin/ProductCategory", "Admin/ProductCategory", F("ProductCategoryModels.Code", StaffUsersTests.Field((await site.GetPage("Admin/ProductCategory")).Body, "ProductCategoryModels.Code"), "ProductCategoryModels.Description", m.Category));
+                await PostWithToken(site, "Admin/ProductCategory", "Admin/ProductCategory", F("ProductCategoryModels.Code", Site.Field((await site.GetPage("Admin/ProductCategory")).Body, "ProductCategoryModels.Code"), "ProductCategoryModels.Description", m.Category));
                 await PostWithToken(site, "Admin/ProductBrand", "Admin/ProductBrand", F("ProductBrandModels.Name", m.Brand));
                 await PostWithToken(site, "Admin/Uom", "Admin/Uom", F("UomModels.UOM", m.Unit));
                 foreach (var w in new[] { m.WarehouseA, m.WarehouseB })
                 {
-                    await PostWithToken(site, "Admin/Warehouse", "Admin/Warehouse", F("WarehouseModels.WarehouseCode", StaffUsersTests.Field((await site.GetPage("Admin/Warehouse")).Body, "WarehouseModels.WarehouseCode"), "WarehouseModels.WarehouseName", "Store " + w,
+                    await PostWithToken(site, "Admin/Warehouse", "Admin/Warehouse", F("WarehouseModels.WarehouseCode", Site.Field((await site.GetPage("Admin/Warehouse")).Body, "WarehouseModels.WarehouseCode"), "WarehouseModels.WarehouseName", "Store " + w,
                         "WarehouseModels.Incharge", "Store Keeper", "WarehouseModels.Contact1", "9876543210", "WarehouseModels.City", "Noida",
                         "WarehouseModels.State", "UP", "WarehouseModels.Country", "IN", "WarehouseModels.Pincode", "201301"));
                 }

@@ -5,6 +5,7 @@ using System.Security;
 using System.Text;
 using System.Text.Json;
 using System.Text.RegularExpressions;
+using static Vendor_Zenrino.Tests.Site;
 
 namespace Vendor_Zenrino.Tests
 {
@@ -23,12 +24,9 @@ namespace Vendor_Zenrino.Tests
         private static readonly SemaphoreSlim Gate = new SemaphoreSlim(1, 1);
         private static Masters masters;
 
-        public static string Uid() => Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
 
         public static string Today => DateTime.UtcNow.AddHours(5.5).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
 
-        public static List<KeyValuePair<string, string>> F(params string[] kv) =>
-            Enumerable.Range(0, kv.Length / 2).Select(i => new KeyValuePair<string, string>(kv[2 * i], kv[2 * i + 1])).ToList();
 
         public static string Json(object o) => JsonSerializer.Serialize(o);
 
@@ -41,12 +39,6 @@ namespace Vendor_Zenrino.Tests
         public static string Cell(string row, int index) =>
             WebUtility.HtmlDecode(Regex.Matches(row, "<td[^>]*>(.*?)</td>", RegexOptions.Singleline)[index].Groups[1].Value.Trim());
 
-        public static async Task<Site.Page> Ok(Task<Site.Page> call)
-        {
-            var page = await call;
-            Assert.True(page.Status == HttpStatusCode.OK, page.ToString().Substring(0, Math.Min(3000, page.ToString().Length)));
-            return page;
-        }
 
         public static async Task<JsonElement> PostJson(Site site, string url, params string[] kv) => Site.Json(await Ok(site.PostForm(url, F(kv))));
 
@@ -70,7 +62,7 @@ namespace Vendor_Zenrino.Tests
                 {
                     var form = await site.GetPage("Admin/ProductCategory");
                     var saved = await site.PostForm("Admin/ProductCategory", F("__RequestVerificationToken", Site.Token(form.Body),
-                        "ProductCategoryModels.Code", StaffUsersTests.Field(form.Body, "ProductCategoryModels.Code"), "ProductCategoryModels.Description", m.Category));
+                        "ProductCategoryModels.Code", Site.Field(form.Body, "ProductCategoryModels.Code"), "ProductCategoryModels.Description", m.Category));
                     if (saved.Body.Contains("ProductCategory has been created successfully.")) break;
                     Assert.True(i < 4, "category not created: " + saved.ToString().Substring(0, Math.Min(2000, saved.ToString().Length)));
                 }
@@ -120,7 +112,7 @@ namespace Vendor_Zenrino.Tests
                 try
                 {
                     var form = await Ok(site.GetPage("Admin/PurchaseOrder"));
-                    var poId = StaffUsersTests.Field(form.Body, "PurOrdModels.POId");
+                    var poId = Site.Field(form.Body, "PurOrdModels.POId");
                     var ins = await PostJson(site, "Admin/InsertPurchaseOrder", "po", Json(lines));
                     Assert.Equal("", ins.GetProperty("failed").GetString());
                     var mine = await Listed(site, "PurchaseOrders", no);
@@ -148,7 +140,7 @@ namespace Vendor_Zenrino.Tests
             var select = Regex.Match(html, "<select[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>(.*?)</select>", RegexOptions.Singleline);
             return select.Success
                 ? WebUtility.HtmlDecode(Regex.Match(select.Groups[1].Value, "<option selected=\"selected\" value=\"([^\"]*)\"").Groups[1].Value)
-                : StaffUsersTests.Field(html, name);
+                : Site.Field(html, name);
         }
 
         public static string POPId(string row) => Regex.Match(row, "PO-\\d{8}(/\\d+)+").Value;
@@ -251,7 +243,7 @@ namespace Vendor_Zenrino.Tests
         {
             using var site = Site.Admin();
             var m = await Po.GetMasters(site);
-            var t = Po.Uid();
+            var t = Site.Uid();
             var no = "CPO-" + t;
             var poId = await Po.CreatePO(site, Po.Line(m, no, "PUMP " + t, 4, 250, discount: 10), Po.Line(m, no, "MOTOR " + t, 2, 1000));
 
@@ -274,7 +266,7 @@ namespace Vendor_Zenrino.Tests
         {
             using var site = Site.Admin();
             var m = await Po.GetMasters(site);
-            var t = Po.Uid();
+            var t = Site.Uid();
             var no = "IPO-" + t;
             var head = new[] { "Sr No", "Customer", "Billing", "Shipping", "PO Type", "PO Number", "Extra", "Order Date", "Delivery Date", "Material Code", "SKU", "Product", "Model", "Category", "Brand", "HSN", "Unit", "Remark", "Qty", "Price", "GST", "Discount", "Sent By" };
             var sheet = Po.Xlsx(new[]
@@ -283,8 +275,8 @@ namespace Vendor_Zenrino.Tests
                 new[] { "1", Po.CustomerName, Po.BillAdd, Po.ShipAdd, "regular", no, "", Po.Today, Po.Today, "MC1" + t, "", "gasket " + t, "G1", m.Category, m.Brand, "4016", m.Unit, "", "12", "35.5", "18", "0", "Super Admin" },
                 new[] { "2", Po.CustomerName, Po.BillAdd, Po.ShipAdd, "regular", no, "", Po.Today, Po.Today, "MC2" + t, "", "flange " + t, "F1", m.Category, m.Brand, "7307", m.Unit, "", "3", "410", "12", "5", "Super Admin" },
             });
-            var form = await Po.Ok(site.GetPage("Admin/ImportPurchaseOrder"));
-            var page = await Po.Ok(site.PostMultipart("Admin/ImportPurchaseOrder", Po.F("__RequestVerificationToken", Site.Token(form.Body)),
+            var form = await Site.Ok(site.GetPage("Admin/ImportPurchaseOrder"));
+            var page = await Site.Ok(site.PostMultipart("Admin/ImportPurchaseOrder", Site.F("__RequestVerificationToken", Site.Token(form.Body)),
                 new[] { ("ImportPurchaseOrderModels.PurchaseOrderExcel", "po-" + t + ".xlsx", sheet, Po.XlsxType) }));
             Assert.Contains("Purchase Order has been imported successfully.", page.Body);
 
@@ -302,11 +294,11 @@ namespace Vendor_Zenrino.Tests
         {
             using var site = Site.Admin();
             var m = await Po.GetMasters(site);
-            var t = Po.Uid();
+            var t = Site.Uid();
             var no = "EPO-" + t;
             await Po.CreatePO(site, Po.Line(m, no, "BEARING " + t, 5, 90));
             var row = (await Po.Listed(site, "PurchaseOrders", no)).Single();
-            var form = await Po.Ok(site.GetPage(Po.Link(row, "EditPurchaseOrder")));
+            var form = await Site.Ok(site.GetPage(Po.Link(row, "EditPurchaseOrder")));
             var fields = Regex.Matches(form.Body, "<(?:input|select)[^>]*name=\"(PurOrdModels\\.[^\"]+)\"").Select(x => x.Groups[1].Value)
                 .Where(n => n != "PurOrdModels.POFileU").Distinct().ToDictionary(n => n, n => Po.Value(form.Body, n));
             Assert.Equal("BEARING " + t, fields["PurOrdModels.ProductId"]);
@@ -315,17 +307,17 @@ namespace Vendor_Zenrino.Tests
             var post = fields.Select(kv => new KeyValuePair<string, string>(kv.Key, kv.Value)).ToList();
             post.Add(new("__RequestVerificationToken", Site.Token(form.Body)));
             post.Add(new("update", "update"));
-            var saved = await Po.Ok(site.PostMultipart("Admin/EditPurchaseOrder", post, Array.Empty<(string, string, byte[], string)>()));
+            var saved = await Site.Ok(site.PostMultipart("Admin/EditPurchaseOrder", post, Array.Empty<(string, string, byte[], string)>()));
             Assert.Contains("Purchase Order has been updated successfully.", saved.Body);
             var edited = (await Po.Listed(site, "PurchaseOrders", no + "-R1")).Single();
             Assert.Contains("<td>7</td>", edited);
 
             // Reset re-shows the line as saved (it used to end in Pop...Models("") and fail).
-            var reset = await Po.Ok(site.PostMultipart("Admin/EditPurchaseOrder",
-                Po.F("__RequestVerificationToken", Site.Token(saved.Body), "PurOrdModels.Id", fields["PurOrdModels.Id"], "PurOrdModels.Quantity", "99", "reset", "reset"),
+            var reset = await Site.Ok(site.PostMultipart("Admin/EditPurchaseOrder",
+                Site.F("__RequestVerificationToken", Site.Token(saved.Body), "PurOrdModels.Id", fields["PurOrdModels.Id"], "PurOrdModels.Quantity", "99", "reset", "reset"),
                 Array.Empty<(string, string, byte[], string)>()));
-            Assert.Equal(no + "-R1", StaffUsersTests.Field(reset.Body, "PurOrdModels.PONumber"));
-            Assert.Equal("7", StaffUsersTests.Field(reset.Body, "PurOrdModels.Quantity"));
+            Assert.Equal(no + "-R1", Site.Field(reset.Body, "PurOrdModels.PONumber"));
+            Assert.Equal("7", Site.Field(reset.Body, "PurOrdModels.Quantity"));
 
             var deleted = await site.GetFollowing(Po.Link(edited, "DeletePurchaseOrder"));
             Assert.Contains("Deleted successfully.", deleted.Body);
@@ -338,7 +330,7 @@ namespace Vendor_Zenrino.Tests
             using var admin = Site.Admin();
             var m = await Po.GetMasters(admin);
             var staff = await Po.Staff(admin, "PO Sourced");
-            var t = Po.Uid();
+            var t = Site.Uid();
             var no = "APO-" + t;
             await Po.CreatePO(admin, Po.Line(m, no, "HOSE " + t, 6, 120), Po.Line(m, no, "CLAMP " + t, 30, 8));
             var ids = await Po.LineIds(admin, no);
@@ -351,13 +343,13 @@ namespace Vendor_Zenrino.Tests
             Assert.All(await Po.Listed(admin, "PurchaseOrders", no), r => Assert.Contains("<td>Sourced</td>", r));   // next stage
 
             using var buyer = new Site(staff.Email, "Staff@123");
-            var mine = await Po.Ok(buyer.GetPage("Admin/POSourced"));
+            var mine = await Site.Ok(buyer.GetPage("Admin/POSourced"));
             Assert.Contains(ids[0] + "\"", mine.Body);
             Assert.DoesNotContain(ids[1] + "\"", mine.Body);   // a "User" sees only lines assigned to it
 
             var r1 = await Po.Source(buyer, ids[0], m.Vendor, 100, 6);
             Assert.True(r1.GetProperty("success").GetBoolean(), r1.ToString());
-            Assert.DoesNotContain(ids[0] + "\"", (await Po.Ok(buyer.GetPage("Admin/POSourced"))).Body);   // a sourced line leaves the list
+            Assert.DoesNotContain(ids[0] + "\"", (await Site.Ok(buyer.GetPage("Admin/POSourced"))).Body);   // a sourced line leaves the list
             Assert.Contains("<td>Generate</td>", (await Po.Listed(admin, "PurchaseOrders", no)).Single(r => r.Contains(ids[0] + "<")));   // next step
             var sourced = (await Po.Listed(admin, "POGenerate", no)).Single();
             Assert.Contains("<td>Sourced</td>", sourced);
@@ -370,7 +362,7 @@ namespace Vendor_Zenrino.Tests
         {
             using var site = Site.Admin();
             var m = await Po.GetMasters(site);
-            var t = Po.Uid();
+            var t = Site.Uid();
             var no = "SPO-" + t;
             await Po.CreatePO(site, Po.Line(m, no, "CABLE " + t, 10, 50));
             var id = (await Po.LineIds(site, no)).Single();
@@ -397,7 +389,7 @@ namespace Vendor_Zenrino.Tests
         {
             using var site = Site.Admin();
             var m = await Po.GetMasters(site);
-            var t = Po.Uid();
+            var t = Site.Uid();
             var no = "XPO-" + t;
             await Po.CreatePO(site, Po.Line(m, no, "SENSOR " + t, 3, 700));
             var id = (await Po.LineIds(site, no)).Single();
@@ -408,8 +400,8 @@ namespace Vendor_Zenrino.Tests
                 new[] { "PO Code", "Customer", "Customer PO", "Line", "Product", "Brand", "Model", "Sale Price", "Qty", "GST", "List Price", "Enq Id", "Vendor", "Vendor Price", "Vendor Disc", "Last Vendor", "Last Price" },
                 new[] { id.Split('/')[0], Po.CustomerName, no, id, "SENSOR " + t, m.Brand, "S1", "700", "3", "18", "650", "", m.Vendor, "560", "2", "", "" },
             });
-            var form = await Po.Ok(site.GetPage("Admin/ImportPOSource"));
-            var grid = await Po.Ok(site.PostMultipart("Admin/ImportPOSource", Po.F("__RequestVerificationToken", Site.Token(form.Body)),
+            var form = await Site.Ok(site.GetPage("Admin/ImportPOSource"));
+            var grid = await Site.Ok(site.PostMultipart("Admin/ImportPOSource", Site.F("__RequestVerificationToken", Site.Token(form.Body)),
                 new[] { ("ImportPOSources.POSourceExcel", "src-" + t + ".xlsx", sheet, Po.XlsxType) }));
             Assert.Contains("PO Sourced has been imported successfully.", grid.Body);
             var row = Po.Rows(grid.Body, no).Single();
@@ -428,7 +420,7 @@ namespace Vendor_Zenrino.Tests
             Assert.Empty(await Po.Listed(site, "POSourced", no));
             Assert.Contains("<td>Generate</td>", (await Po.Listed(site, "PurchaseOrders", no)).Single());
             // The staging rows were shown once and removed.
-            Assert.Empty(Po.Rows((await Po.Ok(site.PostMultipart("Admin/ImportPOSource", Po.F("__RequestVerificationToken", Site.Token(form.Body)),
+            Assert.Empty(Po.Rows((await Site.Ok(site.PostMultipart("Admin/ImportPOSource", Site.F("__RequestVerificationToken", Site.Token(form.Body)),
                 Array.Empty<(string, string, byte[], string)>()))).Body, no));
         }
 
@@ -437,7 +429,7 @@ namespace Vendor_Zenrino.Tests
         {
             using var site = Site.Admin();
             var m = await Po.GetMasters(site);
-            var t = Po.Uid();
+            var t = Site.Uid();
             var no = "FPO-" + t;
             var bad = new Po.Masters { Category = "No Category " + t, Brand = m.Brand, Unit = m.Unit };
             var r = await Po.PostJson(site, "Admin/InsertPurchaseOrder", "po", Po.Json(new[] { Po.Line(m, no, "OK " + t, 1, 1), Po.Line(bad, no, "BAD " + t, 1, 1) }));

@@ -4,6 +4,7 @@ using System.Net;
 using System.Text;
 using System.Text.Json;
 using System.Text.RegularExpressions;
+using static Vendor_Zenrino.Tests.Site;
 
 namespace Vendor_Zenrino.Tests
 {
@@ -19,7 +20,6 @@ namespace Vendor_Zenrino.Tests
         public static readonly SemaphoreSlim Gate = new SemaphoreSlim(1, 1);
         private static string vendor;
 
-        public static string Uid() => Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
         public static DateTime IstNow => DateTime.UtcNow.AddHours(5.5);
         public static string D(DateTime d) => d.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
         /// <summary>A day of its own for one test's rows, so date-range searches find just them.</summary>
@@ -73,7 +73,7 @@ namespace Vendor_Zenrino.Tests
             {
                 if (vendor != null) return vendor;
                 var token = await s.GetToken("Admin/Quoted");
-                await s.PostForm("Admin/ProductCategory", F("__RequestVerificationToken", token, "ProductCategoryModels.Code", StaffUsersTests.Field((await s.GetPage("Admin/ProductCategory")).Body, "ProductCategoryModels.Code"), "ProductCategoryModels.Description", Category));
+                await s.PostForm("Admin/ProductCategory", F("__RequestVerificationToken", token, "ProductCategoryModels.Code", Site.Field((await s.GetPage("Admin/ProductCategory")).Body, "ProductCategoryModels.Code"), "ProductCategoryModels.Description", Category));
                 await s.PostForm("Admin/ProductBrand", F("__RequestVerificationToken", token, "ProductBrandModels.Name", Brand));
                 await s.PostForm("Admin/Uom", F("__RequestVerificationToken", token, "UomModels.UOM", Unit));
 
@@ -204,7 +204,7 @@ namespace Vendor_Zenrino.Tests
         public async Task Quote_SourcedLine_BecomesQuotedWithChosenVendorAndPrice_OnlyWithToken()
         {
             using var s = Site.Admin();
-            var p = "QQ" + QuotFlow.Uid();
+            var p = "QQ" + Site.Uid();
             var day = QuotFlow.OwnDay();
             var ids = await QuotFlow.Enquiry(s, day, "RFQ", (p, 4, 100));
             await QuotFlow.Sourced(s, ids, 4, 812.5);
@@ -231,7 +231,7 @@ namespace Vendor_Zenrino.Tests
         public async Task Generate_QuotedLines_GetOneQuotationNumberWithTheirSums()
         {
             using var s = Site.Admin();
-            var p = "QG" + QuotFlow.Uid();
+            var p = "QG" + Site.Uid();
             var ids = await QuotFlow.Enquiry(s, QuotFlow.OwnDay(), "RFQ", (p + "A", 2, 100), (p + "B", 3, 100));
             await QuotFlow.Sourced(s, ids, 2, 400, 400);
             await QuotFlow.Quote(s, ids, 400, 500);
@@ -253,7 +253,7 @@ namespace Vendor_Zenrino.Tests
         public async Task Approve_GeneratedQuotation_MovesToApprovedList()
         {
             using var s = Site.Admin();
-            var ids = await QuotFlow.Enquiry(s, QuotFlow.OwnDay(), "RFQ", ("QA" + QuotFlow.Uid(), 1, 100));
+            var ids = await QuotFlow.Enquiry(s, QuotFlow.OwnDay(), "RFQ", ("QA" + Site.Uid(), 1, 100));
             await QuotFlow.Sourced(s, ids, 1, 90);
             await QuotFlow.Quote(s, ids, 90, 120);
             var enqId = QuotFlow.EnqId(ids[0]);
@@ -274,14 +274,14 @@ namespace Vendor_Zenrino.Tests
         public async Task Reject_Quotation_BackToSourcedWithRemark_PricesUnchanged()
         {
             using var s = Site.Admin();
-            var ids = await QuotFlow.Enquiry(s, QuotFlow.OwnDay(), "RFQ", ("QR" + QuotFlow.Uid(), 2, 100));
+            var ids = await QuotFlow.Enquiry(s, QuotFlow.OwnDay(), "RFQ", ("QR" + Site.Uid(), 2, 100));
             var enqId = QuotFlow.EnqId(ids[0]);
             await QuotFlow.Sourced(s, ids, 2, 75.5);
             await QuotFlow.Quote(s, ids, 75.5, 99);
             var qt = await QuotFlow.Generate(s, enqId, ids, 198, 18, 0, 0);
 
             // Rejected from the list with a remark: back to sourced, quotation gone, Vendor1Price as sourced.
-            var remark = "Price too high " + QuotFlow.Uid();
+            var remark = "Price too high " + Site.Uid();
             var r = await QuotFlow.PostJson(s, "Admin/QuotationNotApprovedList", QuotFlow.F("quotNos", JsonSerializer.Serialize(new[] { qt }), "napprmk", remark));
             Assert.True(r.GetProperty("success").GetBoolean(), r.ToString());
             Assert.Null(QuotFlow.Row(await QuotFlow.SearchPage(s, "QuotationApprove", enqId), "data-quotno", qt));
@@ -301,7 +301,7 @@ namespace Vendor_Zenrino.Tests
         public async Task Download_ApprovedQuotation_IsPdfNamingCustomerLinesAndAmountInWords_CopyOnDisk()
         {
             using var s = Site.Admin();
-            var p = "QP" + QuotFlow.Uid();
+            var p = "QP" + Site.Uid();
             var ids = await QuotFlow.Enquiry(s, QuotFlow.OwnDay(), "RFQ", (p + "X", 2, 100), (p + "Y", 2, 100));
             var enqId = QuotFlow.EnqId(ids[0]);
             await QuotFlow.Sourced(s, ids, 2, 400, 400);

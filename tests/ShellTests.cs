@@ -60,7 +60,7 @@ namespace Vendor_Zenrino.Tests
             // the lookups an enquiry line names, made on their master screens
             var token = await admin.GetToken("Admin/AddUser");
             await admin.PostForm("Admin/ProductCategory", new Dictionary<string, string>
-            { ["__RequestVerificationToken"] = token, ["ProductCategoryModels.Code"] = StaffUsersTests.Field((await admin.GetPage("Admin/ProductCategory")).Body, "ProductCategoryModels.Code"), ["ProductCategoryModels.Description"] = "Cat " + tag });
+            { ["__RequestVerificationToken"] = token, ["ProductCategoryModels.Code"] = Site.Field((await admin.GetPage("Admin/ProductCategory")).Body, "ProductCategoryModels.Code"), ["ProductCategoryModels.Description"] = "Cat " + tag });
             await admin.PostForm("Admin/ProductBrand", new Dictionary<string, string>
             { ["__RequestVerificationToken"] = token, ["ProductBrandModels.Name"] = "B" + tag });
             await admin.PostForm("Admin/Uom", new Dictionary<string, string>

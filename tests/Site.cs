@@ -42,6 +42,25 @@ namespace Vendor_Zenrino.Tests
             }
         }
 
+        /// <summary>A short unique tag for names a test makes.</summary>
+        public static string Uid() => Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+
+        /// <summary>Form fields from name, value, name, value, …</summary>
+        public static List<KeyValuePair<string, string>> F(params string[] kv) =>
+            Enumerable.Range(0, kv.Length / 2).Select(i => new KeyValuePair<string, string>(kv[2 * i], kv[2 * i + 1])).ToList();
+
+        /// <summary>The value of the form input named name (decoded), or "".</summary>
+        public static string Field(string html, string name) =>
+            WebUtility.HtmlDecode(Regex.Match(html, "name=\"" + Regex.Escape(name) + "\"[^>]*value=\"([^\"]*)\"").Groups[1].Value);
+
+        /// <summary>The page of the call, asserted to answer 200.</summary>
+        public static async Task<Page> Ok(Task<Page> call)
+        {
+            var page = await call;
+            Assert.True(page.Status == HttpStatusCode.OK, page.ToString().Substring(0, Math.Min(3000, page.ToString().Length)));
+            return page;
+        }
+
         /// <summary>Client signed in as the seeded SupAdmin.</summary>
         public static Site Admin() => new Site(AdminUser, AdminPassword);
 

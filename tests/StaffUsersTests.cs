@@ -1,6 +1,7 @@
 using System.Net;
 using System.Text.Json;
 using System.Text.RegularExpressions;
+using static Vendor_Zenrino.Tests.Site;
 
 namespace Vendor_Zenrino.Tests
 {
@@ -9,8 +10,6 @@ namespace Vendor_Zenrino.Tests
     {
         // ---- shared steps, as the SupAdmin does them on the screens ----
 
-        internal static string Field(string html, string name) =>
-            WebUtility.HtmlDecode(Regex.Match(html, "name=\"" + Regex.Escape(name) + "\"[^>]*value=\"([^\"]*)\"").Groups[1].Value);
 
         /// <summary>Link (href) of the row link with the given text in the table row holding marker.</summary>
         internal static string RowLink(string html, string marker, string linkText)

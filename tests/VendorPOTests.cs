@@ -80,7 +80,7 @@ namespace Vendor_Zenrino.Tests
             var po = await Po.SourcedPO(site, new[] { (3.0, 400.0, 250.0) });
             Assert.False((await Generate(site, po.PONumber)).GetProperty("error").GetBoolean());
             var vpo = Vpo(await VpoRow(site, po.PONumber));
-            var remark = "Renegotiate " + Po.Uid();
+            var remark = "Renegotiate " + Site.Uid();
 
             var r = await Po.PostJson(site, "Admin/PONotApprovedList", "vpoNos", Po.Json(new[] { vpo }), "napprmk", remark);
             Assert.True(r.GetProperty("success").GetBoolean(), r.ToString());
@@ -107,10 +107,10 @@ namespace Vendor_Zenrino.Tests
             var wide = await Po.SourcedPO(site, new[] { (10.0, 2000.0, 950.0) });     // margin 52.5 %, vendor value 11210
 
             // Approval level: Level2 approver = the SupAdmin, level value 10000.
-            var levels = await Po.Ok(site.GetPage("Admin/ApprovalLevel"));
-            var edit = await Po.Ok(site.GetPage(Po.Link(levels.Body, "EditApprovalLevel")));
-            var set = await Po.Ok(site.PostForm("Admin/ApprovalLevel", Po.F("__RequestVerificationToken", Site.Token(edit.Body),
-                "ApprovalLevelModels.Id", StaffUsersTests.Field(edit.Body, "ApprovalLevelModels.Id"), "ApprovalLevelModels.Level1arr", Po.AdminProfileId,
+            var levels = await Site.Ok(site.GetPage("Admin/ApprovalLevel"));
+            var edit = await Site.Ok(site.GetPage(Po.Link(levels.Body, "EditApprovalLevel")));
+            var set = await Site.Ok(site.PostForm("Admin/ApprovalLevel", Site.F("__RequestVerificationToken", Site.Token(edit.Body),
+                "ApprovalLevelModels.Id", Site.Field(edit.Body, "ApprovalLevelModels.Id"), "ApprovalLevelModels.Level1arr", Po.AdminProfileId,
                 "ApprovalLevelModels.LevelValue", "10000", "ApprovalLevelModels.Level2arr", Po.AdminProfileId, "update", "update")));
             Assert.Contains("Approval Level has been updated successfully.", set.Body);
 
@@ -137,7 +137,7 @@ namespace Vendor_Zenrino.Tests
         public async Task UpdatePOGenerate_ForAnUnknownLine_AnswersTheFailure()
         {
             using var site = Site.Admin();
-            var r = await Po.PostJson(site, "Admin/UpdatePOGenerate", "po", Po.Json(new[] { new { POPId = "PO-00000000/" + Po.Uid(), VendorPrice = 1.0, NetAmount = 1.0 } }));
+            var r = await Po.PostJson(site, "Admin/UpdatePOGenerate", "po", Po.Json(new[] { new { POPId = "PO-00000000/" + Site.Uid(), VendorPrice = 1.0, NetAmount = 1.0 } }));
             Assert.True(r.GetProperty("error").GetBoolean());
             Assert.NotEqual("", r.GetProperty("Message").GetString());
         }

@@ -2,6 +2,7 @@ using System.Net;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using ClosedXML.Excel;
+using static Vendor_Zenrino.Tests.Site;
 
 namespace Vendor_Zenrino.Tests
 {
@@ -10,17 +11,8 @@ namespace Vendor_Zenrino.Tests
     {
         public static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
 
-        public static string Uid() => Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
 
-        public static List<KeyValuePair<string, string>> F(params string[] kv) =>
-            Enumerable.Range(0, kv.Length / 2).Select(i => new KeyValuePair<string, string>(kv[2 * i], kv[2 * i + 1])).ToList();
 
-        public static async Task<Site.Page> Ok(Task<Site.Page> call)
-        {
-            var page = await call;
-            Assert.True(page.Status == HttpStatusCode.OK, page.ToString().Substring(0, Math.Min(3000, page.ToString().Length)));
-            return page;
-        }
 
         public static List<string> Rows(string html, string text) =>
             Regex.Matches(html ?? "", "<tr[\\s>].*?</tr>", RegexOptions.Singleline).Select(m => m.Value).Where(r => r.Contains(text)).ToList();
@@ -38,8 +30,6 @@ namespace Vendor_Zenrino.Tests
             return WebUtility.HtmlDecode(m.Groups[1].Value);
         }
 
-        public static string Value(string html, string name) =>
-            WebUtility.HtmlDecode(Regex.Match(html, "name=\"" + Regex.Escape(name) + "\"[^>]*value=\"([^\"]*)\"").Groups[1].Value);
 
         /// <summary>A form page's POST with the page's anti-forgery token.</summary>
         public static async Task<Site.Page> Submit(Site site, string formPage, string url, List<KeyValuePair<string, string>> fields)
@@ -60,7 +50,7 @@ namespace Vendor_Zenrino.Tests
         public static async Task<(string Brand, string Category, string Unit)> ProductMasters(Site site, string t)
         {
             await Master(site, "ProductBrand", "ProductBrandModels.Name", "BRAND " + t);
-            await Master(site, "ProductCategory", "ProductCategoryModels.Code", StaffUsersTests.Field((await site.GetPage("Admin/ProductCategory")).Body, "ProductCategoryModels.Code"), "ProductCategoryModels.Description", "CATEGORY " + t);
+            await Master(site, "ProductCategory", "ProductCategoryModels.Code", Site.Field((await site.GetPage("Admin/ProductCategory")).Body, "ProductCategoryModels.Code"), "ProductCategoryModels.Description", "CATEGORY " + t);
             await Master(site, "Uom", "UomModels.UOM", "U" + t);
             return ("BRAND " + t, "CATEGORY " + t, "U" + t);
         }
@@ -68,7 +58,7 @@ namespace Vendor_Zenrino.Tests
         /// <summary>The VendorInfo form's fields for a vendor of company name, e-mail and city, with the page's brand and category.</summary>
         public static List<KeyValuePair<string, string>> VendorFields(string form, string company, string mail, string city, string brand, string category)
         {
-            var f = F("VendorInfoModels.VendorCode", Value(form, "VendorInfoModels.VendorCode"), "VendorInfoModels.CompanyName", company,
+            var f = F("VendorInfoModels.VendorCode", Field(form, "VendorInfoModels.VendorCode"), "VendorInfoModels.CompanyName", company,
                 "VendorInfoModels.Email", mail, "VendorInfoModels.Contact1", "9876543210", "VendorInfoModels.ContactPerson", "ravi kumar",
                 "VendorInfoModels.Country", Option(form, "VendorInfoModels.Country", "INDIA"), "VendorInfoModels.State", Option(form, "VendorInfoModels.State", "DELHI"),
                 "VendorInfoModels.City", city, "VendorInfoModels.AcceptReturns", "1", "VendorInfoModels.PaymentTerms", "30 DAYS", "VendorInfoModels.PackagingTerms", "BOX",
@@ -117,7 +107,7 @@ namespace Vendor_Zenrino.Tests
         public async Task Vendor_RegisteredWithDocuments_IsReviewedApprovedBlockedUnblocked_AndSignsIn()
         {
             using var site = Site.Admin();
-            var t = Vc.Uid();
+            var t = Site.Uid();
             var (brand, category, _) = await Vc.ProductMasters(site, t);
             var company = "VENDOR " + t;
             var mail = "ven" + t.ToLowerInvariant() + "@example.com";
@@ -134,7 +124,7 @@ namespace Vendor_Zenrino.Tests
             Assert.NotNull(row);
             Assert.Contains(brand, row);
             Assert.Contains(category, row);
-            var profile = (await Vc.Ok(site.GetPage(Vc.Link(row, "VendorProfile")))).Body;
+            var profile = (await Site.Ok(site.GetPage(Vc.Link(row, "VendorProfile")))).Body;
             var docs = Regex.Matches(profile, "href=\"([^\"]*/Content/upload/vendor/(?:doc|logo)/[^\"]+)\"").Select(m => m.Groups[1].Value).ToList();
             Assert.Equal(5, docs.Count);
             Assert.Equal(4, docs.Count(d => d.Contains("/vendor/doc/")));
@@ -147,13 +137,13 @@ namespace Vendor_Zenrino.Tests
                 Assert.Equal(HttpStatusCode.Unauthorized, (await wrong.GetPage("Admin/Index")).Status);
 
             // Approved: gone from the review list, active in the approved list; then blocked and unblocked.
-            await Vc.Ok(site.GetPage(Vc.Link(row, "ApproveVendor")));
+            await Site.Ok(site.GetPage(Vc.Link(row, "ApproveVendor")));
             Assert.Null(await Vc.ReviewRow(site, company));
-            var approved = Vc.Rows((await Vc.Ok(site.GetPage("Admin/ApprovedVendor"))).Body, company).Single();
+            var approved = Vc.Rows((await Site.Ok(site.GetPage("Admin/ApprovedVendor"))).Body, company).Single();
             Assert.Contains("<td>Active</td>", approved);
-            var blocked = Vc.Rows((await Vc.Ok(site.GetPage(Vc.Link(approved, "BlockVendor")))).Body, company).Single();
+            var blocked = Vc.Rows((await Site.Ok(site.GetPage(Vc.Link(approved, "BlockVendor")))).Body, company).Single();
             Assert.Contains("<td>Blocked</td>", blocked);
-            var unblocked = Vc.Rows((await Vc.Ok(site.GetPage(Vc.Link(blocked, "UnblockVendor")))).Body, company).Single();
+            var unblocked = Vc.Rows((await Site.Ok(site.GetPage(Vc.Link(blocked, "UnblockVendor")))).Body, company).Single();
             Assert.Contains("<td>Active</td>", unblocked);
         }
 
@@ -161,7 +151,7 @@ namespace Vendor_Zenrino.Tests
         public async Task VendorInfo_RefusesASecondVendorWithTheSameEmail_ResetSavesNothing_EditNeedsNoPassword()
         {
             using var site = Site.Admin();
-            var t = Vc.Uid();
+            var t = Site.Uid();
             var (brand, category, _) = await Vc.ProductMasters(site, t);
             var mail = "dup" + t.ToLowerInvariant() + "@example.com";
             Assert.Contains("registered successfully", (await Vc.Register(site, "FIRST " + t, mail, "AGRA", brand, category)).Body);
@@ -171,22 +161,22 @@ namespace Vendor_Zenrino.Tests
             Assert.Null(await Vc.ReviewRow(site, "SECOND " + t));
 
             // A Reset click clears the form and registers nothing.
-            var form = await Vc.Ok(site.GetPage("Admin/VendorInfo"));
+            var form = await Site.Ok(site.GetPage("Admin/VendorInfo"));
             var fields = Vc.VendorFields(form.Body, "RESET " + t, "reset" + t.ToLowerInvariant() + "@example.com", "AGRA", brand, category);
-            fields.AddRange(Vc.F("__RequestVerificationToken", Site.Token(form.Body), "reset", "reset"));
-            var reset = await Vc.Ok(site.PostMultipart("Admin/VendorInfo", fields, null));
+            fields.AddRange(Site.F("__RequestVerificationToken", Site.Token(form.Body), "reset", "reset"));
+            var reset = await Site.Ok(site.PostMultipart("Admin/VendorInfo", fields, null));
             Assert.DoesNotContain("registered successfully", reset.Body);
             Assert.DoesNotContain("RESET " + t, reset.Body);
             Assert.Null(await Vc.ReviewRow(site, "RESET " + t));
 
             // Editing re-shows the saved vendor; Update saves without a password.
-            var edit = await Vc.Ok(site.GetPage(Vc.Link(await Vc.ReviewRow(site, "FIRST " + t), "EditVendorInfo")));
+            var edit = await Site.Ok(site.GetPage(Vc.Link(await Vc.ReviewRow(site, "FIRST " + t), "EditVendorInfo")));
             Assert.Contains("value=\"FIRST " + t + "\"", edit.Body);
             Assert.Contains("value=\"" + mail + "\"", edit.Body);
             fields = Vc.VendorFields(edit.Body, "EDITED " + t, mail, "AGRA", brand, category);
             fields.RemoveAll(f => f.Key.StartsWith("RegisterViewModels.Password") || f.Key.StartsWith("RegisterViewModels.Confirm"));
-            fields.AddRange(Vc.F("VendorInfoModels.Id", Vc.Value(edit.Body, "VendorInfoModels.Id"), "__RequestVerificationToken", Site.Token(edit.Body), "update", "update"));
-            var updated = await Vc.Ok(site.PostMultipart("Admin/VendorInfo", fields, null));
+            fields.AddRange(Site.F("VendorInfoModels.Id", Site.Field(edit.Body, "VendorInfoModels.Id"), "__RequestVerificationToken", Site.Token(edit.Body), "update", "update"));
+            var updated = await Site.Ok(site.PostMultipart("Admin/VendorInfo", fields, null));
             Assert.Contains("Vendor Info has been updated successfully.", updated.Body);
             Assert.NotNull(await Vc.ReviewRow(site, "EDITED " + t));
         }
@@ -195,12 +185,12 @@ namespace Vendor_Zenrino.Tests
         public async Task RegisteredVendor_SearchFiltersNarrowTheReviewList_DeleteRemovesAVendor()
         {
             using var site = Site.Admin();
-            var t = Vc.Uid();
+            var t = Site.Uid();
             var (brand, category, _) = await Vc.ProductMasters(site, t);
             await Vc.Register(site, "FILTER A " + t, "fa" + t.ToLowerInvariant() + "@example.com", "CITYA" + t, brand, category);
             await Vc.Register(site, "FILTER B " + t, "fb" + t.ToLowerInvariant() + "@example.com", "CITYB" + t, brand, category);
 
-            async Task<string> List(params string[] kv) => (await Vc.Ok(site.PostForm("Admin/RegisteredVendor", Vc.F(kv)))).Body;
+            async Task<string> List(params string[] kv) => (await Site.Ok(site.PostForm("Admin/RegisteredVendor", Site.F(kv)))).Body;
             var byName = await List("CompanyName", "filter a " + t);
             Assert.Contains("FILTER A " + t, byName);
             Assert.DoesNotContain("FILTER B " + t, byName);
@@ -211,10 +201,10 @@ namespace Vendor_Zenrino.Tests
             var byState = await List("State", stateKey, "City", "CITYA" + t);
             Assert.Contains("FILTER A " + t, byState);
             Assert.Empty(Vc.Rows(await List("State", "NO SUCH STATE", "CompanyName", t), t));
-            Assert.Contains("FILTER B " + t, (await Vc.Ok(site.GetPage("Admin/RegisteredVendor"))).Body);
+            Assert.Contains("FILTER B " + t, (await Site.Ok(site.GetPage("Admin/RegisteredVendor"))).Body);
 
             // Deleting a vendor under review removes it.
-            var afterDelete = await Vc.Ok(site.GetPage(Vc.Link(await Vc.ReviewRow(site, "FILTER B " + t), "DeleteVendor")));
+            var afterDelete = await Site.Ok(site.GetPage(Vc.Link(await Vc.ReviewRow(site, "FILTER B " + t), "DeleteVendor")));
             Assert.DoesNotContain("FILTER B " + t, afterDelete.Body);
             Assert.Null(await Vc.ReviewRow(site, "FILTER B " + t));
         }
@@ -223,42 +213,42 @@ namespace Vendor_Zenrino.Tests
         public async Task ProductSheet_UploadedForAVendor_ProductsApprovedIntoItsStock_InventoryAddsUp()
         {
             using var site = Site.Admin();
-            var t = Vc.Uid();
+            var t = Site.Uid();
             var (brand, category, unit) = await Vc.ProductMasters(site, t);
             var company = "STOCK " + t;
             await Vc.Register(site, company, "st" + t.ToLowerInvariant() + "@example.com", "DELHI", brand, category);
-            await Vc.Ok(site.GetPage(Vc.Link(await Vc.ReviewRow(site, company), "ApproveVendor")));
+            await Site.Ok(site.GetPage(Vc.Link(await Vc.ReviewRow(site, company), "ApproveVendor")));
 
             async Task Upload(params object[][] rows)
             {
-                var form = await Vc.Ok(site.GetPage("Admin/ProductExcels"));
-                var page = await Vc.Ok(site.PostMultipart("Admin/ProductExcels",
-                    Vc.F("__RequestVerificationToken", Site.Token(form.Body), "ProductExcelModels.VendorCode", Vc.Option(form.Body, "ProductExcelModels.VendorCode", company), "save", "save"),
+                var form = await Site.Ok(site.GetPage("Admin/ProductExcels"));
+                var page = await Site.Ok(site.PostMultipart("Admin/ProductExcels",
+                    Site.F("__RequestVerificationToken", Site.Token(form.Body), "ProductExcelModels.VendorCode", Vc.Option(form.Body, "ProductExcelModels.VendorCode", company), "save", "save"),
                     new[] { ("ProductExcelModels.PrdExcel", "products.xlsx", Vc.Sheet(rows), "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet") }));
                 Assert.Contains("Product has been added successfully.", page.Body);
             }
             async Task Approve(string sku)
             {
-                var rows = Vc.Rows((await Vc.Ok(site.GetPage("Admin/ApproveProducts"))).Body, sku);
+                var rows = Vc.Rows((await Site.Ok(site.GetPage("Admin/ApproveProducts"))).Body, sku);
                 var ids = rows.Select(r => Regex.Match(r, "class=\"prd\" value=\"([^\"]+)\"").Groups[1].Value).ToList();
-                var reply = Site.Json(await Vc.Ok(site.PostForm("Admin/AppSelProducts", Vc.F("prdIds", JsonSerializer.Serialize(ids)))));
+                var reply = Site.Json(await Site.Ok(site.PostForm("Admin/AppSelProducts", Site.F("prdIds", JsonSerializer.Serialize(ids)))));
                 Assert.True(reply.GetProperty("isValid").GetBoolean(), reply.ToString());
             }
 
             var sku1 = "SKU1-" + t; var sku2 = "SKU2-" + t;
             await Upload(new object[] { sku1, "VALVE " + t, "brass valve", category, brand, unit, 120, 100, 18, "8481", 7, 10 },
                          new object[] { sku2, "PUMP " + t, "water pump", category.ToLowerInvariant(), brand, unit, 900, 750.5, 18, "8413", "", 3 });
-            var waiting = (await Vc.Ok(site.GetPage("Admin/ApproveProducts"))).Body;
+            var waiting = (await Site.Ok(site.GetPage("Admin/ApproveProducts"))).Body;
             Assert.Single(Vc.Rows(waiting, sku1));
             Assert.Contains("<td>VALVE " + t + "</td>", Vc.Rows(waiting, sku1)[0]);
             Assert.Contains("<td>750.5</td>", Vc.Rows(waiting, sku2)[0]);
-            Assert.Contains("Waiting", Vc.Rows((await Vc.Ok(site.GetPage("Admin/Products"))).Body, sku1)[0]);
+            Assert.Contains("Waiting", Vc.Rows((await Site.Ok(site.GetPage("Admin/Products"))).Body, sku1)[0]);
 
             await Approve(sku1);
-            Assert.Empty(Vc.Rows((await Vc.Ok(site.GetPage("Admin/ApproveProducts"))).Body, sku1));
-            Assert.Single(Vc.Rows((await Vc.Ok(site.GetPage("Admin/ApproveProducts"))).Body, sku2));
-            Assert.Single(Vc.Rows((await Vc.Ok(site.GetPage("Admin/ApprovedProducts"))).Body, sku1));
-            async Task<string> Stock(string sku) => Vc.Rows((await Vc.Ok(site.PostForm("Admin/VendorStocks", Vc.F("VendorStockModels.SKU", sku)))).Body, sku).Single();
+            Assert.Empty(Vc.Rows((await Site.Ok(site.GetPage("Admin/ApproveProducts"))).Body, sku1));
+            Assert.Single(Vc.Rows((await Site.Ok(site.GetPage("Admin/ApproveProducts"))).Body, sku2));
+            Assert.Single(Vc.Rows((await Site.Ok(site.GetPage("Admin/ApprovedProducts"))).Body, sku1));
+            async Task<string> Stock(string sku) => Vc.Rows((await Site.Ok(site.PostForm("Admin/VendorStocks", Site.F("VendorStockModels.SKU", sku)))).Body, sku).Single();
             Assert.Contains("<td>10</td>", await Stock(sku1));
             Assert.Contains(company, await Stock(sku1));
 
@@ -274,17 +264,17 @@ namespace Vendor_Zenrino.Tests
         public async Task ProductSheet_WithAnUnknownCategory_AddsNothing()
         {
             using var site = Site.Admin();
-            var t = Vc.Uid();
+            var t = Site.Uid();
             var (brand, category, unit) = await Vc.ProductMasters(site, t);
             var company = "BADSHEET " + t;
             await Vc.Register(site, company, "bs" + t.ToLowerInvariant() + "@example.com", "DELHI", brand, category);
-            await Vc.Ok(site.GetPage(Vc.Link(await Vc.ReviewRow(site, company), "ApproveVendor")));
-            var form = await Vc.Ok(site.GetPage("Admin/ProductExcels"));
+            await Site.Ok(site.GetPage(Vc.Link(await Vc.ReviewRow(site, company), "ApproveVendor")));
+            var form = await Site.Ok(site.GetPage("Admin/ProductExcels"));
             var page = await site.PostMultipart("Admin/ProductExcels",
-                Vc.F("__RequestVerificationToken", Site.Token(form.Body), "ProductExcelModels.VendorCode", Vc.Option(form.Body, "ProductExcelModels.VendorCode", company), "save", "save"),
+                Site.F("__RequestVerificationToken", Site.Token(form.Body), "ProductExcelModels.VendorCode", Vc.Option(form.Body, "ProductExcelModels.VendorCode", company), "save", "save"),
                 new[] { ("ProductExcelModels.PrdExcel", "products.xlsx", Vc.Sheet(new object[] { "SKUX-" + t, "X", "", "NO CATEGORY " + t, brand, unit, 1, 1, 18, "1", 1, 1 }), "application/octet-stream") });
             Assert.Contains("category, brand or UOM not found", page.Body);
-            Assert.Empty(Vc.Rows((await Vc.Ok(site.GetPage("Admin/Products"))).Body, "SKUX-" + t));
+            Assert.Empty(Vc.Rows((await Site.Ok(site.GetPage("Admin/Products"))).Body, "SKUX-" + t));
         }
     }
 }
