@@ -122,9 +122,10 @@ INSERT INTO "dbo"."Tbl_Settings" ("Id", "StgGroup", "StgName", "ValueType", "Stg
     (gen_random_uuid()::text, 'AutoMail', 'ApproveMatter', 'String', 'Login1000', '1', LOCALTIMESTAMP, 'seed', LOCALTIMESTAMP, 'seed');
 
 -- The one approval-level row (Tbl_ApprovalLevels): the ApprovalLevel screen only updates rows and
--- the PR approval reads the first one; its Level1/Level2 approvers and value are set on that screen.
+-- the PR approval and the VPO approver mail read the first one. Its Level1/Level2 approvers start as the
+-- seeded SupAdmin's profile (seed-admin.sql), so a fresh install mails that approver; the screen changes them.
 INSERT INTO "dbo"."Tbl_ApprovalLevels" ("Id", "Level1", "LevelValue", "Level2", "Status", "SysCreated", "SysCreator", "SysModified", "SysModifier") VALUES
-    (gen_random_uuid()::text, '', 0, '', '1', LOCALTIMESTAMP, 'seed', LOCALTIMESTAMP, 'seed');
+    (gen_random_uuid()::text, '832bc496-fd0a-4843-9ecd-7925caad0346', 0, '832bc496-fd0a-4843-9ecd-7925caad0346', '1', LOCALTIMESTAMP, 'seed', LOCALTIMESTAMP, 'seed');
 
 -- Districts have no screen (the customer address forms only read them through GetJsonDistrict): one
 -- sample country with a North-region state and its districts, so the region -> state -> district

@@ -244,6 +244,7 @@ namespace Vendor_Zenrino.Controllers
                                 OrderDate = po.OrderDate,
                                 ExpDlvDate = po.ExpDlvDate,
                                 POAssignTo = po.POAssignTo,
+                                POAssignBy = po.POAssignBy,
                                 POCreatedBy = po.POCreatedBy,
                                 POSentBy = po.POSentBy,
                                 POSourcedBy = currprof.Id,
