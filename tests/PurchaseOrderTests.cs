@@ -161,8 +161,9 @@ namespace Vendor_Zenrino.Tests
                 POPId = popId, VendorId = vendor, VendorPrice = price, OrderedQuantity = qty, EnqId = "", GST = gst.ToString(CultureInfo.InvariantCulture), ListPrice = price, VendorDiscount = 0.0
             } }));
 
-        /// <summary>A PO of the given lines (qty, price), assigned to the SupAdmin and sourced from the vendor at the given unit prices.</summary>
-        public static async Task<(string PONumber, List<string> Lines)> SourcedPO(Site site, (double Qty, double Price, double VendorPrice)[] lines)
+        /// <summary>A PO of the given lines (qty, price), assigned to the SupAdmin and sourced from the vendor at the given unit prices;
+        /// with unsourced, that many of each line stay to be sourced (the sourced part becomes a new line).</summary>
+        public static async Task<(string PONumber, List<string> Lines)> SourcedPO(Site site, (double Qty, double Price, double VendorPrice)[] lines, double unsourced = 0)
         {
             var m = await GetMasters(site);
             var t = Uid();
@@ -172,7 +173,7 @@ namespace Vendor_Zenrino.Tests
             await Assign(site, AdminProfileId, ids.ToArray());
             for (int i = 0; i < ids.Count; i++)
             {
-                var r = await Source(site, ids[i], m.Vendor, lines[i].VendorPrice, lines[i].Qty);
+                var r = await Source(site, ids[i], m.Vendor, lines[i].VendorPrice, lines[i].Qty - unsourced);
                 Assert.True(r.GetProperty("success").GetBoolean(), r.ToString());
             }
             return (no, ids);

@@ -106,12 +106,7 @@ namespace Vendor_Zenrino.Tests
             var small = await Po.SourcedPO(site, new[] { (1.0, 1000.0, 950.0) });     // margin 5 %, vendor value 1121
             var wide = await Po.SourcedPO(site, new[] { (10.0, 2000.0, 950.0) });     // margin 52.5 %, vendor value 11210
             // A line sourced for 11 of its 12: the sourced part is a new line, which keeps who assigned it.
-            var m = await Po.GetMasters(site);
-            var part = "CPO-" + Site.Uid();
-            await Po.CreatePO(site, Po.Line(m, part, "VALVE " + part, 12, 1000));
-            var partId = (await Po.LineIds(site, part)).Single();
-            await Po.Assign(site, Po.AdminProfileId, partId);
-            Assert.True((await Po.Source(site, partId, m.Vendor, 950, 11)).GetProperty("success").GetBoolean());   // margin 5 %, vendor value 12331
+            var part = (await Po.SourcedPO(site, new[] { (12.0, 1000.0, 950.0) }, unsourced: 1)).PONumber;   // margin 5 %, vendor value 12331
 
             // Approval level: Level2 approver = the SupAdmin, level value 10000.
             var levels = await Site.Ok(site.GetPage("Admin/ApprovalLevel"));
