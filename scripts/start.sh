@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts everything the portal needs on this machine: PostgreSQL (system cluster),
-# a local SMTP sink, fastcgi-mono-server4 and nginx. Idempotent: what already runs
-# is left as it is. State, pids and logs go to .run/ (git-ignored).
+# a local SMTP sink, fastcgi-mono-server4 (after building the site) and nginx.
+# Idempotent: what already runs is left as it is. State, pids and logs go to .run/ (git-ignored).
 #   ZENRINO_FRESH_DB=1  drop and recreate the two databases (then load the SQL files)
 #   ZENRINO_SKIP_DB=1   leave PostgreSQL alone (host checks without a database)
 set -euo pipefail
@@ -111,6 +111,8 @@ done
 
 # --- fastcgi-mono-server4 -----------------------------------------------------
 if ! alive "$RUN/fastcgi.pid"; then
+    log "building src/Vendor_Zenrino.csproj"
+    dotnet build "$WEB_ROOT/Vendor_Zenrino.csproj"
     log "starting fastcgi-mono-server4 on 127.0.0.1:$FCGI_PORT for $WEB_ROOT"
     (
         export MONO_IOMAP=all TZDIR
