@@ -73,8 +73,9 @@ namespace Vendor_Zenrino.Controllers
 
                         if (!ModelState.IsValid)
                         {
+                            string svCode = model.UserProfileModels.SVCode;
                             model = BindUserProfilesViewModel(model);
-                            model.UserProfileModels.SVCode = GetSettingValue(USRSetting.SetGrp, USRSetting.SetName);
+                            model.UserProfileModels.SVCode = svCode;
                             return View("AddUser", model);
                         }
 
@@ -95,7 +96,7 @@ namespace Vendor_Zenrino.Controllers
                             tblEmployee.Email = model.UserProfileModels.Email;
                             tblEmployee.EmpType = model.UserProfileModels.EmpType; 
                             tblEmployee.Designation = model.UserProfileModels.Designation;
-                            tblEmployee.ProfileImage = empImg == "" ? "default-avatar.png" : empImg;
+                            tblEmployee.ProfileImage = empImg == "" ? (tblEmployee.ProfileImage ?? "default-avatar.png") : empImg;
                             tblEmployee.Status = "1";
                             tblEmployee.SysModified = localDateTime;
                             tblEmployee.SysModifier = cUserId;
