@@ -50,7 +50,7 @@ namespace Vendor_Zenrino.Controllers
                             Country = tbl.Country,
                             SysCreator = tbup != null ? tbup.Name : "",
                         };
-            return View();
+            return View(tblnu.ToList());
         }
     }
 }
