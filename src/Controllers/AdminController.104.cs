@@ -191,8 +191,8 @@ namespace Vendor_Zenrino.Controllers
         {
 
             // Convert.ToDateTime turns a null date into DateTime.MinValue, so a missing fromDate
-            // searches from the earliest date. A missing toDate ends the range at MinValue.
-            ViewBag.PoGenerateApproved = _context.sp_Admin_POApprovedLM_Search(Convert.ToDateTime(fromDate),Convert.ToDateTime(toDate),user.Id);
+            // searches from the earliest date. A missing toDate ends the range at the current time.
+            ViewBag.PoGenerateApproved = _context.sp_Admin_POApprovedLM_Search(Convert.ToDateTime(fromDate),Convert.ToDateTime(toDate ?? DateTime.Now),user.Id);
 
 
 
