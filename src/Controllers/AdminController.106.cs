@@ -106,7 +106,7 @@ namespace Vendor_Zenrino.Controllers
                               VendorId = g.Key.CompanyName,
                               Price = Math.Round(g.Key.NetAmount, 2),
                               VendorPrice = Math.Round(g.Key.SelPrice, 2),
-                              Margin = Math.Round(((g.Key.SelPrice - g.Key.NetAmount) * 100 / g.Key.SelPrice), 2),
+                              Margin = (g.Key.SelPrice == 0) ? 0 : Math.Round(((g.Key.SelPrice - g.Key.NetAmount) * 100 / g.Key.SelPrice), 2),
                               Status = (g.Key.Status == "RPC") ? "Success" : (g.Key.Status == "RPP") ? ("Partial") : (g.Key.Status == "PPP") ? ("Partial") : ("Pending"),
                               g.Key.POAsnTo,
                               g.Key.LMRemarks,
