@@ -22,8 +22,8 @@ namespace Vendor_Zenrino.Controllers
             ViewBag.td = ToDate;
             using (var context = new DB_DRARATECEntities())
             {
-                // Each POGenerate row is joined back to per-order totals, so the same totals
-                // repeat for every line of an order; the outer grouping collapses those repeats.
+                // Each POGenerate row is joined back to per vendor PO totals, so the same totals
+                // repeat for every line of a vendor PO; the outer grouping collapses those repeats.
                 var data = (from tbl in context.POGenerates
                             join pg in (from gen in context.POGenerates
                                         group gen by new { gen.POId, gen.VPONumber } into grp
@@ -38,7 +38,7 @@ namespace Vendor_Zenrino.Controllers
                                             NetAmount = grp.Sum(s => s.NetAmount),
                                             SelPrice = grp.Sum(s => s.SelPrice)
                                         })
-                            on tbl.POId equals pg.POId
+                            on new { tbl.POId, tbl.VPONumber } equals new { pg.POId, pg.VPONumber }
                             join po in context.PurOrds
                             on tbl.POId equals po.POId
                             join cst in context.tbl_customer_master
@@ -64,7 +64,7 @@ namespace Vendor_Zenrino.Controllers
                                 VendorId = g.Key.CompanyName,
                                 VendorPrice = Math.Round(g.Key.NetAmount, 2),
                                 Price = Math.Round(g.Key.SelPrice, 2),
-                                Margin = Math.Round(((g.Key.SelPrice - g.Key.NetAmount) * 100 / g.Key.SelPrice), 2),
+                                Margin = g.Key.SelPrice == 0 ? 0 : Math.Round(((g.Key.SelPrice - g.Key.NetAmount) * 100 / g.Key.SelPrice), 2),
                                 Status = g.Key.Status == "PPC" ? "Pending" : g.Key.Status == "MRP" ? "Pending" : "",
                                 POAsnTo = g.Key.POAsnTo,
                                 LMRemarks = g.Key.LMRemarks
@@ -72,10 +72,12 @@ namespace Vendor_Zenrino.Controllers
 
                 // The date range is applied only when FromDate is given, and it filters the
                 // already loaded list in memory.
-                if (!String.IsNullOrEmpty(FromDate))
+                DateTime fd;
+                DateTime td;
+                if (!String.IsNullOrEmpty(FromDate) && DateTime.TryParse(FromDate, out fd))
                 {
-                    DateTime fd = DateTime.Parse(FromDate);
-                    DateTime td = DateTime.Parse(ToDate);
+                    if (!DateTime.TryParse(ToDate, out td))
+                        td = DateTime.MaxValue;
                     // Moves the upper bound to 23:59:59 so orders placed later on the ToDate day
                     // are included.
                     td = td.Date + new TimeSpan(23, 59, 59);
