@@ -133,7 +133,7 @@ namespace Vendor_Zenrino.Controllers
                             VendorId = g.Key.CompanyName,
                             VendorPrice = Math.Round(g.Key.VendorPrice, 2),
                             QuotePrice = Math.Round(g.Key.QuotePrice, 2),
-                            Margin = Math.Round(((g.Key.QuotePrice - g.Key.VendorPrice) * 100) / g.Key.QuotePrice, 2),
+                            Margin = g.Key.QuotePrice != 0 ? Math.Round(((g.Key.QuotePrice - g.Key.VendorPrice) * 100) / g.Key.QuotePrice, 2) : 0,
                             EnqAssignTo = g.Key.EnqAssignTo,
                             EnqAssignBy = g.Key.EnqAssignBy,
                             EnqSourcedBy = g.Key.EnqSourcedBy,
