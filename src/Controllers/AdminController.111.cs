@@ -143,11 +143,11 @@ namespace Vendor_Zenrino.Controllers
                         sdt = Convert.ToDateTime(strdate).Date;
                         dt = Convert.ToDateTime(System.DateTime.Now.ToString("yyyy-MM-dd")).Date;
                     }
-                    // With a start date but no end date, enddate stays empty, so the range
-                    // condition is skipped and every date matches.
+                    // With a start date but no end date, enddate is set to today, so the range
+                    // runs from the start date through today.
                     if (enddate == "")
                     {
-                        System.DateTime.Now.ToString("yyyy-MM-dd");
+                        enddate = System.DateTime.Now.ToString("yyyy-MM-dd");
                     }
                     else
                     {
@@ -268,11 +268,11 @@ namespace Vendor_Zenrino.Controllers
                         sdt = Convert.ToDateTime(strdate).Date;
                         dt = Convert.ToDateTime(System.DateTime.Now.ToString("yyyy-MM-dd")).Date;
                     }
-                    // With a start date but no end date, enddate stays empty and the order-date
-                    // range condition is skipped.
+                    // With a start date but no end date, enddate is set to today and the order-date
+                    // range runs from the start date through today.
                     if (enddate == "")
                     {
-                        System.DateTime.Now.ToString("yyyy-MM-dd");
+                        enddate = System.DateTime.Now.ToString("yyyy-MM-dd");
                     }
                     else
                     {
