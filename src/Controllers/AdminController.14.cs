@@ -56,7 +56,7 @@ namespace Vendor_Zenrino.Controllers
                                                         join tbl_poatnby in context.UserProfiles.ToList() on tbl?.POAssignTo equals tbl_poatnby.Id into tpatn
                                                         from tblpoasn in tpatn.DefaultIfEmpty()
                                                         where (tbl.POId == (poid != "" ? poid : tbl.POId) || tbl.PONumber == (poid != "" ? poid : tbl.PONumber)) &&
-                                                        (strdate != "" && enddate != "" ? tbl.OrderDate.Date >= sdt.Date && tbl.OrderDate.Date <= dt.Date : tbl.OrderDate.Date == tbl.OrderDate.Date) &&
+                                                        (!String.IsNullOrWhiteSpace(strdate) && !String.IsNullOrWhiteSpace(enddate) ? tbl.OrderDate.Date >= sdt.Date && tbl.OrderDate.Date <= dt.Date : tbl.OrderDate.Date == tbl.OrderDate.Date) &&
                                                         tbl.Status != "PPC"
                                                         orderby tbl.SysCreated descending, tbl.POPId
                                                         select new PurchaseOrdersModel()
