@@ -68,11 +68,17 @@ namespace Vendor_Zenrino.Controllers
         }
 #endif
 
+        [HttpPost]
         public JsonResult UpdatePOBackstage(string poIds, string sts)
         {
             try
             {
                 SetDefaultInfo();
+
+                if (!GetPageAccess("POBackstage", cUserId))
+                {
+                    return Json(new { Status = false, Message = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
 
                 if (poIds.Count() == 0)
                 {
