@@ -24,7 +24,7 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 // Both dates stay DateTime.MinValue when their input is blank. The range filter
-                // only applies when both strings are non-empty, and then those defaults are never
+                // only applies when both strings are non-blank, and then those defaults are never
                 // compared.
                 DateTime sdt = new DateTime(), dt = new DateTime();
                 if (!string.IsNullOrWhiteSpace(strdate))
@@ -50,8 +50,8 @@ namespace Vendor_Zenrino.Controllers
                  .SelectMany(c => c.k.DefaultIfEmpty(), (c, tblsku) => new { c = c, tblsku = tblsku })
                   .GroupJoin(context.Quotations.ToList(), c => c.c.c.c.c.c.tbl?.EnqPId, tbpog => tbpog.EnqPId, (c, tbpog) => new { c = c, tbpog = tbpog })
                 .SelectMany(c => c.tbpog.DefaultIfEmpty(), (c, tblpog) => new { c = c, tblpog = tblpog })
-                .Where(c => c.c.c.c.c.c.c.c.tbl.EnqId == (enqid == "" ? c.c.c.c.c.c.c.c.tbl.EnqId : enqid)
-                        && (strdate != "" && enddate != "" ? c.c.c.c.c.c.c.c.tbl.EnquiryDate.Date >= sdt.Date && c.c.c.c.c.c.c.c.tbl.EnquiryDate.Date <= dt.Date : c.c.c.c.c.c.c.c.tbl.EnquiryDate.Date == c.c.c.c.c.c.c.c.tbl.EnquiryDate.Date))
+                .Where(c => c.c.c.c.c.c.c.c.tbl.EnqId == (string.IsNullOrEmpty(enqid) ? c.c.c.c.c.c.c.c.tbl.EnqId : enqid)
+                        && (!string.IsNullOrWhiteSpace(strdate) && !string.IsNullOrWhiteSpace(enddate) ? c.c.c.c.c.c.c.c.tbl.EnquiryDate.Date >= sdt.Date && c.c.c.c.c.c.c.c.tbl.EnquiryDate.Date <= dt.Date : c.c.c.c.c.c.c.c.tbl.EnquiryDate.Date == c.c.c.c.c.c.c.c.tbl.EnquiryDate.Date))
                 .OrderByDescending(c => c.c.c.c.c.c.c.c.tbl.EnquiryDate)
                 .ThenBy(c => c.c.c.c.c.c.c.c.tbl.EnqPId)
                 .Select(c => new EnquiriesModel
