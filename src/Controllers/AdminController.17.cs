@@ -36,11 +36,14 @@ namespace Vendor_Zenrino.Controllers
             return View(model);
         }
 #endif
+        [HttpPost]
         public JsonResult UpdateQuotationBackstage(string enqIds, string sts)
         {
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("QuotationBackstage", cUserId))
+                    return Json(new { success = false, message = "Access denied." }, JsonRequestBehavior.AllowGet);
                 if (enqIds.Count() == 0)
                     return Json(new { success = false, message = "Select atleast one po collection." }, JsonRequestBehavior.AllowGet);
 
