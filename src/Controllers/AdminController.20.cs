@@ -48,6 +48,7 @@ namespace Vendor_Zenrino.Controllers
                         using (transaction = context.Database.BeginTransaction())
                         {
                             ApplicationUser user = new ApplicationUser();
+                            bool committed = false;
                             try
                             {
                                 string userId = User.Identity.GetUserId();
@@ -386,6 +387,7 @@ namespace Vendor_Zenrino.Controllers
                                     context.SaveChanges();
 
                                     transaction.Commit();
+                                    committed = true;
 
                                     SetSettingValue(VendorSetting.SetGrp, VendorSetting.SetName, model.VendorInfoModels.VendorCode);
 
@@ -403,7 +405,10 @@ namespace Vendor_Zenrino.Controllers
                             }
                             catch (Exception ex)
                             {
-                                transaction.Rollback();
+                                if (!committed)
+                                {
+                                    transaction.Rollback();
+                                }
                                 if (user.UserName != null)
                                 {
                                     UserManager.Delete(user);
