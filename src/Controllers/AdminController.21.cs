@@ -240,6 +240,11 @@ namespace Vendor_Zenrino.Controllers
             {
                 SetDefaultInfo();
 
+                if (!GetPageAccess("RegisteredVendor", this.cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
+
                 VendorInfo vExist = context.VendorInfos.Single(d => d.Id == id);
                 VendorContact cExist = context.VendorContacts.Single(d => d.VendorCode == vExist.VendorCode);
                 VendorBank bExist = context.VendorBanks.Single(d => d.VendorCode == vExist.VendorCode);
