@@ -66,9 +66,13 @@ namespace Vendor_Zenrino.Controllers
                 if (postedImage != null && postedImage.ContentLength > 0)
                     {
                     var fileName = Guid.NewGuid();
-                    CombinedImageName = fileName + Path.GetExtension(postedImage.FileName);
-                    postedImage.SaveAs(Path.Combine(strgcontent, CombinedImageName));
-                    CombinedFilePath = strgcontent + CombinedImageName;
+                    string postedExt = Path.GetExtension(postedImage.FileName);
+                    if (postedExt == ".xls" || postedExt == ".xlsx")
+                        {
+                        CombinedImageName = fileName + postedExt;
+                        postedImage.SaveAs(Path.Combine(strgcontent, CombinedImageName));
+                        CombinedFilePath = strgcontent + CombinedImageName;
+                        }
                     }
                 String[] parts = CombinedImageName.Split('.');
                 string fileCompleteName = "";
