@@ -58,9 +58,10 @@ namespace Vendor_Zenrino.Controllers
 
 
                 // Order Counter
-                var OorderValueLYr = context.PurOrds.Where(rt => rt.OrderDate >= lstrYr.Date && rt.OrderDate <= lendYr.Date).Select(rt => new { Amount = rt.Quantity * rt.Price }).ToList();
-                // The end bound is midnight of 31 March, so orders placed later on that day with a
-                // time part are left out.
+                DateTime lendYrNext = lendYr.Date.AddDays(1);
+                var OorderValueLYr = context.PurOrds.Where(rt => rt.OrderDate >= lstrYr.Date && rt.OrderDate < lendYrNext).Select(rt => new { Amount = rt.Quantity * rt.Price }).ToList();
+                // The end bound is midnight after 31 March, so orders placed at any time on that
+                // day are counted.
                 model.POCountModels.OLastYear = OorderValueLYr.Count();
                 // Sum over an empty list gives zero, so a window with no orders shows 0 and 0.
                 model.POCountModels.OLastYearValue = Math.Round(OorderValueLYr.Sum(d => d.Amount));
@@ -83,7 +84,8 @@ namespace Vendor_Zenrino.Controllers
                 model.POCountModels.OCMonth = OorderValueCMonth.Count();
                 model.POCountModels.OCMonthValue = Math.Round(OorderValueCMonth.Sum(d => d.Amount));
 
-                var OorderValueCYear = context.PurOrds.Where(rt => rt.OrderDate >= strYre.Date && rt.OrderDate <= endYre.Date).Select(rt => new { Amount = rt.Quantity * rt.Price }).ToList();
+                DateTime endYreNext = endYre.Date.AddDays(1);
+                var OorderValueCYear = context.PurOrds.Where(rt => rt.OrderDate >= strYre.Date && rt.OrderDate < endYreNext).Select(rt => new { Amount = rt.Quantity * rt.Price }).ToList();
                 model.POCountModels.OCYear = OorderValueCYear.Count();
                 model.POCountModels.OCYearValue = Math.Round(OorderValueCYear.Sum(d => d.Amount));
                 // This reads every order into memory just to count and total them.
