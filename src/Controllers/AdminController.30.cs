@@ -334,6 +334,8 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("CreditType", cUserId))
+                    return RedirectToAction("AccessDenied", "Admin");
                 var used = context.VendorCredits.Where(d => d.CreditType == id).ToList();
                 if (used.Count == 0)
                 {
