@@ -20,6 +20,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("DeliveryMode", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!String.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();
@@ -143,6 +147,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("DeliveryMode", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 List<VendorInfo> search = context.VendorInfos.Where(d => d.DeliveryMode == id).ToList();
                 if (search.Count == 0)
                 {
@@ -352,6 +360,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("InvoicingTerm", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 List<VendorInfo> search = context.VendorInfos.Where(d => d.InvoicingTerms == id).ToList();
                 if (search.Count == 0)
                 {
