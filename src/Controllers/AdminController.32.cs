@@ -23,6 +23,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("LegalStatus", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!string.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();
@@ -152,6 +156,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("LegalStatus", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 List<Models.VendorInfo> lst = context.VendorInfos.Where(d => d.LegalStatus == id).ToList(); 
                 if (lst.Count == 0)
                 {
@@ -359,6 +367,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Operation", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 List<Models.VendorInfo> lst = context.VendorInfos.Where(d => d.OperationsModel == id).ToList();
                 if (lst.Count == 0)
                 {
