@@ -174,6 +174,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("PackagingTerm", this.cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var vendorInfoList = context.VendorInfos.Where(d => d.PackagingTerms == id).ToList();
 
                 if (vendorInfoList.Count == 0)
@@ -414,6 +418,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("PaymentInitationForm", this.cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var vendorInfoList = context.VendorCredits.Where(d => d.PayInitForm == id).ToList();
 
                 if (vendorInfoList.Count == 0)
