@@ -27,6 +27,11 @@ namespace Vendor_Zenrino.Controllers
             {
                 SetDefaultInfo();
 
+                if (!GetPageAccess("PaymentTerm", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
+
 
                 // Reset Button Click
                 if (!string.IsNullOrEmpty(reset))
@@ -187,6 +192,11 @@ namespace Vendor_Zenrino.Controllers
             {
                 SetDefaultInfo();
 
+                if (!GetPageAccess("PaymentTerm", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
+
                 var VendorInfo = context.VendorInfos.Where(d => d.PaymentTerms == id).ToList();
 
                 if (VendorInfo.Count == 0)
@@ -291,6 +301,11 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+
+                if (!GetPageAccess("ProductBrand", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
 
 
                 // Reset Button Click
@@ -451,6 +466,11 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+
+                if (!GetPageAccess("ProductBrand", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
 
                 var VendorInfo = context.PurOrds.Where(d => d.BrandId == id).ToList();
 
