@@ -22,6 +22,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("TradeType", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
 
                 if (!string.IsNullOrEmpty(reset))
                 {
@@ -124,6 +128,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("TradeType", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var model = new TradeTypeViewModel();
                 model = PopTradeTypeModels(id);
                 model = BindTradeTypeViewModel(model);
@@ -166,6 +174,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("TradeType", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var exceptionCheck1 = (from d in context.VendorInfos
                                        where d.TradeType == id select d).ToList();
 
@@ -263,6 +275,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("VendorSource", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
 
                 if (!string.IsNullOrEmpty(reset))
                 {
@@ -365,6 +381,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("VendorSource", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var model = new VendorSourceViewModel();
                 model = PopVendorSourceModels(id);
                 model = BindVendorSourceViewModel(model);
@@ -407,6 +427,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("VendorSource", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var exceptionCheck1 = (from d in context.VendorInfos
                                        where d.VendorSource == id
                                        select d).ToList();
