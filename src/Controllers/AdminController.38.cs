@@ -145,6 +145,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("IndustryType", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 List<Customer> Co = context.Customers.Where(d => d.IndType == id).ToList();
                 if (Co.Count == 0)
                 {
@@ -354,6 +358,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("CompanyGroup", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 List<Customer> Co = context.Customers.Where(d => d.GroupName == id).ToList();
                 if (Co.Count == 0)
                 {
