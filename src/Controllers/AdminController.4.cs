@@ -1,6 +1,7 @@
 using System;
 using System.Data.Entity;
 using System.Linq;
+using System.Globalization;
 using System.Web.UI;
 using Vendor_Zenrino.Extensions;
 using Vendor_Zenrino.ViewModels;
@@ -37,11 +38,13 @@ namespace Vendor_Zenrino.Controllers
 
                 // The previous financial year is the current one shifted back twelve months. For
                 // the February 2024 case that is 01-04-2022 to 31-03-2023.
-                DateTime lstrYr = Convert.ToDateTime(fYear).AddYears(-1);
-                DateTime lendYr = Convert.ToDateTime(tYear).AddYears(-1);
+                DateTime lstrYr = DateTime.ParseExact(fYear, "dd-MM-yyyy", CultureInfo.InvariantCulture).AddYears(-1);
+                DateTime lendYr = DateTime.ParseExact(tYear, "dd-MM-yyyy", CultureInfo.InvariantCulture).AddYears(-1);
 
-                DateTime strYr = Convert.ToDateTime(fYear);
-                DateTime endYr = Convert.ToDateTime(tYear);
+                DateTime strYr = DateTime.ParseExact(fYear, "dd-MM-yyyy", CultureInfo.InvariantCulture);
+                DateTime endYr = DateTime.ParseExact(tYear, "dd-MM-yyyy", CultureInfo.InvariantCulture);
+                DateTime lendYrNext = lendYr.Date.AddDays(1);
+                DateTime endYrNext = endYr.Date.AddDays(1);
 
                 // Subtracting a month from a date takes the whole year into account, so in January
                 // this gives December of the previous year.
@@ -54,7 +57,7 @@ namespace Vendor_Zenrino.Controllers
                 // enquiry is neither counted nor valued.
                 var lstyearQuot = (from ol in context.Quotations
                                    join en in context.Enquiries on ol.EnqPId equals en.EnqPId                                   
-                                   where ol.EnqADate >= lstrYr.Date && ol.EnqADate <= lendYr.Date
+                                   where ol.EnqADate >= lstrYr.Date && ol.EnqADate < lendYrNext
                                    select new
                                    {
                                        // The value of one quotation is the enquiry quantity times
@@ -124,7 +127,7 @@ namespace Vendor_Zenrino.Controllers
                 var yeartQuot = (from ol in context.Quotations
                                  join en in context.Enquiries on ol.EnqPId equals en.EnqPId                                 
                                  where
-                                 (ol.EnqADate >= strYr.Date && ol.EnqADate <= endYr.Date)
+                                 (ol.EnqADate >= strYr.Date && ol.EnqADate < endYrNext)
                                  select new
                                  {
                                      Amount = en.Quantity * en.QuotePrice
