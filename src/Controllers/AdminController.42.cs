@@ -128,7 +128,7 @@ namespace Vendor_Zenrino.Controllers
                 SetDefaultInfo();
                 
                 HttpFileCollectionBase files = Request.Files;
-                HttpPostedFileBase file = files[0];
+                HttpPostedFileBase file = files.Count > 0 ? files[0] : null;
                 string path = Server.MapPath("~/Content/upload/poupload/");
                 string fileName = "";
                 if (file != null && file.ContentLength > 0)
@@ -169,6 +169,13 @@ namespace Vendor_Zenrino.Controllers
             }
         }
 
+        private static readonly string[] BlockedPOUploadExtensions = new[]
+        {
+            ".aspx", ".asp", ".asa", ".ascx", ".ashx", ".asmx", ".axd", ".cdx", ".cer", ".idc", ".master",
+            ".cshtml", ".vbhtml", ".config", ".svc", ".soap", ".rem", ".xamlx", ".shtml", ".shtm", ".stm",
+            ".html", ".htm", ".xhtml", ".svg", ".js", ".php", ".jsp", ".exe", ".dll", ".bat", ".cmd", ".ps1"
+        };
+
         private static string GetPOUploadFilePath(string folder, string fileName)
         {
             string baseFull = Path.GetFullPath(folder);
@@ -177,7 +184,9 @@ namespace Vendor_Zenrino.Controllers
                 baseFull += Path.DirectorySeparatorChar;
             }
             string fullPath = Path.GetFullPath(Path.Combine(baseFull, fileName ?? ""));
-            if (!fullPath.StartsWith(baseFull, StringComparison.OrdinalIgnoreCase) || fullPath.Length == baseFull.Length)
+            string ext = Path.GetExtension(fullPath) ?? "";
+            if (!fullPath.StartsWith(baseFull, StringComparison.OrdinalIgnoreCase) || fullPath.Length == baseFull.Length
+                || BlockedPOUploadExtensions.Contains(ext, StringComparer.OrdinalIgnoreCase))
             {
                 throw new InvalidOperationException("Invalid purchase order file name.");
             }
@@ -207,8 +216,8 @@ namespace Vendor_Zenrino.Controllers
                 var PurOrdViewModel = new PurchaseOrderViewModel()
                 {
                     CustomerModelList = GetCustomers(),
-                    CustomerBilAddModelList = GetCustomerBillAddress(purOrd.CustomerId),
-                    CustomerShipAddModelList = GetCustomerShipAddress(purOrd.CustomerId),
+                    CustomerBilAddModelList = GetCustomerBillAddress(purOrd != null ? purOrd.CustomerId : ""),
+                    CustomerShipAddModelList = GetCustomerShipAddress(purOrd != null ? purOrd.CustomerId : ""),
                     ProductCategoryModelList = GetProductCategories(),
                     BrandModelList = GetBrands(),
                     SKUModelList = GetSKU(),
