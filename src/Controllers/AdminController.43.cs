@@ -56,7 +56,7 @@ namespace Vendor_Zenrino.Controllers
                                                  from tpoasn in ps2.DefaultIfEmpty() 
                                                  where (   tbl.POId == (poid == "" ? tbl.POId : poid)  
                                                         || tbl.PONumber == (poid == "" ? tbl.PONumber : poid) )  
-                                                    && ( strdate != "" && enddate != "" ?
+                                                    && ( !string.IsNullOrWhiteSpace(strdate) && !string.IsNullOrWhiteSpace(enddate) ?
                                                           ( tbl.OrderDate.Date >= sdt.Date && tbl.OrderDate.Date <= dt.Date) :
                                                           ( tbl.OrderDate.Date == tbl.OrderDate.Date ) 
                                                        ) 
