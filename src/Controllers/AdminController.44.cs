@@ -32,6 +32,8 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("POAssign", this.cUserId))
+                    return Json(new { msg = false, message = "Access denied." }, JsonRequestBehavior.AllowGet);
                 if (poIds.Count() == 0)
                     return Json(new { msg = false, message = "Select atleast one po collection." }, JsonRequestBehavior.AllowGet);
                 var collection = JsonConvert.DeserializeObject<List<string>>(poIds);
