@@ -146,7 +146,7 @@ namespace Vendor_Zenrino.Controllers
                     ModelState.Clear();
                     model = new ImportPOSourceViewModel();
                 }
-                else if (fileExt.Equals("xls") || fileExt.Equals("xlsx"))
+                else if (fileExt.Equals("xls", StringComparison.OrdinalIgnoreCase) || fileExt.Equals("xlsx", StringComparison.OrdinalIgnoreCase))
                 {
                     model.ImportPOSourceList = ImportPOSourceExcel(filePath);
                     // The insert and save share one transaction; if SaveChangesAsync throws,
