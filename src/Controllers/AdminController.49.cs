@@ -245,7 +245,7 @@ namespace Vendor_Zenrino.Controllers
                                                             })
 
                                                         where (j.tbl.POId == (poid == "" ? j.tbl.POId : poid) || j.tbl.PONumber == (poid == "" ? j.tbl.PONumber : poid))
-                                                        && (((strdate != "" && enddate != "") ? j.tbl.OrderDate.Date >= sdt.Date && j.tbl.OrderDate.Date <= dt.Date : j.tbl.OrderDate.Date == j.tbl.OrderDate.Date) && j.tbl.Status == "S")
+                                                        && (((!string.IsNullOrWhiteSpace(strdate) && !string.IsNullOrWhiteSpace(enddate)) ? j.tbl.OrderDate.Date >= sdt.Date && j.tbl.OrderDate.Date <= dt.Date : j.tbl.OrderDate.Date == j.tbl.OrderDate.Date) && j.tbl.Status == "S")
                                                         && (j.tbl.POAssignTo == (emptype == "User" ? id : j.tbl.POAssignTo))
                                                         select j)
                                                      orderby k.tbl.SysCreated descending,
@@ -261,9 +261,9 @@ namespace Vendor_Zenrino.Controllers
                                                          // with Status "S" are listed. The date test is
                                                          // inclusive on both ends and compares dates only, so
                                                          // a range of one day to the same day keeps that
-                                                         // whole day. The checks are against "" rather than
-                                                         // null, so a null date argument counts as supplied
-                                                         // and its default date is used. When emptype is
+                                                         // whole day. A null or whitespace date argument
+                                                         // counts as not supplied, so no date range is
+                                                         // applied. When emptype is
                                                          // "User", only lines assigned to the caller's id are
                                                          // kept; any other type sees every assignee. Rows are
                                                          // ordered newest SysCreated first, and lines sharing
