@@ -47,6 +47,10 @@ namespace Vendor_Zenrino.Controllers
                 DateTime strYr = Convert.ToDateTime(strtDate);
                 DateTime endYr = Convert.ToDateTime(endDate);
 
+                // Exclusive upper bounds: midnight after the last day of each year.
+                DateTime lendYrNext = lendYr.Date.AddDays(1);
+                DateTime endYrNext = endYr.Date.AddDays(1);
+
                 // These use localDateTime, not localTime. localTime only picks the financial year
                 // above.
                 DateTime localDateTimeLast = localDateTime.AddMonths(-1);
@@ -58,7 +62,7 @@ namespace Vendor_Zenrino.Controllers
                 var query1 = (from rt in context.PurOrds
                               join ri in context.RequestInvoices
                               on rt.POPId equals ri.POPId
-                              where ri.SysCreated >= lstrYr.Date && ri.SysCreated <= lendYr.Date
+                              where ri.SysCreated >= lstrYr.Date && ri.SysCreated < lendYrNext
                               select new
                               {
                                   // The invoice request is projected alongside the order so that
@@ -158,7 +162,7 @@ namespace Vendor_Zenrino.Controllers
                 var query6 = (from rt in context.PurOrds
                               join ri in context.RequestInvoices
                               on rt.POPId equals ri.POPId
-                              where ri.SysCreated >= strYr.Date && ri.SysCreated <= endYr.Date
+                              where ri.SysCreated >= strYr.Date && ri.SysCreated < endYrNext
                               select new
                               {
                                   rt,
