@@ -85,6 +85,7 @@ namespace Vendor_Zenrino.Controllers
            
             Result_2Lakh findvend = new Result_2Lakh();
             string  geneType = "";
+            bool committed = false;
 
             using (var contextTransaction = context.Database.BeginTransaction())
             {
@@ -210,6 +211,7 @@ namespace Vendor_Zenrino.Controllers
 
                     await context.SaveChangesAsync();
                     contextTransaction.Commit();
+                    committed = true;
                     if (model.TotalPOValue <= 200000)
                     {
                         return RedirectToAction("POGeneration");
@@ -231,10 +233,13 @@ namespace Vendor_Zenrino.Controllers
                 catch (Exception ex)
                 {
 
-                    // Any failure, including the mail send after commit, lands here and is
-                    // swallowed; the user is still redirected to POGeneration with no error shown.
-                    // A rollback after a successful commit does not undo the saved rows.
+                    // A failure after the commit, such as the mail send, keeps the saved order and
+                    // redirects to POGeneration; an earlier failure rolls back and is rethrown.
+                    if (committed)
+                        return RedirectToAction("POGeneration");
                     contextTransaction.Rollback();
+                    string strDetails = ex.Message + "@~@" + actionType + "@~@" + actionName + "@~@" + controllerName + "@~@" + System.Reflection.MethodBase.GetCurrentMethod().Name;
+                    throw new Exception(strDetails, ex);
                 }
             }
             return RedirectToAction("POGeneration");
