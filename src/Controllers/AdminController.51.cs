@@ -112,8 +112,10 @@ namespace Vendor_Zenrino.Controllers
                     context.POGenerates.AddRange(pogenerates);
                     context.SaveChanges();
                     // The commit happens before approvers are looked up or mailed, so a lookup or
-                    // mail failure leaves the order saved but still returns an error message.
+                    // mail failure leaves the order saved and is returned with a success response.
                     transaction.Commit();
+                    try
+                    {
                     // Only the first approval-level row is read. LevelValue is touched only when
                     // the margin test below passes, because && stops early.
                     var tbl_approval_level = context.ApprovalLevels.Select(tbl => new { tbl.Level1, tbl.LevelValue, tbl.Level2 }).FirstOrDefault();
@@ -162,7 +164,7 @@ namespace Vendor_Zenrino.Controllers
                     // contexts, context and maincontext, which cannot run as one database query.
                     // The lookup reads whole tables, not just this VPO.
                     var final_list = (from tbl in context.POGenerates.ToList()
-                                      join pg in lst1 on tbl.VPONumber equals pg.VPONumber
+                                      join pg in lst1 on new { tbl.VPONumber, tbl.NetAmount } equals new { pg.VPONumber, pg.NetAmount }
                                       join ppo in context.PurOrds.ToList() on tbl.POPId equals ppo.POPId
                                       join cst in maincontext.tbl_customer_master.ToList() on ppo.CustomerId equals cst.customer_id
                                       join ven in context.VendorInfos.ToList() on tbl.VendorId equals ven.Id
@@ -212,11 +214,11 @@ namespace Vendor_Zenrino.Controllers
                     // one row, with those fields joined as distinct comma lists. Dates are
                     // formatted as text here, so they are strings from this point on.
                     var pofinaldata = final_list.OrderByDescending(tbl => tbl.POGDate).GroupBy(tbl => new { tbl.POGDate, tbl.CustomerName, tbl.POId, tbl.VendorId, tbl.VPONumber, tbl.VendorPrice, tbl.Price, tbl.Margin, tbl.LMRemarks }).Select(g => new { PONumber = String.Join(",", g.Select(d => d.PONumber).Distinct()), POGDate = g.Key.POGDate.ToString(dpDateFormat), OrderDate = String.Join(",", g.Select(d => d.OrderDate.ToString(dpDateFormat)).Distinct()), VPONumber = g.Key.VPONumber, POId = g.Key.POId, CustomerName = g.Key.CustomerName, VendorId = g.Key.VendorId, VendorPrice = g.Key.VendorPrice, Price = g.Key.Price, Margin = g.Key.Margin, POAssignTo = String.Join(",", g.Select(d => d.POAssignTo).Distinct()), POAssignBy = String.Join(",", g.Select(d => d.POAssignBy).Distinct()), POSourcedBy = String.Join(",", g.Select(d => d.POSourcedBy).Distinct()), POGenerateBy = String.Join(",", g.Select(d => d.POGenerateBy).Distinct()), LMRemarks = g.Key.LMRemarks }).Distinct().ToList();
-                    // The margins are added up across rows, not averaged. Two rows at 10 and 8
-                    // give 18, which does not count as low.
-                    var sum = pofinaldata.Sum(d=>d.Margin);
+                    // The margin is taken over the totals of all rows, so two rows at 10 and 8
+                    // give a value between 8 and 10, which counts as low.
+                    var sum = pofinaldata.Count == 0 ? 0 : (pofinaldata.Sum(d => d.Price) - pofinaldata.Sum(d => d.VendorPrice)) * 100 / pofinaldata.Sum(d => d.Price);
                     var sumVendorPrice = pofinaldata.Sum(d=>d.VendorPrice);
-                    // Mail goes out only when the summed margin is under 15 and the summed vendor
+                    // Mail goes out only when the overall margin is under 15 and the summed vendor
                     // price exceeds the configured LevelValue.
                     if (sum < 15 && sumVendorPrice > tbl_approval_level.LevelValue)
                     {
@@ -262,12 +264,17 @@ namespace Vendor_Zenrino.Controllers
                             }
                         }
                     }
+                    }
+                    catch (Exception mailEx)
+                    {
+                        return Json(new { error = false, Message = mailEx.Message }, JsonRequestBehavior.AllowGet);
+                    }
                 }
             }
             catch (Exception ex)
             {
-                // Failures, including mail errors after commit, come back as the exception
-                // message. The caller cannot tell from that whether the order was saved.
+                // Failures before the commit come back as the exception message, and nothing
+                // was saved.
                 return Json(new { error = true, Message = ex.Message }, JsonRequestBehavior.AllowGet);
             }
             return Json(new { error = false, Message = "" }, JsonRequestBehavior.AllowGet);
