@@ -94,6 +94,7 @@ namespace Vendor_Zenrino.Controllers
                                     VPOPayment invMatch = new VPOPayment
                                     {
                                         VPMReqID = pRequest.Id,
+                                        VOPNumber = model.VOPNumber,
                                         VOPId = model.VOPIdList[i],
                                         VPId = model.VPIDList[i],
                                         VPNumber = model.VPNumberList[i],
@@ -221,6 +222,10 @@ namespace Vendor_Zenrino.Controllers
             {
                 SetDefaultInfo();
                 
+                if (!GetPageAccess("PORequestPayment", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 string vpoNo = model.PORequestPaymentModels.VPONumber, reqslip = "";
                 if (!string.IsNullOrEmpty(update))
                 {
@@ -236,7 +241,7 @@ namespace Vendor_Zenrino.Controllers
                         {
                             if (pslip != null && pslip.ContentLength > 0)
                             {
-                                reqslip = vpoNo + Path.GetExtension(pslip.FileName);
+                                reqslip = GetUploadFileName(vpoNo, pslip.FileName);
                             }
                             else
                             {
@@ -321,7 +326,7 @@ namespace Vendor_Zenrino.Controllers
                             var pslip = Request.Files["PORequestPaymentModels.PIUpload"];
                             if (pslip != null && pslip.ContentLength > 0)
                             {
-                                pan = vpoNo + Path.GetExtension(pslip.FileName);
+                                pan = GetUploadFileName(vpoNo, pslip.FileName);
                             }
                             PORequestPayment p = new PORequestPayment
                             {
@@ -451,11 +456,26 @@ namespace Vendor_Zenrino.Controllers
             string invoiceNo = "PREQ-" + yy + mm + postNo;
             return invoiceNo;
         }
+        private static string GetUploadFileName(string baseName, string fileName)
+        {
+            char[] invalid = Path.GetInvalidFileNameChars();
+            string[] blocked = { ".asax", ".ascx", ".ashx", ".asmx", ".asp", ".aspx", ".axd", ".cshtml", ".vbhtml", ".config", ".cer", ".svc", ".soap", ".rem", ".shtml", ".shtm", ".stm", ".htm", ".html", ".xhtml", ".js", ".svg", ".exe", ".dll", ".bat", ".cmd", ".ps1", ".php" };
+            string result = new string(((baseName ?? "") + Path.GetExtension(fileName)).Select(c => invalid.Contains(c) ? '_' : c).ToArray()).TrimEnd(' ', '.');
+            if (blocked.Contains(Path.GetExtension(result).ToLowerInvariant()))
+            {
+                result = result.Replace('.', '_');
+            }
+            return result;
+        }
         public ActionResult EditPORequestPayment(string id)
         {
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("PORequestPayment", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 PORequestPaymentViewModel model = new PORequestPaymentViewModel();
                 string poNumber = context.PORequestPayments.Where(d => d.Id==id).FirstOrDefault().VPONumber;
                 model = BindPORequestPaymentViewModel(model, poNumber);
