@@ -59,8 +59,9 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
-                string vpoNumber = context.PORequestPayments.Where(d => d.Id == id).FirstOrDefault().VPONumber;
+                if (!GetPageAccess("PORequestPayment", cUserId)) { return RedirectToAction("AccessDenied", "Admin"); }
                 PORequestPayment isexist = context.PORequestPayments.Where(d => d.Id == id).FirstOrDefault();
+                string vpoNumber = isexist != null ? isexist.VPONumber : null;
                 if (isexist != null)
                 {
                     PORequestPaymentDelete(id);
@@ -69,6 +70,7 @@ namespace Vendor_Zenrino.Controllers
                 else
                 {
                     TempData["ErrMsg"] = "You can't delete this record because this record is using in product.";
+                    return RedirectToAction("RequestPayment");
                 }
                 PORequestPaymentViewModel viewModel = new PORequestPaymentViewModel();
                 viewModel = BindPORequestPaymentViewModel(viewModel, vpoNumber);
