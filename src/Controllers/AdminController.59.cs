@@ -33,7 +33,7 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 // Both dates stay at DateTime.MinValue when their input is blank. The range filter
-                // below is applied only when both strdate and enddate are non-empty strings.
+                // below is applied only when both strdate and enddate are non-blank.
                 DateTime sdt = new DateTime();
                 DateTime dt = new DateTime();
                 if (!String.IsNullOrWhiteSpace(strdate))
@@ -102,7 +102,7 @@ namespace Vendor_Zenrino.Controllers
                             join cst in maincontext.tbl_customer_master.ToList() on po.CustomerId equals cst.customer_id
                             join ven in context.VendorInfos.ToList() on c.VendorId equals ven.Id
                             join poasn in context.UserProfiles.ToList() on po.POAssignTo equals poasn.Id
-                            where (c.POId == (poid == "" ? c.POId : poid) || po.PONumber == (poid == "" ? po.PONumber : poid)) && ((strdate != "" && enddate != "") ? (po.OrderDate.Date >= sdt.Date && po.OrderDate.Date <= dt.Date) : po.OrderDate.Date == po.OrderDate.Date) && (c.Status == "RP" || c.Status == "RPP" || c.Status == "RPC")
+                            where (c.POId == (poid == "" ? c.POId : poid) || po.PONumber == (poid == "" ? po.PONumber : poid)) && ((!String.IsNullOrWhiteSpace(strdate) && !String.IsNullOrWhiteSpace(enddate)) ? (po.OrderDate.Date >= sdt.Date && po.OrderDate.Date <= dt.Date) : po.OrderDate.Date == po.OrderDate.Date) && (c.Status == "RP" || c.Status == "RPP" || c.Status == "RPC")
                                     && po.POAssignTo == (emptype == "User" ? id : po.POAssignTo)
                             orderby po.OrderDate descending
                             select new
