@@ -60,6 +60,7 @@ namespace Vendor_Zenrino.Controllers
         }
 #endif
 
+        [HttpPost]
         public JsonResult ApprovePaymentRequest(string vpoIds)
         {
             List<string> vpoIdList;
@@ -67,6 +68,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("PRApproval", cUserId))
+                {
+                    return Json(new { status = false, message = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
 
                 if (vpoIds.Count() == 0)
                 {
@@ -110,7 +115,7 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
-                if (GetPageAccess("PaymentProcessing", cUserId))
+                if (GetPageAccess("PRApproval", cUserId))
                 {
                     PaymentProcessingViewModel model = new PaymentProcessingViewModel();
                     model = BindPaymentProcessingViewModel(model, "", "", "");
