@@ -58,7 +58,7 @@ namespace Vendor_Zenrino.Controllers
                     List<string> li = new List<string>();
                     for (var i = 0; myFile.Count > i; i++)
                     {
-                        if (!string.IsNullOrEmpty(myFile[i].FileName))
+                        if (myFile[i] != null && !string.IsNullOrEmpty(myFile[i].FileName))
                         {
                             string fileName = Path.GetFileName(myFile[i].FileName);
                             myFile[i].SaveAs(Path.Combine(areaPath, fileName));
@@ -110,12 +110,15 @@ namespace Vendor_Zenrino.Controllers
                         SysModifier = cUserId
                     });
 
-                    var invoice = this.context.POGenerates.SingleOrDefault(b => b.VPONumber == model.PaymentProcessingModels.VPONumber);
-                    if (invoice != null)
+                    var invoices = this.context.POGenerates.Where(b => b.VPONumber == model.PaymentProcessingModels.VPONumber).ToList();
+                    if (invoices.Count > 0)
                     {
-                        invoice.Status = "POPP";
-                        invoice.SysModified = localDateTime;
-                        invoice.SysModifier = cUserId;
+                        foreach (var invoice in invoices)
+                        {
+                            invoice.Status = "POPP";
+                            invoice.SysModified = localDateTime;
+                            invoice.SysModifier = cUserId;
+                        }
                         await this.context.SaveChangesAsync();
                         ViewBag.SucMsg = "Payment Processing has been done successfully.";
                     }
