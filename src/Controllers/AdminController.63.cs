@@ -61,6 +61,8 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("POPayment", cUserId))
+                    return RedirectToAction("AccessDenied", "Admin");
                 var Poptype = context.POPayments.Where(d => d.Id == id).FirstOrDefault();
                 //fetch this master
                 var prno = Poptype != null ? Poptype.PmntReqNo : "";
