@@ -60,7 +60,7 @@ namespace Vendor_Zenrino.Controllers
                                join ven in context.VendorInfos.ToList() on tbl.VendorId equals ven.Id
                                join poasn in context.UserProfiles.ToList() on po.POAssignTo equals poasn.Id
                                where (tbl.POId == (poid == "" ? tbl.POId : poid) || po.PONumber == (poid == "" ? po.PONumber : poid))
-                               && (strdate != "" && enddate != "" ? (po.OrderDate.Date >= sdt.Date && po.OrderDate.Date <= dt.Date) : (po.OrderDate.Date == po.OrderDate.Date))
+                               && (!String.IsNullOrWhiteSpace(strdate) && !String.IsNullOrWhiteSpace(enddate) ? (po.OrderDate.Date >= sdt.Date && po.OrderDate.Date <= dt.Date) : (po.OrderDate.Date == po.OrderDate.Date))
                                && (tbl.Status == "PPP" || tbl.Status == "PPC" || tbl.Status == "MRP")
                                && po.POAssignTo == (emptype == "User" ? id : po.POAssignTo)
                                orderby po.OrderDate descending
