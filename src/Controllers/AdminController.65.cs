@@ -52,9 +52,9 @@ namespace Vendor_Zenrino.Controllers
                     decimal noDCs = context.Database.SqlQuery<int>(@"Select COUNT(*) from DeliveryChallans Where POId = @p0 and MIRStatus!='CAN'", int.Parse(poId)).Single();
 
                     if (noDCs == 0)
-                        pickupNumber = model.VendorId + "-EMR-" + (int.Parse(context.Database.SqlQuery<int>(@"Select Max(POId) from PickupRequests Where VendorId = @p0", model.VendorId).SingleOrDefault().ToString().PadLeft(6, '0')) + 1).ToString();
+                        pickupNumber = model.VendorId + "-EMR-" + (int.Parse(context.Database.SqlQuery<int>(@"Select isnull(Max(POId),0) from PickupRequests Where VendorId = @p0", model.VendorId).SingleOrDefault().ToString().PadLeft(6, '0')) + 1).ToString();
                     else
-                        pickupNumber = model.VendorId + "-EMR-" + (int.Parse(context.Database.SqlQuery<int>(@"Select Max(POId) from PickupRequests Where VendorId = @p0", model.VendorId).SingleOrDefault().ToString().PadLeft(6, '0')) + 1).ToString();
+                        pickupNumber = model.VendorId + "-EMR-" + (int.Parse(context.Database.SqlQuery<int>(@"Select isnull(Max(POId),0) from PickupRequests Where VendorId = @p0", model.VendorId).SingleOrDefault().ToString().PadLeft(6, '0')) + 1).ToString();
 
                     var pickupRequestIt = new PickupRequestIt()
                     {
@@ -78,8 +78,8 @@ namespace Vendor_Zenrino.Controllers
                     var prId = 0;
                     if (pr == null)
                     {
-                        var lastPRId = context.Database.SqlQuery<string>(@"Select isnull((max(PickupId))+1,1) from PickupRequests").SingleOrDefault();
-                        prId = lastPRId == null ? 1 : int.Parse(lastPRId);
+                        var lastPRId = context.Database.SqlQuery<int>(@"Select isnull((max(PickupId))+1,1) from PickupRequests").SingleOrDefault();
+                        prId = lastPRId == 0 ? 1 : lastPRId;
                         var pickupRequest = new PickupRequest()
                         {
                             PickupId = prId.ToString(),
@@ -98,13 +98,14 @@ namespace Vendor_Zenrino.Controllers
                         context.SaveChanges();
                     }                  
 
-                    var purOrd = context.PurOrds.Where(d => d.POPId == poId).First();
+                    var purOrdPopId = Request.Form["POPId_" + poId];
+                    var purOrd = context.PurOrds.Where(d => d.POPId == purOrdPopId).First();
                     purOrd.Status = "PRC";
                     context.SaveChanges();
 
                     if (prId == 0)
                     {
-                        var prIt = context.PickupRequests.Where(d => d.VendorId == model.VendorId && d.PickupStatus == "PRC").First();
+                        var prIt = pr;
                         prId = int.Parse(prIt.PickupId);
                     }                 
 
@@ -195,26 +196,30 @@ namespace Vendor_Zenrino.Controllers
                     context.InvStocks.AddRange(invStocks);
                     context.SaveChanges();
 
-                    var totPdRec = context.InvStocks.Where(d => d.VPONumber == pONumber).Sum(d => d.Quantity);
-                    var totPdQty = context.POGenerates.Where(d => d.VPONumber == pONumber).Sum(d => d.Quantity);
-                    if (totPdRec == totPdQty)
+                    foreach (var vpo in invStocks.Select(d => d.VPONumber).Distinct().ToList())
                     {
-                        var poGenerates = context.POGenerates.Where(d => d.VPONumber == pONumber).ToList();
-                        foreach (var pog in poGenerates)
+                        pONumber = vpo;
+                        var totPdRec = context.InvStocks.Where(d => d.VPONumber == pONumber).Sum(d => d.Quantity);
+                        var totPdQty = context.POGenerates.Where(d => d.VPONumber == pONumber).Sum(d => d.Quantity);
+                        if (totPdRec == totPdQty)
                         {
-                            var purO = context.PurOrds.Single(d => d.POPId == pog.POPId);
-                            purO.Status = "MRC";
-                            pog.Status = "MRC";
+                            var poGenerates = context.POGenerates.Where(d => d.VPONumber == pONumber).ToList();
+                            foreach (var pog in poGenerates)
+                            {
+                                var purO = context.PurOrds.Single(d => d.POPId == pog.POPId);
+                                purO.Status = "MRC";
+                                pog.Status = "MRC";
+                            }
                         }
-                    }
-                    else if (totPdRec < totPdQty)
-                    {
-                        var poGenerates = context.POGenerates.Where(d => d.VPONumber == pONumber).ToList();
-                        foreach (var pog in poGenerates)
+                        else if (totPdRec < totPdQty)
                         {
-                            var purO = context.PurOrds.Single(d => d.POPId == pog.POPId);
-                            purO.Status = "MRP";
-                            pog.Status = "MRP";
+                            var poGenerates = context.POGenerates.Where(d => d.VPONumber == pONumber).ToList();
+                            foreach (var pog in poGenerates)
+                            {
+                                var purO = context.PurOrds.Single(d => d.POPId == pog.POPId);
+                                purO.Status = "MRP";
+                                pog.Status = "MRP";
+                            }
                         }
                     }
 
