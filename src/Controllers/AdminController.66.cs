@@ -48,9 +48,9 @@ namespace Vendor_Zenrino.Controllers
                 // A blank poid or warehouse turns its filter into a self-comparison, so it matches
                 // every row; poid is tried against both the material code and the product id.
                 var qry1 = (from tbl in context.InvStocks.Where(tbl =>
-                            (tbl.CstMtrlCode == (poid == "" ? tbl.CstMtrlCode : poid) ||
-                             tbl.ProductId == (poid == "" ? tbl.ProductId : poid)) &&
-                            tbl.Warehouse == (warehouse == "" ? tbl.Warehouse : warehouse))
+                            (tbl.CstMtrlCode == (string.IsNullOrEmpty(poid) ? tbl.CstMtrlCode : poid) ||
+                             tbl.ProductId == (string.IsNullOrEmpty(poid) ? tbl.ProductId : poid)) &&
+                            tbl.Warehouse == (string.IsNullOrEmpty(warehouse) ? tbl.Warehouse : warehouse))
                             group tbl by new { CstMtrlCode = tbl.CstMtrlCode, ProductId = tbl.ProductId, ModelNo = tbl.ModelNo, BrandId = tbl.BrandId } into k
                             select new
                             {
