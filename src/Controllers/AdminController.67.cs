@@ -141,6 +141,7 @@ namespace Vendor_Zenrino.Controllers
                              VPONumber = cem.VPONumber,
                              CustomerName = cem.CustomerName,
                              POId = cem.POId,
+                             POPId = cem.POPId,
                              Status = ((pre != null ? pre.Quantity : 0) != 0) ? (pre.Quantity < cem.POQty ? "Partial" : "Success") : "Pending",
                              VendorInvoice = postk == null ? "" : postk.InvoiceCount.ToString()
 
