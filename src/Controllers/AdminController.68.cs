@@ -105,7 +105,7 @@ namespace Vendor_Zenrino.Controllers
                             errorMsg = "Please Upload Images of extension .jpg, .jpeg, .png, .gif and .bmp ";
                             trueFalse = "false";
                             Response.Write("<script language='javascript'>window.alert('" + errorMsg + "');window.location='RequestedInvoice'</script>");
-                            return this.Json(new { trueFalse, errorMsg }, JsonRequestBehavior.AllowGet);
+                            return new EmptyResult();
                         }
                     }
                     else if (model.ImageFile.ContentLength > 5000000)
@@ -113,14 +113,14 @@ namespace Vendor_Zenrino.Controllers
                         errorMsg = "File size more then 5 MB. Please upload less then 5MB.";
                         trueFalse = "false";
                         Response.Write("<script language='javascript'>window.alert('" + errorMsg + "');window.location='RequestedInvoice'</script>");
-                        return this.Json(new { trueFalse, errorMsg }, JsonRequestBehavior.AllowGet);
+                        return new EmptyResult();
                     }
                     else if (model.ImageFile.ContentLength == 0)
                     {
                         errorMsg = "Please upload valid image.";
                         trueFalse = "false";
                         Response.Write("<script language='javascript'>window.alert('" + errorMsg + "');window.location='RequestedInvoice'</script>");
-                        return this.Json(new { trueFalse, errorMsg }, JsonRequestBehavior.AllowGet);
+                        return new EmptyResult();
                     }
                     await context.SaveChangesAsync();
                 }
@@ -178,6 +178,7 @@ namespace Vendor_Zenrino.Controllers
             return FY;
         }
 
+        [HttpPost]
         public JsonResult UpsertPORequestInvoice(string po)
         {
             try
