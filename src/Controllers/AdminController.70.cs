@@ -43,6 +43,10 @@ namespace Vendor_Zenrino.Controllers
                     string reqInvoice = "";
                     string directory = Server.MapPath("~/Content/upload/poreqinvoice/");
                     HttpPostedFileBase pslip = Request.Files["RequestInvoiceUploadModels.InvUpload"];
+                    if (pslip != null && pslip.ContentLength > 0 && !IsPermittedUploadExtension(pslip.FileName))
+                    {
+                        return RedirectToAction("RequestedInvoice", "Admin");
+                    }
 
                     var e = context.RequestInvoiceUploads.Where(d => d.RInvoiceNo == rnvNo).FirstOrDefault();
                     if (e != null)
@@ -238,6 +242,10 @@ namespace Vendor_Zenrino.Controllers
                     string bilT = "";
                     string directory = Server.MapPath("~/Content/upload/postockout/");
                     HttpPostedFileBase pslip = Request.Files["PODispatchDetailModels.BilT"];
+                    if (pslip != null && pslip.ContentLength > 0 && !IsPermittedUploadExtension(pslip.FileName))
+                    {
+                        return RedirectToAction("StockOut", "Admin");
+                    }
                     if (pslip != null && pslip.ContentLength > 0)
                     {
                         bilT = Path.GetFileName((model.PODispatchDetailModels.LRAwbNo ?? "").Trim().ToUpper() + Path.GetExtension(pslip.FileName));
@@ -396,6 +404,14 @@ namespace Vendor_Zenrino.Controllers
             {
                 throw ex;
             }
+        }
+
+        private static readonly string[] PermittedUploadExtensions = { ".pdf", ".jpg", ".jpeg", ".png", ".gif", ".bmp", ".tif", ".tiff", ".doc", ".docx", ".xls", ".xlsx" };
+
+        private static bool IsPermittedUploadExtension(string fileName)
+        {
+            var ext = Path.GetExtension(fileName ?? "");
+            return !string.IsNullOrEmpty(ext) && PermittedUploadExtensions.Contains(ext, StringComparer.OrdinalIgnoreCase);
         }
 
     }
