@@ -248,8 +248,8 @@ namespace Vendor_Zenrino.Controllers
                             var Price = (data.Rows[j][19]?.ToString() ?? "").Trim();
                             var SentBy = (data.Rows[j][20]?.ToString() ?? "").Trim();
 
-                            DateTime sd = DateTime.ParseExact(EnquiryDate, this.dpDateFormat, this.provider);
-                            DateTime ed = DateTime.ParseExact(EndDate, this.dpDateFormat, this.provider);
+                            DateTime sd = data.Rows[j][7] is DateTime ? (DateTime)data.Rows[j][7] : DateTime.ParseExact(EnquiryDate, this.dpDateFormat, this.provider);
+                            DateTime ed = data.Rows[j][8] is DateTime ? (DateTime)data.Rows[j][8] : DateTime.ParseExact(EndDate, this.dpDateFormat, this.provider);
                             var prEmp = this.context.UserProfiles.Where(d => d.Name.ToUpper() == SentBy.ToUpper()).FirstOrDefault().Id;
 
                             CustomerId = this.maincontext.tbl_customer_master.Where(d => d.name.ToLower() == CustomerId.ToLower()).FirstOrDefault().customer_id;
@@ -375,6 +375,10 @@ namespace Vendor_Zenrino.Controllers
                 try
                 {
                     SetDefaultInfo();
+                    if (!GetPageAccess("Enquiry", this.cUserId))
+                    {
+                        return Json(new { success = "", fail = "Access denied." }, JsonRequestBehavior.AllowGet);
+                    }
 
                     List<EnquiryModel> model = JsonConvert.DeserializeObject<List<EnquiryModel>>(enq);
                     string enqId = GetEnqId().ToUpper();
