@@ -116,6 +116,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Enquiries", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var item1 = context.Enquiries.Where(d => d.Id == id).ToList();
                 if (item1.Count != 0)
                 {
