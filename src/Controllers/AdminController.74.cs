@@ -72,16 +72,15 @@ namespace Vendor_Zenrino.Controllers
                                                 // The category, brand, unit and customer joins are
                                                 // inner joins, so an enquiry missing any of those
                                                 // rows is dropped without notice. SKU, creator and
-                                                // assignee are outer joins and may be null. Only the
-                                                // assignee and SKU are read with ?., so a missing
-                                                // creator profile throws a NullReferenceException on
-                                                // tblpocrt.Name.
+                                                // assignee are outer joins and may be null. The
+                                                // creator, assignee and SKU are read with ?., so a
+                                                // missing row leaves that field null.
                                                 Id = tbl.Id,
                                                 EnqId = tbl.EnqId,
                                                 CustomerName = cst.name,
                                                 EnquiryDate = tbl.EnquiryDate.ToString(dpDateFormat),
                                                 EndDate = tbl.EndDate.ToString(dpDateFormat),
-                                                EnqCreatedBy = tblpocrt.Name,
+                                                EnqCreatedBy = tblpocrt?.Name,
                                                 
                                                 EnqAssignTo = tblpoasn?.Name,
                                                 EnqSentBy = tbl.EnqCreatedBy,
