@@ -131,11 +131,16 @@ namespace Vendor_Zenrino.Controllers
         }
 #endif
 
+        [HttpPost]
         public JsonResult AssignEnquiry(string enqIds,string asn)
         {
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("EnquiryAssign", cUserId))
+                {
+                    return Json(new { Success = false, Message = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
                 if (enqIds.Count() == 0)
                 {
                     return Json(new { Success = false, Message = "Select atleast one po collection." }, JsonRequestBehavior.AllowGet);
