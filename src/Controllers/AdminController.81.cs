@@ -215,7 +215,7 @@ namespace Vendor_Zenrino.Controllers
                     foreach (var vendor in bccvendorList)
                     {
                         string ccData = (string.IsNullOrEmpty(vendor.Contact1)) ? "" : (string.IsNullOrEmpty(vendor.Contact2)) ? vendor.Contact1 : vendor.Contact1 + "; " + vendor.Contact2;
-                        ccData = (string.IsNullOrEmpty(ccData)) ? vendor.CC : vendor.CC + "; " + ccData;
+                        ccData = vendor.CC;
                         if (!string.IsNullOrEmpty(ccData))
                         {
                             ccData = ccData.Replace(";", "");
@@ -435,9 +435,13 @@ namespace Vendor_Zenrino.Controllers
                 if (file != null && file.ContentLength > 0)
                 {
                     var uid = Guid.NewGuid();
-                    strFileName = uid + Path.GetExtension(file.FileName);
-                    file.SaveAs((Path.Combine(filePath, strFileName)));
-                    strFilePath = filePath + strFileName;
+                    var ext = Path.GetExtension(file.FileName);
+                    if (ext == ".xls" || ext == ".xlsx")
+                    {
+                        strFileName = uid + ext;
+                        file.SaveAs((Path.Combine(filePath, strFileName)));
+                        strFilePath = filePath + strFileName;
+                    }
                 }
                 var strArray = strFileName.Split('.');
                 var filename = strArray[0] ?? "";
