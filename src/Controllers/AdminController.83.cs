@@ -74,7 +74,8 @@ namespace Vendor_Zenrino.Controllers
                             // The customer name in the sheet is swapped for the matching
                             // customer_id, compared case-insensitively; the first match wins when
                             // names repeat.
-                            Customer = maincontext.tbl_customer_master.Where(d => d.name.ToLower() == Customer.ToLower()).FirstOrDefault().customer_id;
+                            var cminfo = maincontext.tbl_customer_master.Where(d => d.name.ToLower() == Customer.ToLower()).FirstOrDefault();
+                            Customer = cminfo != null ? cminfo.customer_id : "";
 
 
                             // The brand name is replaced by the ProductBrands Id; an unknown brand
