@@ -79,7 +79,7 @@ namespace Vendor_Zenrino.Controllers
                                                 from tbpasb in tpb.DefaultIfEmpty()
                                                 join rmk in regrlst on tbl?.EnqPId equals rmk.EnqPId into tprmk
                                                 from tblerrmk in tprmk.DefaultIfEmpty()
-                                                where tbl.EnqId == (enqid == "" ? tbl.EnqId : enqid) && (strdate != "" && enddate != "" ? tbl.EnquiryDate.Date >= sdt.Date && tbl.EnquiryDate.Date <= dt.Date : tbl.EnquiryDate.Date == tbl.EnquiryDate.Date)
+                                                where tbl.EnqId == (string.IsNullOrEmpty(enqid) ? tbl.EnqId : enqid) && (!string.IsNullOrWhiteSpace(strdate) && !string.IsNullOrWhiteSpace(enddate) ? tbl.EnquiryDate.Date >= sdt.Date && tbl.EnquiryDate.Date <= dt.Date : tbl.EnquiryDate.Date == tbl.EnquiryDate.Date)
                                                 && tbl.Status == "REG" && tbl.EnqAssignTo == (emptype == "User" ? id : tbl.EnqAssignTo)
                                                 orderby tbl.SysCreated descending, tbl.EnqPId
                                                 select new EnquiriesModel
@@ -134,7 +134,7 @@ namespace Vendor_Zenrino.Controllers
                                                 from tbpasb in tpb.DefaultIfEmpty()
                                                 join rmk in regrlst on tbl?.EnqPId equals rmk.EnqPId into tprmk
                                                 from tblerrmk in tprmk.DefaultIfEmpty()
-                                                where tbl.EnqId == (enqid == "" ? tbl.EnqId : enqid) && (strdate != "" && enddate != "" ? tbl.EnquiryDate.Date >= sdt.Date && tbl.EnquiryDate.Date <= dt.Date : tbl.EnquiryDate.Date == tbl.EnquiryDate.Date)
+                                                where tbl.EnqId == (string.IsNullOrEmpty(enqid) ? tbl.EnqId : enqid) && (!string.IsNullOrWhiteSpace(strdate) && !string.IsNullOrWhiteSpace(enddate) ? tbl.EnquiryDate.Date >= sdt.Date && tbl.EnquiryDate.Date <= dt.Date : tbl.EnquiryDate.Date == tbl.EnquiryDate.Date)
                                                 && tbl.Status == "REG" && tbl.EnqAssignTo == (emptype == "User" ? id : tbl.EnqAssignTo)
                                                 orderby tbl.SysCreated descending, tbl.EnqPId
                                                 select new EnquiriesModel
