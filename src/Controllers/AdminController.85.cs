@@ -72,12 +72,20 @@ namespace Vendor_Zenrino.Controllers
             }
         }
 
-        // GET: Vendor_Zenrino/Admin/EnquiryHoldList
+        // POST: Vendor_Zenrino/Admin/EnquiryHoldList
+        [HttpPost]
         public JsonResult EnquiryHoldList(string enqNos, string regrmk)
         {
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Sourced", cUserId))
+                    return Json(new
+                    {
+                        success = false,
+                        message = "Access denied."
+                    }, JsonRequestBehavior.AllowGet);
+
                 if (enqNos.Count() == 0)
                     return Json(new
                     {
