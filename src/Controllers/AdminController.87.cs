@@ -49,6 +49,9 @@ namespace Vendor_Zenrino.Controllers
             {
                 SetDefaultInfo();
 
+                if (!GetPageAccess("EnquiryHold", cUserId))
+                    return RedirectToAction("AccessDenied", "Admin");
+
                 Enquiry mData = context.Enquiries.Where(d => d.EnqPId == id).FirstOrDefault();
 
                 if (mData != null)
