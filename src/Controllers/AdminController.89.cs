@@ -306,11 +306,11 @@ namespace Vendor_Zenrino.Controllers
 
                 var message = new MailMessage(fromAddress, toAddresses);
 
-                foreach (string s in benmails.Distinct())
+                foreach (string s in benmails.Where(a => !String.IsNullOrWhiteSpace(a)).Distinct())
                 {
-                    smtp.Send(fromAddress.Address, s, (CultureInfo.CurrentCulture.TextInfo?.ToTitleCase(vendorname) ?? "")
+                    smtp.Send(new MailMessage(fromAddress.Address, s, (CultureInfo.CurrentCulture.TextInfo?.ToTitleCase(vendorname) ?? "")
                                 + " " + reqenqreqp.Vendor.CompanyName
-                                + " " + reqenqreqp.Customer.CompanyName + " " + drhead, sbc.ToString());
+                                + " " + reqenqreqp.Customer.CompanyName + " " + drhead, sbc.ToString()) { IsBodyHtml = true });
                 }
 
                 #endregion
