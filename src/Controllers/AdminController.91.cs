@@ -72,11 +72,17 @@ namespace Vendor_Zenrino.Controllers
         }
 #endif
 
+        [HttpPost]
         public JsonResult UpdateQuotation(string enq)
         {
             try
             {
                 SetDefaultInfo();
+
+                if (!GetPageAccess("Quotation", cUserId))
+                {
+                    return Json(new { Success = false, Message = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
 
                 if (enq.Count() == 0)
                 {
