@@ -61,7 +61,7 @@ namespace Vendor_Zenrino.Controllers
                                 Price = tbl.TotalAmount,
                                 QuotePrice = po.QuotePrice * tbl.Quantity + po.QuotePrice * tbl.Quantity * tbl.GST / 100,
                                 tbl.NetAmount,
-                                VendorPrice = tbl.VendorPrice * tbl.Quantity + po.VendorPrice * tbl.Quantity * tbl.GST / 100,
+                                VendorPrice = tbl.VendorPrice * tbl.Quantity + tbl.VendorPrice * tbl.Quantity * tbl.GST / 100,
                                 tbl.Status
                             }).ToList();
                 // Sums the line amounts of each enquiry within a quotation. Lines that share
@@ -107,7 +107,7 @@ namespace Vendor_Zenrino.Controllers
                               from tbtsrcb in tsrcGroup.DefaultIfEmpty()
                               join tgen in context.UserProfiles.ToList() on po.EnqGenerateBy equals tgen.Id into tgenGroup
                               from tbtgen in tgenGroup.DefaultIfEmpty()
-                              where tbl.EnqId == (enqid == "" ? tbl.EnqId : enqid) && (strdate != "" && enddate != "" ? po.EnquiryDate.Date >= sdt.Date && po.EnquiryDate.Date <= dt.Date : po.EnquiryDate.Date == po.EnquiryDate.Date) && tbl.Status == "G" && po.EnqAssignTo == (emptype == "User" ? id : po.EnqAssignTo)
+                              where tbl.EnqId == (string.IsNullOrEmpty(enqid) ? tbl.EnqId : enqid) && (!string.IsNullOrEmpty(strdate) && !string.IsNullOrEmpty(enddate) ? po.EnquiryDate.Date >= sdt.Date && po.EnquiryDate.Date <= dt.Date : po.EnquiryDate.Date == po.EnquiryDate.Date) && tbl.Status == "G" && po.EnqAssignTo == (emptype == "User" ? id : po.EnqAssignTo)
                               orderby tbl.EnqGDate descending
                               group po by new
                               {
