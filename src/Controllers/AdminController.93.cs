@@ -31,7 +31,7 @@ namespace Vendor_Zenrino.Controllers
                     return Json(new { success = false, responseText = "Report Already Approved." }, JsonRequestBehavior.AllowGet);
                 }
 
-                var chkct = chkpr.Join(context.PRBills, ae => ae.QuotationNumber, be => be.QuotationNumber, (ae, be) => new { ae, be }).Where(d => d.be.BillType == "CP" && d.be.Department == Department.Contract);
+                var chkct = context.PRBills.Where(d => d.BillType == "CP" && d.Department == Department.Contract && d.QuotationNumber == model.QuotationNumber);
                 if (chkct.Count() > 0)
                 {
                     return Json(new { success = false, responseText = "Report Already Approved." }, JsonRequestBehavior.AllowGet);
