@@ -40,7 +40,7 @@ namespace Vendor_Zenrino.Controllers
                 // gives 200 + 36 = 236.
                 var query = ((from tbl in context.Quotations
                               join po in context.Enquiries on tbl.EnqPId equals po.EnqPId
-                              select new { tbl, po }).Where(h => h.tbl.Status == "AP")).Select(pr => new { pr.tbl.EnqId, pr.tbl.QuotationNumber, pr.tbl.VendorId, Price = pr.tbl.TotalAmount, QuotePrice = pr.po.QuotePrice * pr.tbl.Quantity + pr.po.QuotePrice * pr.tbl.Quantity * pr.tbl.GST / 100.0, NetAmount = pr.tbl.NetAmount, VendorPrice = pr.tbl.VendorPrice * pr.tbl.Quantity + pr.po.VendorPrice * pr.tbl.Quantity * pr.tbl.GST / 100.0, Status = pr.tbl.Status }).ToList();
+                              select new { tbl, po }).Where(h => h.tbl.Status == "AP")).Select(pr => new { pr.tbl.EnqId, pr.tbl.QuotationNumber, pr.tbl.VendorId, Price = pr.tbl.TotalAmount, QuotePrice = pr.po.QuotePrice * pr.tbl.Quantity + pr.po.QuotePrice * pr.tbl.Quantity * pr.tbl.GST / 100.0, NetAmount = pr.tbl.NetAmount, VendorPrice = pr.tbl.VendorPrice * pr.tbl.Quantity + pr.tbl.VendorPrice * pr.tbl.Quantity * pr.tbl.GST / 100.0, Status = pr.tbl.Status }).ToList();
 
                 // This sums the lines of each quotation per enquiry. NetAmount is part of the key,
                 // so lines of one quotation with different NetAmount values stay separate.
