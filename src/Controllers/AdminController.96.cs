@@ -310,7 +310,7 @@ namespace Vendor_Zenrino.Controllers
                 Response.ContentType = "application/pdf";
                 // The attachment disposition makes the browser download the PDF under fileName
                 // instead of showing it.
-                Response.AppendHeader("Content-Disposition", "attachment; filename=" + fileName);
+                Response.AppendHeader("Content-Disposition", "attachment; filename=\"" + fileName + "\"");
                 Response.BinaryWrite(result);
                 // The PDF bytes are the whole answer; nothing is rendered after them.
                 return new EmptyResult();
