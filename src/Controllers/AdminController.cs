@@ -185,7 +185,7 @@ namespace Vendor_Zenrino.Controllers
         private bool GetPageAccess(string pgname, string cId)
         {
             bool br = false;
-            string EmpType = context.UserProfiles.Where(d => d.LId == cId).FirstOrDefault().EmpType;
+            string EmpType = context.UserProfiles.Where(d => d.LId == cId).Select(d => d.EmpType).FirstOrDefault();
             if (EmpType != "SupAdmin")
             {
                 List<string> list = (from pg in context.PageNames
