@@ -10,6 +10,7 @@ namespace Vendor_Zenrino.Migrations
             // The new column is added before the old one is dropped, so the table always keeps one
             // delivery-executive column.
             AddColumn("dbo.Tbl_InvStocks", "DelvExecutive", c => c.String(nullable: false, maxLength: 255));
+            Sql("UPDATE dbo.Tbl_InvStocks SET DelvExecutive = DelExecutive");
             DropColumn("dbo.Tbl_InvStocks", "DelExecutive");
         }
         
