@@ -28,11 +28,9 @@ namespace Vendor_Zenrino.Migrations
         
         public override void Up()
         {
-            AddColumn("dbo.Tbl_PODispatchDetails", "LRAwbNo", c => c.String(nullable: false, maxLength: 255));
-            AddColumn("dbo.Tbl_PODispatchDetails", "BilT", c => c.String(nullable: false, maxLength: 255));
+            RenameColumn("dbo.Tbl_PODispatchDetails", "AlrAwbNo", "LRAwbNo");
+            RenameColumn("dbo.Tbl_PODispatchDetails", "BilTNo", "BilT");
             AddColumn("dbo.Tbl_PODispatchDetails", "ExpDelvDate", c => c.DateTime(nullable: false));
-            DropColumn("dbo.Tbl_PODispatchDetails", "AlrAwbNo");
-            DropColumn("dbo.Tbl_PODispatchDetails", "BilTNo");
             DropColumn("dbo.Tbl_PODispatchDetails", "LeadTime");
         }
         
