@@ -87,7 +87,7 @@ namespace Vendor_Zenrino.Controllers
                 // in memory before joining, because the join partner model_PurOrdModelsList is an
                 // in-memory list and the customer rows come from a second context (maincontext).
                 var purchaseordersmodel = (from tbl in context.POGenerates.ToList()
-                                           join pg in model_PurOrdModelsList on tbl.VPONumber equals pg.VPONumber
+                                           join pg in model_PurOrdModelsList on new { tbl.VPONumber, tbl.NetAmount } equals new { pg.VPONumber, pg.NetAmount }
                                            join po in context.PurOrds.ToList() on tbl.POPId equals po.POPId
                                            join cst in maincontext.tbl_customer_master.ToList() on po.CustomerId equals cst.customer_id
                                            join ven in context.VendorInfos.ToList() on tbl.VendorId equals ven.Id

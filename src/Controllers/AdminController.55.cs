@@ -66,7 +66,7 @@ namespace Vendor_Zenrino.Controllers
 
 				var temp =
 					(from tbl in context.POGenerates.ToList()
-					 join pg in pgsBind on tbl.VPONumber equals pg.VPONumber
+					 join pg in pgsBind on new { tbl.VPONumber, tbl.NetAmount } equals new { pg.VPONumber, pg.NetAmount }
 					 join po in context.PurOrds.ToList() on tbl.POPId equals po.POPId
 					 join cst in maincontext.tbl_customer_master.ToList() on po.CustomerId equals cst.customer_id
 					 join ven in context.VendorInfos.ToList() on tbl.VendorId equals ven.Id

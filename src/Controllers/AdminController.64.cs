@@ -54,7 +54,7 @@ namespace Vendor_Zenrino.Controllers
                 // ToList and the join runs in memory. LINQ to Entities cannot join queries from
                 // different contexts.
                 var results = (from tbl in context.POGenerates.ToList()
-                               join pg in resultSData on tbl.VPONumber equals pg.VPONumber
+                               join pg in resultSData on new { tbl.VPONumber, tbl.NetAmount } equals new { pg.VPONumber, pg.NetAmount }
                                join po in context.PurOrds.ToList() on tbl.POPId equals po.POPId
                                join cst in maincontext.tbl_customer_master.ToList() on po.CustomerId equals cst.customer_id
                                join ven in context.VendorInfos.ToList() on tbl.VendorId equals ven.Id
