@@ -202,8 +202,8 @@ namespace Vendor_Zenrino.Controllers
                             string Discount = (dt.Rows[i][21]?.ToString() ?? "").Trim();
                             string SentBy = (dt.Rows[i][22]?.ToString() ?? "").Trim();
 
-                            DateTime q_date = DateTime.ParseExact(OrderDate, dpDateFormat, provider);
-                            DateTime lc_date = DateTime.ParseExact(ExpDlvDate, dpDateFormat, provider);
+                            DateTime q_date = dt.Rows[i][7] is DateTime ? (DateTime)dt.Rows[i][7] : DateTime.ParseExact(OrderDate, dpDateFormat, provider);
+                            DateTime lc_date = dt.Rows[i][8] is DateTime ? (DateTime)dt.Rows[i][8] : DateTime.ParseExact(ExpDlvDate, dpDateFormat, provider);
 
                             var user = context.UserProfiles.Where(d => d.Name.ToUpper() == SentBy.ToUpper()).FirstOrDefault().Id;
                             CustomerId = maincontext.tbl_customer_master.Where(d => d.name.ToLower() == CustomerId.ToLower()).FirstOrDefault().customer_id;
