@@ -66,7 +66,7 @@ namespace Vendor_Zenrino.Controllers
                 if (postedImage != null && postedImage.ContentLength > 0)
                     {
                     var fileName = Guid.NewGuid();
-                    string postedExt = Path.GetExtension(postedImage.FileName);
+                    string postedExt = Path.GetExtension(postedImage.FileName).ToLower();
                     if (postedExt == ".xls" || postedExt == ".xlsx")
                         {
                         CombinedImageName = fileName + postedExt;

@@ -79,7 +79,7 @@ namespace Vendor_Zenrino.Controllers
                 }
                 else if (ModelState.IsValid)
                 {
-                    if (aftersplitfilename == "xls" || aftersplitfilename == "xlsx")
+                    if (aftersplitfilename.Equals("xls", StringComparison.OrdinalIgnoreCase) || aftersplitfilename.Equals("xlsx", StringComparison.OrdinalIgnoreCase))
                     {
                         model.PurOrdList = ImportPurchaseOrderExcel(fullFileName);
                         using (transaction = context.Database.BeginTransaction())

@@ -117,7 +117,7 @@ namespace Vendor_Zenrino.Controllers
                 }
                 else if (ModelState.IsValid)
                 {
-                    if (extension == "xls" || extension == "xlsx")
+                    if (extension.Equals("xls", StringComparison.OrdinalIgnoreCase) || extension.Equals("xlsx", StringComparison.OrdinalIgnoreCase))
                     {
 
                         model.EnquiryList = ImportEnquiryExcel(path);

@@ -435,7 +435,7 @@ namespace Vendor_Zenrino.Controllers
                 if (file != null && file.ContentLength > 0)
                 {
                     var uid = Guid.NewGuid();
-                    var ext = Path.GetExtension(file.FileName);
+                    var ext = Path.GetExtension(file.FileName).ToLower();
                     if (ext == ".xls" || ext == ".xlsx")
                     {
                         strFileName = uid + ext;
