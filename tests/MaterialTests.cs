@@ -53,6 +53,20 @@ namespace Vendor_Zenrino.Tests
         }
 
         [Fact]
+        public async Task MaterialReceive_TwoVposInOneCall_BothFullyReceived()
+        {
+            using var site = Site.Admin();
+            var vpos = new[] { await PaidVpo(site), await PaidVpo(site) };
+            var wa = await WarehouseId(site, (await GetMasters(site)).WarehouseA);
+            var r = Site.Json(await Ok(site.PostForm("Admin/UpsertMaterialReceive", F("po", Json(vpos.Select(v => new { POPId = v.POPId, Quantity = 10.0, Warehouse = wa, DelvExecutive = "Ramesh" }).ToArray())))));
+            Assert.True(r.GetProperty("status").GetBoolean(), r.ToString());
+            foreach (var v in vpos)
+            {
+                Assert.Null(Row((await Ok(site.PostForm("Admin/MaterialPickup", F("Search", v.PONumber)))).Body, v.VPONumber));
+            }
+        }
+
+        [Fact]
         public async Task Stock_PerWarehouse_FallsByRequestedInvoices()
         {
             using var site = Site.Admin();

@@ -48,6 +48,14 @@ namespace Vendor_Zenrino.Tests
             Assert.Equal(HttpStatusCode.Found, denied.Status);
             Assert.EndsWith("/Admin/AccessDenied", denied.Location.ToString());
             Assert.Contains("id=\"access-denied\"", (await user.GetFollowing("Admin/AddUser")).Body);
+
+            // Changes posted straight to a page's actions are refused as well: a form and an AJAX call.
+            var mode = "MODE " + Site.Uid();
+            var post = await user.PostForm("Admin/DeliveryMode", Site.F("DeliveryModeModels.DlvrMode", mode, "save", "save", "__RequestVerificationToken", await user.GetToken("Admin/UserLogin")));
+            Assert.EndsWith("/Admin/AccessDenied", post.Location?.ToString());
+            Assert.DoesNotContain(mode, (await admin.GetPage("Admin/DeliveryMode")).Body);
+            var assign = Site.Json(await user.PostForm("Admin/AssignPurchaseOrder", Site.F("poIds", "[]", "asn", "")));
+            Assert.Equal("Access denied.", assign.GetProperty("message").GetString());
         }
 
         [Fact]

@@ -127,6 +127,25 @@ namespace Vendor_Zenrino.Tests
         }
 
         [Fact]
+        public async Task Profile_image_stays_when_the_profile_is_edited_without_a_new_one()
+        {
+            using var admin = Site.Admin();
+            var staff = await CreateStaff(admin);
+            async Task<Site.Page> Edit(params (string, string, byte[], string)[] files)
+            {
+                var edit = await admin.GetPage(RowLink((await admin.GetPage("Admin/Users")).Body, staff.Name, "Edit"));
+                return await PostProfile(admin, Site.Token(edit.Body), staff.Code, staff.Name, staff.Email, files, Field(edit.Body, "UserProfileModels.Id"), "update");
+            }
+            Assert.Contains("User has been updated successfully.", (await Edit(("UserProfileModels.ProfileImage", "photo.png", new byte[] { 137, 80, 78, 71 }, "image/png"))).Body);
+            Assert.Contains("User has been updated successfully.", (await Edit()).Body);
+
+            using var user = new Site(staff.Email, "Staff@123");
+            var img = Regex.Match((await user.GetPage("Admin/Index")).Body, "/Content/upload/employee/[^\"]*").Value;
+            Assert.EndsWith(".png", img);
+            Assert.DoesNotContain("default-avatar", img);
+        }
+
+        [Fact]
         public async Task Profile_with_a_taken_code_or_a_wrong_image_is_refused()
         {
             using var admin = Site.Admin();
