@@ -33,6 +33,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("AddUser", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 string empImgDir = Server.MapPath("~/Content/upload/employee/");
                 string empImg = "";
 
@@ -232,6 +236,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Users", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 UserProfileViewModel model = new UserProfileViewModel();
                 model = PopUserProfileModels(model, id);
                 return View("AddUser", model);
@@ -276,6 +284,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Users", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
 
                 UserDelete(id);
                 TempData["SucMsg"] = "Deleted successfully.";

@@ -36,6 +36,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("UserLogin", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
 
                 if (!string.IsNullOrEmpty(reset))
                 {
@@ -149,6 +153,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("UserLogin", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 UserLoginViewModel model = new UserLoginViewModel();
                 model = PopUserLoginModels(model, id);
                 model.RegisterViewModels.Email = model.UserLoginModels.Email;
@@ -200,6 +208,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("UserLogin", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 UserLoginDelete(id);
                 TempData["SucMsg"] = "Deleted successfully.";
                 return RedirectToAction("UserLogin");

@@ -169,6 +169,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("UserPermission", cUserId))
+                {
+                    return Json(new { ERROR = "", ERRMSG = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
                 string userId1 = User.Identity.GetUserId();
                 List<UserPermissionModel> upm = JsonConvert.DeserializeObject<List<UserPermissionModel>>(pgn);
                 string empCode = upm.FirstOrDefault().UserId;
@@ -262,6 +266,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("GroupName", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!String.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();
@@ -310,6 +318,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("GroupName", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 PageGroupViewModel model = new PageGroupViewModel();
                 model = PopGroupNameModels(id);
                 model = BindGroupNameViewModel(model);

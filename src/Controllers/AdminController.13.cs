@@ -24,6 +24,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("PageName", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 // Reset takes precedence over update when both buttons post a value.
                 if (!string.IsNullOrEmpty(reset))
                 {
@@ -83,6 +87,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("PageName", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 PageNameViewModel vModel = new PageNameViewModel();
 
                 vModel = PopPageNameModels(id);

@@ -21,6 +21,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("RegisteredVendor", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
 
                 VendorInfoViewModel model = new VendorInfoViewModel();
                 model = PopVendorInfoViewModel(id);
@@ -216,6 +220,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("RegisteredVendor", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 VendorInfo vendorInfo = context.VendorInfos.Single(d => d.Id == id);
                 if (vendorInfo != null)
                 {
@@ -285,6 +293,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("ApprovedVendor", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
 
                 VendorInfo vendorInfo = context.VendorInfos.Single(d => d.Id == id);
                 if (vendorInfo != null)
@@ -308,6 +320,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("ApprovedVendor", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
 
                 VendorInfo vendorInfo = context.VendorInfos.Single(d => d.Id == id);
                 if (vendorInfo != null)

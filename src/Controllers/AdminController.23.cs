@@ -84,6 +84,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("AddCustomer", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!String.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();
@@ -255,6 +259,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Customers", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 CustomerViewModel model = new CustomerViewModel();
                 SetEditCustomerValue(id);
                 model = PopCustomerModels(id);
@@ -323,6 +331,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Customers", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
 
                 int cId = model.CustomerModels.CustomerId;
 

@@ -73,6 +73,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("BillingAddress", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
 
                 int id = model.CustomerModels.CustomerId;
 
@@ -186,6 +190,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("BillingAddress", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 BillingAddressViewModel vwModel = new BillingAddressViewModel();
                 vwModel = PopBillingAddressModels(id);
                 int cstId = context.CustomerBillingAddresses.Where(d => d.Id == id).FirstOrDefault().CustomerId;
@@ -238,6 +246,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("BillingAddress", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var lst = context.PurOrds.Where(d => d.CustomerBillAdd.ToUpper() == id.ToUpper()).ToList(); // the PO screen stores it upper-cased
                 int cstId = context.CustomerBillingAddresses.Where(d => d.Id == id).Select(d => d.CustomerId).FirstOrDefault();
                 if (lst.Count == 0)

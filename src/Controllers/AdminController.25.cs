@@ -89,6 +89,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("ShippingAddress", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 int id = model.CustomerModels.CustomerId;
                 ModelState.Remove("CustomerModels.CountryId");
                 ModelState.Remove("CustomerModels.Region");
@@ -198,6 +202,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("ShippingAddress", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 ShippingAddressViewModel model = new ShippingAddressViewModel();
                 model = PopShippingAddressModels(id);
                 int cstId = (context.CustomerShippingAddresses.Where(d => d.Id == id).FirstOrDefault()).CustomerId;
@@ -257,6 +265,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("ShippingAddress", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
 
                 List<PurOrd> puLst = context.PurOrds.Where(d => d.CustomerShipAdd.ToUpper() == id.ToUpper()).ToList(); // the PO screen stores it upper-cased
                 int cstId = context.CustomerShippingAddresses.Where(d => d.Id == id).Select(d => d.CustomerId).FirstOrDefault();

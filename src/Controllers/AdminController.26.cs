@@ -50,6 +50,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("CustomerContactDetail", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
 
                 int id = model.CustomerModels.CustomerId;
 
@@ -164,6 +168,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("CustomerContactDetail", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
 
                 CustomerContactDetailViewModel model = new CustomerContactDetailViewModel();
                 model = PopCustomerContactDetailModels(id);
@@ -212,6 +220,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("CustomerContactDetail", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
 
                 int cstId = context.CustomerContactDetails.Where(d => d.Id == id).Select(d => d.CustomerId).FirstOrDefault();
                 string cstNo = cstId.ToString();

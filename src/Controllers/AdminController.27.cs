@@ -299,6 +299,10 @@ namespace Vendor_Zenrino.Controllers
             try
                 {
                 SetDefaultInfo();
+                if (!GetPageAccess("Uom", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!String.IsNullOrEmpty(reset))
                     {
                     ModelState.Clear();
@@ -398,6 +402,10 @@ namespace Vendor_Zenrino.Controllers
             try
                 {
                 SetDefaultInfo();
+                if (!GetPageAccess("Uom", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 UomViewModel model = new UomViewModel();
 
                 model = PopUomModels(id);
@@ -434,6 +442,10 @@ namespace Vendor_Zenrino.Controllers
             try
                 {
                 SetDefaultInfo();
+                if (!GetPageAccess("Uom", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var po = context.PurOrds.Where(d => d.UnitId == id).ToList();
                 if (po.Count == 0)
                     {

@@ -69,6 +69,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("SKU", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!string.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();
@@ -142,6 +146,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("SKU", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 SKUViewModel model = new SKUViewModel();
                 model = PopSKUModels(id);
                 model = BindSKUViewModel(model);
@@ -172,6 +180,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("SKU", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var vProduct = context.SKUs.Where(d => d.Id == id).FirstOrDefault();
                 if (vProduct != null)
                 {
@@ -265,6 +277,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Warehouse", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!string.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();
@@ -371,6 +387,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Warehouse", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 WarehouseViewModel model = new WarehouseViewModel();
                 model = PopWarehouseModels(id);
                 model = BindWarehouseViewModel(model);
@@ -417,6 +437,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Warehouse", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 string whId = context.Warehouses.Where(d => d.WarehouseCode == id).Select(d => d.Id).FirstOrDefault();
                 var vGuest = context.VendorInfos.Where(d => d.WarehouseCode == whId).ToList();
                 if (vGuest.Count == 0)

@@ -23,6 +23,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Bank", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!string.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();
@@ -110,6 +114,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Bank", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var model = new BankViewModel();
                 model = PopBankModels(id);
                 model = BindBankViewModel(model);
@@ -147,6 +155,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Bank", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                
                 List<Bank> info = context.Banks.Where(d => d.Id == id).ToList();
                 if (info.Count != 0)
@@ -232,6 +244,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Country", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!string.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();
@@ -319,6 +335,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Country", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var model = new CountryViewModel();
                 model = PopCountryModels(id);
                 model = BindCountryViewModel(model);
@@ -356,6 +376,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Country", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 string countryId = (id ?? "").ToUpper();
                 List<VendorInfo> vList = context.VendorInfos.Where(d => d.Country.ToUpper() == countryId).ToList();
                 if (vList.Count == 0)

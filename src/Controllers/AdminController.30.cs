@@ -22,6 +22,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("CreditNoteTerm", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!string.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();
@@ -103,6 +107,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("CreditNoteTerm", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 CreditNoteTermViewModel cViewModel = new CreditNoteTermViewModel();
                 cViewModel = PopCreditNoteTermModels(id);
                 cViewModel = BindCreditNoteTermViewModel(cViewModel);
@@ -139,6 +147,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("CreditNoteTerm", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var used = context.VendorCredits.Where(d => d.CreditNoteTerms == id).ToList();
                 if (used.Count == 0)
                 {
@@ -217,6 +229,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("CreditType", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!string.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();
@@ -298,6 +314,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("CreditType", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 CreditTypeViewModel cViewModel = new CreditTypeViewModel();
                 cViewModel = PopCreditTypeModels(id);
                 cViewModel = BindCreditTypeViewModel(cViewModel);

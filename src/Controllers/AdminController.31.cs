@@ -110,6 +110,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("DeliveryMode", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var model = new DeliveryModeViewModel();
                 model = PopDeliveryModeModels(id);
                 model = BindDeliveryModeViewModel(model);
@@ -237,6 +241,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("InvoicingTerm", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!String.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();
@@ -323,6 +331,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("InvoicingTerm", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var model = new InvoicingTermViewModel();
                 model = PopInvoicingTermModels(id);
                 model = BindInvoicingTermViewModel(model);

@@ -121,6 +121,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("LegalStatus", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 LegalStatusViewModel model = new LegalStatusViewModel();
                 model = PopLegalStatusModels(id);
                 model = BindLegalStatusViewModel(model);
@@ -238,6 +242,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Operation", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!string.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();
@@ -332,6 +340,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Operation", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 OperationViewModel model = new OperationViewModel();
                 model = PopOperationModels(id);
                 model = BindOperationViewModel(model);

@@ -30,6 +30,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("PackagingTerm", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!string.IsNullOrEmpty(reset))
                 {
                     #region Clear
@@ -131,6 +135,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("PackagingTerm", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 PackagingTermViewModel model = new PackagingTermViewModel();
                 #region Pupolate Model
                 model = PopPackagingTermModels(id);
@@ -274,6 +282,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("PaymentInitationForm", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!string.IsNullOrEmpty(reset))
                 {
                     #region Clear
@@ -375,6 +387,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("PaymentInitationForm", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 PaymentInitationFormViewModel model = new PaymentInitationFormViewModel();
                 #region Pupolate Model
                 model = PopPaymentInitationFormModels(id);

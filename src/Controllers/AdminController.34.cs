@@ -144,6 +144,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("PaymentTerm", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
 
                 var model = new PaymentTermViewModel();
 
@@ -419,6 +423,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("ProductBrand", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
 
                 var model = new ProductBrandViewModel();
 

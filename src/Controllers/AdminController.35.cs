@@ -27,6 +27,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("ProductCategory", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!string.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();
@@ -117,6 +121,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("ProductCategory", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 ProductCategoryViewModel model = new ProductCategoryViewModel();
                 model = PopProductCategoryModels(id);
                 model = BindProductCategoryViewModel(model);
@@ -148,6 +156,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("ProductCategory", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var list = context.PurOrds.Where(d => d.PrdCtgryId == id).ToList();
                 if (list.Count == 0)
                 {
@@ -226,6 +238,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("SellerPanelUsage", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!string.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();
@@ -307,6 +323,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("SellerPanelUsage", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 SellerPanelUsageViewModel model = new SellerPanelUsageViewModel();
                 model = PopSellerPanelUsageModels(id);
                 model = BindSellerPanelUsageViewModel(model);
@@ -338,6 +358,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("SellerPanelUsage", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var list = context.VendorInfos.Where(d => d.SellerPanelUsage == id).ToList();
                 if (list.Count == 0)
                 {

@@ -62,6 +62,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("State", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 string id = model.StateModels.Id;
                 if (!String.IsNullOrEmpty(reset))
                 {
@@ -151,6 +155,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("State", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 StateViewModel model = new StateViewModel();
                 SetStateValue(id);
                 model = PopStateModels(id);
@@ -190,6 +198,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("State", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 string srcStr = (id ?? "").ToUpper();
                 List<VendorInfo> li = context.VendorInfos.Where(d => d.State.ToUpper() == srcStr).ToList();
                 if (li.Count == 0)

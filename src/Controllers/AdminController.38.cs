@@ -22,6 +22,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("IndustryType", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!string.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();
@@ -107,6 +111,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("IndustryType", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 IndustryTypeViewModel model = new IndustryTypeViewModel();
                 model = PopIndustryTypeModels(id);
                 model = BindIndustryTypeViewModel(model);
@@ -235,6 +243,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("CompanyGroup", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!string.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();
@@ -320,6 +332,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("CompanyGroup", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 CompanyGroupViewModel model = new CompanyGroupViewModel();
                 model = PopCompanyGroupModels(id);
                 model = BindCompanyGroupViewModel(model);

@@ -58,6 +58,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("ApprovalLevel", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 if (!string.IsNullOrEmpty(reset))
                 {
                     ModelState.Clear();
@@ -124,6 +128,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("ApprovalLevel", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                
                 ApprovalLevelViewModel model = new ApprovalLevelViewModel();
 

@@ -24,6 +24,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("PurchaseOrders", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 PurchaseOrderViewModel model = new PurchaseOrderViewModel();
                 model = BindImportPurchaseOrderViewModel(model);
                 return View("ImportPurchaseOrder", model);
@@ -57,6 +61,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("PurchaseOrders", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 string newimgFileName = "";
                 string fullFileName = "";
                 string spath = Server.MapPath("~/Content/upload/poexcel/");

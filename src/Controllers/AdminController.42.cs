@@ -27,6 +27,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("PurchaseOrder", cUserId))
+                {
+                    return Json(new { success = "", failed = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
                 var pomodlist = JsonConvert.DeserializeObject<List<PurOrdModel>>(po);
                 string poId = GetPOId().ToUpper();
                 var potype = pomodlist.FirstOrDefault().POType.Trim().ToUpper();
@@ -126,6 +130,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("PurchaseOrder", cUserId))
+                {
+                    return Json(new { success = "", failed = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
                 
                 HttpFileCollectionBase files = Request.Files;
                 HttpPostedFileBase file = files.Count > 0 ? files[0] : null;
@@ -198,6 +206,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();                
+                if (!GetPageAccess("PurchaseOrders", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var purOrderViewModel = new PurchaseOrderViewModel();
                 purOrderViewModel = PopPurchaseOrderModels(id);
                 return View("EditPurchaseOrder", purOrderViewModel);
@@ -308,6 +320,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("PurchaseOrders", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 string pId = (model.PurOrdModels.Id ?? "").Trim();
                 if (!string.IsNullOrEmpty(reset))
                 {
@@ -399,6 +415,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("PurchaseOrders", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var list = context.PurOrds.Where(d => d.Id == id)
                                            .Select(tbl => new { poid = tbl.POId }).ToList();
                 if (list.Count != 0)

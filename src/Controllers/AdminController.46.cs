@@ -93,6 +93,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("POSourced", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 ImportPOSourceViewModel model = new ImportPOSourceViewModel();
                 return View("ImportPOSource", model);
             }
@@ -116,6 +120,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("POSourced", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 string POSourceExcelFileName = "";
                 string filePath = "";
                 string POSourcefilename_excel = Server.MapPath("~/Content/upload/posrcexcel/");

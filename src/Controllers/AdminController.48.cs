@@ -181,6 +181,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("POSourced", cUserId))
+                {
+                    return Json(new { success = false, responseText = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
                 if (pos.Count() == 0)
                 {
                     return Json(new { success = false, responseText = "Select atleast one po collection." }, JsonRequestBehavior.AllowGet);

@@ -23,6 +23,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("POGenerate", cUserId))
+                {
+                    return Json(new { error = true, Message = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
                 // Count() here counts the characters of the JSON text, so only an empty string
                 // stops here. "[]" passes and produces no lines.
                 if (po.Count() == 0)

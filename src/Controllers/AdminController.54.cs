@@ -92,6 +92,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("POApprove", cUserId))
+                {
+                    return Json(new { success = false, message = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
                 if (poIds.Count() == 0)
                     return Json(new { success = false, message = "Select atleast one po collection." }, JsonRequestBehavior.AllowGet);
                 List<string> pids = JsonConvert.DeserializeObject<List<string>>(poIds);
@@ -156,6 +160,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("POApprove", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var pogedata = context.POGenerates.Where(d => d.VPONumber == id).ToList();
                 if (pogedata.Count() > 0)
                 {
@@ -180,6 +188,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("POApprove", cUserId))
+                {
+                    return Json(new { success = false, message = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
                 if (vpoNos.Count() == 0)
                     return Json(new { success = false, message = "Select atleast one po collection." }, JsonRequestBehavior.AllowGet);
                 List<string> vpoids = JsonConvert.DeserializeObject<List<string>>(vpoNos);

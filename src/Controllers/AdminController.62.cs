@@ -220,6 +220,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("POPayment", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 string lpq = model.POPaymentModels.VPONumber;
                 string prNo = model.POPaymentModels.PmntReqNo;
                 if (!string.IsNullOrEmpty(update))
@@ -433,6 +437,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("POPayment", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 POPaymentViewModel model = new POPaymentViewModel();
                 string pmntReqNo = context.POPayments.Where(d => d.Id == id).FirstOrDefault().PmntReqNo;
                 model = BindPOPaymentViewModel(model, pmntReqNo);

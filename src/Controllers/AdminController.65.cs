@@ -143,6 +143,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("MaterialPickup", cUserId))
+                {
+                    return Json(new { status = false, message = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
                 if (po.Count() == 0)
                 {
                     return Json(new { status = false, message = "Select atleast one Item collection." }, JsonRequestBehavior.AllowGet);
@@ -244,6 +248,10 @@ namespace Vendor_Zenrino.Controllers
                 try
                 {
                     SetDefaultInfo();
+                    if (!GetPageAccess("MaterialPickup", cUserId))
+                    {
+                        return Json(new { status = "", message = "Access denied." }, JsonRequestBehavior.AllowGet);
+                    }
 
                     HttpFileCollectionBase files = Request.Files;
                     HttpPostedFileBase file = files[0];

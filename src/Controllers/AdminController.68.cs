@@ -184,6 +184,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("RequestInvoice", cUserId))
+                {
+                    return Json(new { success = false, message = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
                 if (po.Count() == 0)
                 {
                     return Json(new

@@ -151,6 +151,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("RequestedInvoice", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 PORequestInvoiceUploadViewModel model = new PORequestInvoiceUploadViewModel();
 
                 model = PopPORequestInvoiceUploadViewModel(id);

@@ -27,6 +27,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("RequestedInvoice", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var rnvNo = model.RequestInvoiceUploadModels.RInvoiceNo;
                 ModelState.Remove("PurOrdModels.POType");
                 ModelState.Remove("PurOrdModels.POPId");
@@ -216,6 +220,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("StockOut", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var model = new StockOutViewModel();
                 model.PODispatchDetailModels.RInvoiceNo = id;
                 var inv = context.RequestInvoiceUploads.Where(d => d.RInvoiceNo == id).FirstOrDefault();
@@ -236,6 +244,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("StockOut", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var rnvNo = model.PODispatchDetailModels.RInvoiceNo;
                 if (ModelState.IsValid)
                 {

@@ -57,6 +57,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Enquiries", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 EnquiryViewModel model = new EnquiryViewModel();
                 model = BindImportEnquiryViewModel(model);
                 return View("ImportEnquiry", model);
@@ -96,6 +100,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Enquiries", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 string fileName = "";
                 string path = "";
                 string excelPath = Server.MapPath("~/Content/upload/enqexcel/");
@@ -474,6 +482,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Enquiries", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 EnquiryViewModel model = new EnquiryViewModel();
                 model = PopEnquiryModels(id);
 

@@ -27,6 +27,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Enquiries", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
 
                 string qId = (model.EnquiryModels.Id ?? "").Trim();
                 if (!string.IsNullOrEmpty(reset))

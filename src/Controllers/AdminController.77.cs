@@ -62,6 +62,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("VenSource", cUserId))
+                {
+                    return Json(new { success = false, message = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
                 if (enqs.Count() == 0)
                     return Json(new { success = false, message = "Select atleast one enq collection." }, JsonRequestBehavior.AllowGet);
 

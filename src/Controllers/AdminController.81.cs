@@ -266,6 +266,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Sourced", cUserId))
+                {
+                    return Json(new { success = false, message = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
                 var userProfile = new UserProfileModel();
                 userProfile = GetUserProfileModels(cUserId);
                 using (transaction = context.Database.BeginTransaction())
@@ -290,6 +294,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Sourced", cUserId))
+                {
+                    return Json(new { success = false, message = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
                 if (enqs.Count() == 0)
                 {
                     return Json(new { success = false, message = "Select atleast one enq collection." }, JsonRequestBehavior.AllowGet);
@@ -354,6 +362,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Sourced", cUserId))
+                {
+                    return Json(new { success = false, message = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
                 if (enqNos.Count() == 0)
                 {
                     return Json(new { success = false, message = "Select atleast one enq collection." }, JsonRequestBehavior.AllowGet);
@@ -414,6 +426,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Sourced", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var model = new ImportSourceViewModel();
                 return View("ImportSource",model);
             }
@@ -429,6 +445,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Sourced", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 string strFileName = "", strFilePath = "";                
                 string filePath = Server.MapPath("~/Content/upload/srcexcel/");
                 var file = Request.Files["ImportSources.SourceExcel"];

@@ -50,6 +50,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("EnquiryRegret", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 Models.Enquiry obj = context.Enquiries.Where(d => d.EnqPId == id).FirstOrDefault();
 
                 if (obj != null)

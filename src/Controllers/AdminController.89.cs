@@ -332,6 +332,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("Quoted", cUserId))
+                {
+                    return Json(new { Status = false, Msg = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
 
                 if (enqs.Count() == 0)
                 {

@@ -45,6 +45,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("QuotationApprove", cUserId))
+                {
+                    return Json(new { success = false, responseText = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
                 if (enqIds.Count() == 0)
                 {
                     return Json(new { success = false, responseText = "Select atleast one po collection." }, JsonRequestBehavior.AllowGet);
@@ -114,6 +118,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("QuotationApprove", cUserId))
+                {
+                    return RedirectToAction("AccessDenied", "Admin");
+                }
                 var qlst = context.Quotations.Where(d => d.QuotationNumber == id).ToList();
                 if (qlst.Count() > 0)
                 {
@@ -137,6 +145,10 @@ namespace Vendor_Zenrino.Controllers
             try
             {
                 SetDefaultInfo();
+                if (!GetPageAccess("QuotationApprove", cUserId))
+                {
+                    return Json(new { success = false, responseText = "Access denied." }, JsonRequestBehavior.AllowGet);
+                }
                 if (quotNos.Count() == 0)
                 {
                     return Json(new { success = false, responseText = "Select atleast one po collection." }, JsonRequestBehavior.AllowGet);
