@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 namespace Vendor_Zenrino.Tests
 {
     /// <summary>
-    /// The customer master (issue 10) as the SupAdmin uses it: AddCustomer, the Customers list, and the
+    /// The customer master as the SupAdmin uses it: AddCustomer, the Customers list, and the
     /// billing/shipping address and contact screens of one customer, with the region → state → district
     /// cascades over the sample state DELHI of seed.sql.
     /// </summary>

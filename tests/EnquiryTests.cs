@@ -6,7 +6,7 @@ using static Vendor_Zenrino.Tests.Site;
 
 namespace Vendor_Zenrino.Tests
 {
-    /// <summary>Enquiries (issue 15): intake, edit/delete, assign, vendor requests, sourcing, regret and hold.</summary>
+    /// <summary>Enquiries: intake, edit/delete, assign, vendor requests, sourcing, regret and hold.</summary>
     public class EnquiryTests
     {
         private sealed class Setup

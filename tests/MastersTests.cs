@@ -6,7 +6,7 @@ using Xunit;
 namespace Vendor_Zenrino.Tests
 {
     /// <summary>
-    /// The master data screens (issue 8): one form above its list, Edit/Delete links through q.
+    /// The master data screens: one form above its list, Edit/Delete links through q.
     /// </summary>
     public class MastersTests
     {

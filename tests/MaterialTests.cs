@@ -5,7 +5,7 @@ using static Vendor_Zenrino.Tests.Site;
 
 namespace Vendor_Zenrino.Tests
 {
-    /// <summary>Issue 14: material receipt, stock, invoice request and upload, stock-out and dispatch.</summary>
+    /// <summary>Material receipt, stock, invoice request and upload, stock-out and dispatch.</summary>
     [Collection("Procurement")]
     public class MaterialTests
     {

@@ -5,7 +5,7 @@ using static Vendor_Zenrino.Tests.Site;
 
 namespace Vendor_Zenrino.Tests
 {
-    /// <summary>Issue 13: payment requests, their approval, payment processing and payment details.</summary>
+    /// <summary>Payment requests, their approval, payment processing and payment details.</summary>
     [Collection("Procurement")]
     public class PaymentsTests
     {

@@ -10,7 +10,7 @@ using static Vendor_Zenrino.Tests.Site;
 namespace Vendor_Zenrino.Tests
 {
     /// <summary>
-    /// Steps of the purchase-order screens as the SupAdmin does them (issues 11 and 12): master data
+    /// Steps of the purchase-order screens as the SupAdmin does them: master data
     /// and an approved vendor made once per run, POs made on the PurchaseOrder page, rows found on the
     /// list pages by their unique PO number. Customers are the samples of seed-main.sql.
     /// </summary>
@@ -236,7 +236,7 @@ namespace Vendor_Zenrino.Tests
         public const string XlsxType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
     }
 
-    /// <summary>Issue 11: customer purchase orders — create, import, edit, delete, list, assign, source.</summary>
+    /// <summary>Customer purchase orders — create, import, edit, delete, list, assign, source.</summary>
     public class PurchaseOrderTests
     {
         [Fact]

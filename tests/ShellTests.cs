@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 
 namespace Vendor_Zenrino.Tests
 {
-    /// <summary>Issue 6: layout, top bar, menu, access denied, dashboard counts and charts.</summary>
+    /// <summary>Layout, top bar, menu, access denied, dashboard counts and charts.</summary>
     public class ShellTests
     {
         private static int Count(string html, string id) =>

@@ -5,7 +5,7 @@ using static Vendor_Zenrino.Tests.Site;
 
 namespace Vendor_Zenrino.Tests
 {
-    /// <summary>Issue 7: staff profiles, their logins, page permissions, group and page titles.</summary>
+    /// <summary>Staff profiles, their logins, page permissions, group and page titles.</summary>
     public class StaffUsersTests
     {
         // ---- shared steps, as the SupAdmin does them on the screens ----

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 
 namespace Vendor_Zenrino.Tests
 {
-    /// <summary>Issue 12: vendor purchase orders — generation with the approver mail, approval, rejection.</summary>
+    /// <summary>Vendor purchase orders — generation with the approver mail, approval, rejection.</summary>
     public class VendorPOTests
     {
         /// <summary>What the POGenerate page posts for the checked lines of a PO: each line's vendor value

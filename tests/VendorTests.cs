@@ -6,7 +6,7 @@ using static Vendor_Zenrino.Tests.Site;
 
 namespace Vendor_Zenrino.Tests
 {
-    /// <summary>Small steps shared by the vendor and customer tests (issues 9 and 10).</summary>
+    /// <summary>Small steps shared by the vendor and customer tests.</summary>
     internal static class Vc
     {
         public static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
