@@ -8,10 +8,10 @@
 -- users need Tbl_UserPermissions rows (made on the UserPermission screen).
 --
 -- Settings (Tbl_Settings) read by the code-number generators GetSettingValue/SetSettingValue
--- (AdminController.100.cs): StgValue holds the last code issued, and the next code is its letters plus
+-- (AdminController.Lookups.cs): StgValue holds the last code issued, and the next code is its letters plus
 -- the number after its digits (Increment), e.g. "USR1000" gives "USR1001". The groups/names are those
 -- of EMPSetting, USRSetting, VendorSetting, WOSetting and IUSetting (Extensions), plus
--- "AutoMail"/"ApproveMatter", which the vendor approval mail reads the same way (AdminController.19.cs).
+-- "AutoMail"/"ApproveMatter", which the vendor approval mail reads the same way (AdminController.RegisteredVendors.cs).
 -- Starting values follow SetSettingValue's own ones where it has one (EMP1000, VEN1000, WO100).
 
 -- Page groups
