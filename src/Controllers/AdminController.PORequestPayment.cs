@@ -459,9 +459,8 @@ namespace Vendor_Zenrino.Controllers
         private static string GetUploadFileName(string baseName, string fileName)
         {
             char[] invalid = Path.GetInvalidFileNameChars();
-            string[] blocked = { ".asax", ".ascx", ".ashx", ".asmx", ".asp", ".aspx", ".axd", ".cshtml", ".vbhtml", ".config", ".cer", ".svc", ".soap", ".rem", ".shtml", ".shtm", ".stm", ".htm", ".html", ".xhtml", ".js", ".svg", ".exe", ".dll", ".bat", ".cmd", ".ps1", ".php" };
             string result = new string(((baseName ?? "") + Path.GetExtension(fileName)).Select(c => invalid.Contains(c) ? '_' : c).ToArray()).TrimEnd(' ', '.');
-            if (blocked.Contains(Path.GetExtension(result).ToLowerInvariant()))
+            if (BlockedUploadExtensions.Contains(Path.GetExtension(result), StringComparer.OrdinalIgnoreCase))
             {
                 result = result.Replace('.', '_');
             }

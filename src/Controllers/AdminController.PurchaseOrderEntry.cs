@@ -177,9 +177,9 @@ namespace Vendor_Zenrino.Controllers
             }
         }
 
-        private static readonly string[] BlockedPOUploadExtensions = new[]
+        private static readonly string[] BlockedUploadExtensions = new[]
         {
-            ".aspx", ".asp", ".asa", ".ascx", ".ashx", ".asmx", ".axd", ".cdx", ".cer", ".idc", ".master",
+            ".aspx", ".asp", ".asa", ".asax", ".ascx", ".ashx", ".asmx", ".axd", ".cdx", ".cer", ".idc", ".master",
             ".cshtml", ".vbhtml", ".config", ".svc", ".soap", ".rem", ".xamlx", ".shtml", ".shtm", ".stm",
             ".html", ".htm", ".xhtml", ".svg", ".js", ".php", ".jsp", ".exe", ".dll", ".bat", ".cmd", ".ps1"
         };
@@ -194,7 +194,7 @@ namespace Vendor_Zenrino.Controllers
             string fullPath = Path.GetFullPath(Path.Combine(baseFull, fileName ?? ""));
             string ext = Path.GetExtension(fullPath) ?? "";
             if (!fullPath.StartsWith(baseFull, StringComparison.OrdinalIgnoreCase) || fullPath.Length == baseFull.Length
-                || BlockedPOUploadExtensions.Contains(ext, StringComparer.OrdinalIgnoreCase))
+                || BlockedUploadExtensions.Contains(ext, StringComparer.OrdinalIgnoreCase))
             {
                 throw new InvalidOperationException("Invalid purchase order file name.");
             }
