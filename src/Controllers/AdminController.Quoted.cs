@@ -292,7 +292,7 @@ namespace Vendor_Zenrino.Controllers
 
                 benmails.Add("purchase.desk@portal.example");
 
-                const string fromPassword = "<smtp-password>";
+                string fromPassword = System.Configuration.ConfigurationManager.AppSettings["NoReplySmtpPassword"];
 
                 var smtp = new SmtpClient
                 {

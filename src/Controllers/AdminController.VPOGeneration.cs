@@ -259,7 +259,7 @@ namespace Vendor_Zenrino.Controllers
                                     Host = System.Configuration.ConfigurationManager.AppSettings["SmtpHost"],
                                     EnableSsl = System.Configuration.ConfigurationManager.AppSettings["SmtpEnableSsl"] != "false"
                                 };
-                                NetworkCredential NetworkCred = new NetworkCredential("purchase@procurement.example", "SMTP_PASSWORD_PLACEHOLDER");
+                                NetworkCredential NetworkCred = new NetworkCredential("purchase@procurement.example", System.Configuration.ConfigurationManager.AppSettings["SmtpPassword"]);
                                 smtp.Credentials = NetworkCred;
                                 // The mail server and its port come from the SmtpHost / SmtpPort
                                 // settings; with EnableSsl it starts TLS before authenticating.

@@ -9,11 +9,11 @@ namespace Vendor_Zenrino.Models
     public class ConnectionHelper
     {
         /// <summary>
-        /// Always returns the same fixed string built in code and does not read configuration.
+        /// Returns the connection string "ConStr" of Web.config.
         /// </summary>
         public static string ConStr()
         {
-            string constr = "Data Source=203.0.113.10,452322;Initial Catalog=SampleDb; User ID=<db-user>;Password=<db-password>";
+            string constr = System.Configuration.ConfigurationManager.ConnectionStrings["ConStr"].ConnectionString;
             //Return
             return constr;
 
