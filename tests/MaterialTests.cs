@@ -9,11 +9,11 @@ namespace Vendor_Zenrino.Tests
     [Collection("Procurement")]
     public class MaterialTests
     {
-        private static async Task Receive(Site site, Vpo v, double qty, string warehouseId)
+        private static async Task Receive(Site site, Vpo v, double qty, string warehouseId, string invoice = "vinv.pdf")
         {
             var r = Site.Json(await Ok(site.PostForm("Admin/UpsertMaterialReceive", F("po", Json(new[] { new { POPId = v.POPId, Quantity = qty, Warehouse = warehouseId, DelvExecutive = "Ramesh" } })))));
             Assert.True(r.GetProperty("status").GetBoolean(), r.ToString());
-            var u = Site.Json(await Ok(site.PostMultipart("Admin/UpdateMaterialReceive", F("POPId", v.POPId), new[] { ("VendorInvoice", "vinv.pdf", new byte[] { 37, 80, 68, 70 }, "application/pdf") })));
+            var u = Site.Json(await Ok(site.PostMultipart("Admin/UpdateMaterialReceive", F("POPId", v.POPId), new[] { ("VendorInvoice", invoice, new byte[] { 37, 80, 68, 70 }, "application/pdf") })));
             Assert.Equal("", u.GetProperty("message").GetString());
         }
 
@@ -43,13 +43,16 @@ namespace Vendor_Zenrino.Tests
 
             await Receive(site, v, 4, wa);
             Assert.NotNull(Row((await Ok(site.PostForm("Admin/MaterialPickup", F("Search", v.PONumber)))).Body, v.VPONumber));
-            await Receive(site, v, 6, wa);
+            await Receive(site, v, 6, wa, "vinv.aspx");
             // Fully received: off the pickup list, on the invoice-request list.
             Assert.Null(Row((await Ok(site.PostForm("Admin/MaterialPickup", F("Search", v.PONumber)))).Body, v.VPONumber));
             Assert.Contains("Pending", Row((await Ok(site.PostForm("Admin/RequestInvoice", F("CustomerPO", v.PONumber)))).Body, v.POId));
 
             var history = await Ok(site.GetPage(Links(pickup.Body, "MaterialReceiveHistory").Single()));
             Assert.Equal(2, Regex.Matches(history.Body, Regex.Escape("/Content/upload/veninvoice/" + v.VPONumber + "-")).Count);
+            // A script extension is not kept: the file is stored without it.
+            Assert.DoesNotContain(".aspx", history.Body);
+            Assert.Contains("_aspx", history.Body);
         }
 
         [Fact]

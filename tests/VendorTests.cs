@@ -115,7 +115,7 @@ namespace Vendor_Zenrino.Tests
             var reply = await Vc.Register(site, company, mail, "PUNE " + t, brand, category,
                 ("CompanyLogo", "logo.png", Vc.Png, "image/png"), ("VendorTaxModels.GSTINImage", "gst.png", Vc.Png, "image/png"),
                 ("VendorTaxModels.PANImage", "pan.png", Vc.Png, "image/png"), ("VendorBankModels.CanChqImage", "chq.png", Vc.Png, "image/png"),
-                ("VendorAdtlInfoModels.MSMERegsCert", "msme.png", Vc.Png, "image/png"));
+                ("VendorAdtlInfoModels.MSMERegsCert", "msme.aspx", Vc.Png, "image/png"));
             Assert.Contains("Vendor info has been registered successfully.", reply.Body);
             Assert.Contains(mail, await Site.WaitForMail(mailFrom, mail));
 
@@ -128,6 +128,7 @@ namespace Vendor_Zenrino.Tests
             var docs = Regex.Matches(profile, "href=\"([^\"]*/Content/upload/vendor/(?:doc|logo)/[^\"]+)\"").Select(m => m.Groups[1].Value).ToList();
             Assert.Equal(5, docs.Count);
             Assert.Equal(4, docs.Count(d => d.Contains("/vendor/doc/")));
+            Assert.Single(docs, d => d.EndsWith("_aspx")); // a script extension is not kept
             Assert.Equal(Vc.Png, await site.Client.GetByteArrayAsync(docs[0]));
 
             // The vendor's own login works, a wrong password does not.

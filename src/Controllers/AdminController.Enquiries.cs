@@ -110,7 +110,7 @@ namespace Vendor_Zenrino.Controllers
                 var postedFile = Request.Files["ImportEnquiryModels.EnquiryExcel"];
                 if (postedFile != null && postedFile.ContentLength > 0)
                 {
-                    fileName = Guid.NewGuid() + Path.GetExtension(postedFile.FileName);
+                    fileName = GetUploadFileName(Guid.NewGuid().ToString(), postedFile.FileName);
                     postedFile.SaveAs((Path.Combine(excelPath, fileName)));
                     path = excelPath + fileName;
                 }

@@ -72,7 +72,7 @@ namespace Vendor_Zenrino.Controllers
                 if ((imgFile != null) && imgFile.ContentLength > 0)
                 {
                     Guid g = Guid.NewGuid();
-                    newimgFileName = g.ToString() + Path.GetExtension(imgFile.FileName);
+                    newimgFileName = GetUploadFileName(g.ToString(), imgFile.FileName);
                     imgFile.SaveAs(Path.Combine(spath, newimgFileName));
                     fullFileName = spath + newimgFileName;
                 }

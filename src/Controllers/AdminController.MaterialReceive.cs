@@ -260,7 +260,7 @@ namespace Vendor_Zenrino.Controllers
                     string ymdd = (DateTime.Now.Hour).ToString() + (DateTime.Now.Minute).ToString() + (DateTime.Now.Second).ToString();
                     if (file != null && file.ContentLength > 0)
                     {
-                        FileName1 = pONumber + "-" + ymdd + Path.GetExtension(file.FileName);
+                        FileName1 = GetUploadFileName(pONumber + "-" + ymdd, file.FileName);
                         file.SaveAs(Path.Combine(serverpath1, FileName1));
                     }
                     var invStocks = context.InvStocks.Where(d => d.VPONumber == pONumber && d.Notes != "VI").ToList();

@@ -60,7 +60,7 @@ namespace Vendor_Zenrino.Controllers
                     {
                         if (myFile[i] != null && !string.IsNullOrEmpty(myFile[i].FileName))
                         {
-                            string fileName = Path.GetFileName(myFile[i].FileName);
+                            string fileName = GetUploadFileName(Path.GetFileNameWithoutExtension(myFile[i].FileName), myFile[i].FileName);
                             myFile[i].SaveAs(Path.Combine(areaPath, fileName));
                             string SystemWebCachingCacheHelper = Url.Action("DownloadFilePOPaymentProcess", "Account", new
                             {
@@ -239,7 +239,7 @@ namespace Vendor_Zenrino.Controllers
                         {
                             if (pslip != null && pslip.ContentLength > 0)
                             {
-                                paymentslip = lpq + "-" + prNo + Path.GetExtension(pslip.FileName);
+                                paymentslip = GetUploadFileName(lpq + "-" + prNo, pslip.FileName);
                                 if (!IsWithinFolder(directory, paymentslip))
                                 {
                                     throw new HttpException(400, "Bad Request");
@@ -329,7 +329,7 @@ namespace Vendor_Zenrino.Controllers
 
                         if (pslip != null && pslip.ContentLength > 0)
                         {
-                            fileName = lpq + "-" + prNo + Path.GetExtension(pslip.FileName);
+                            fileName = GetUploadFileName(lpq + "-" + prNo, pslip.FileName);
                             if (!IsWithinFolder(paymentslip, fileName))
                             {
                                 throw new HttpException(400, "Bad Request");

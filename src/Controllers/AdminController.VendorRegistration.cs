@@ -69,7 +69,7 @@ namespace Vendor_Zenrino.Controllers
                                     HttpPostedFileBase logoFile = Request.Files["CompanyLogo"];
                                     if (logoFile != null && logoFile.ContentLength > 0)
                                     {
-                                        _logoImg = Guid.NewGuid() + Path.GetExtension(logoFile.FileName);
+                                        _logoImg = GetUploadFileName(Guid.NewGuid().ToString(), logoFile.FileName);
                                     }
                                     else
                                     {
@@ -167,7 +167,7 @@ namespace Vendor_Zenrino.Controllers
 
                                     if (gstinFile != null && gstinFile.ContentLength > 0)
                                     {
-                                        _gstinImg = Guid.NewGuid() + Path.GetExtension(gstinFile.FileName);
+                                        _gstinImg = GetUploadFileName(Guid.NewGuid().ToString(), gstinFile.FileName);
                                     }
                                     else
                                     {
@@ -175,7 +175,7 @@ namespace Vendor_Zenrino.Controllers
                                     }
                                     if (panFile != null && panFile.ContentLength > 0)
                                     {
-                                        _panImg = Guid.NewGuid() + Path.GetExtension(panFile.FileName);
+                                        _panImg = GetUploadFileName(Guid.NewGuid().ToString(), panFile.FileName);
                                     }
                                     else
                                     {
@@ -184,7 +184,7 @@ namespace Vendor_Zenrino.Controllers
 
                                     if (signFile != null && signFile.ContentLength > 0)
                                     {
-                                        _signImg = Guid.NewGuid() + Path.GetExtension(signFile.FileName);
+                                        _signImg = GetUploadFileName(Guid.NewGuid().ToString(), signFile.FileName);
                                     }
                                     else
                                     {
@@ -225,7 +225,7 @@ namespace Vendor_Zenrino.Controllers
                                     HttpPostedFileBase canFile = Request.Files["VendorBankModels.CanChqImage"];
                                     if (canFile != null && canFile.ContentLength > 0)
                                     {
-                                        _canImg = Guid.NewGuid() + Path.GetExtension(canFile.FileName);
+                                        _canImg = GetUploadFileName(Guid.NewGuid().ToString(), canFile.FileName);
                                     }
                                     else
                                     {
@@ -279,7 +279,7 @@ namespace Vendor_Zenrino.Controllers
 
                                     if (authFile != null && authFile.ContentLength > 0)
                                     {
-                                        _authImg = Guid.NewGuid() + Path.GetExtension(authFile.FileName);
+                                        _authImg = GetUploadFileName(Guid.NewGuid().ToString(), authFile.FileName);
                                     }
                                     else
                                     {
@@ -287,7 +287,7 @@ namespace Vendor_Zenrino.Controllers
                                     }
                                     if (shpFile != null && shpFile.ContentLength > 0)
                                     {
-                                        _shpImg = Guid.NewGuid() + Path.GetExtension(shpFile.FileName);
+                                        _shpImg = GetUploadFileName(Guid.NewGuid().ToString(), shpFile.FileName);
                                     }
                                     else
                                     {
@@ -296,7 +296,7 @@ namespace Vendor_Zenrino.Controllers
 
                                     if (copyFile != null && copyFile.ContentLength > 0)
                                     {
-                                        _copyImg = Guid.NewGuid() + Path.GetExtension(copyFile.FileName);
+                                        _copyImg = GetUploadFileName(Guid.NewGuid().ToString(), copyFile.FileName);
                                     }
                                     else
                                     {
@@ -304,7 +304,7 @@ namespace Vendor_Zenrino.Controllers
                                     }
                                     if (certFile != null && certFile.ContentLength > 0)
                                     {
-                                        _certImg = Guid.NewGuid() + Path.GetExtension(certFile.FileName);
+                                        _certImg = GetUploadFileName(Guid.NewGuid().ToString(), certFile.FileName);
                                     }
                                     else
                                     {
@@ -540,7 +540,7 @@ namespace Vendor_Zenrino.Controllers
 
                             if (logoFile != null && logoFile.ContentLength > 0)
                             {
-                                _imageName = Guid.NewGuid() + Path.GetExtension(logoFile.FileName);
+                                _imageName = GetUploadFileName(Guid.NewGuid().ToString(), logoFile.FileName);
                             }
                             else
                             {
@@ -636,7 +636,7 @@ namespace Vendor_Zenrino.Controllers
                             result1.BeneficiaryName = textInfo.ToTitleCase((model.VendorBankModels.BeneficiaryName ?? "").Trim().ToLower());
                             if (checkFile != null && checkFile.ContentLength > 0)
                             {
-                                _docImg = Guid.NewGuid() + Path.GetExtension(checkFile.FileName);
+                                _docImg = GetUploadFileName(Guid.NewGuid().ToString(), checkFile.FileName);
                             }
                             else
                             {
@@ -669,7 +669,7 @@ namespace Vendor_Zenrino.Controllers
                             result2.GSTIN = model.VendorTaxModels.GSTIN;
                             if (taxFile != null && taxFile.ContentLength > 0)
                             {
-                                _taxImg = Guid.NewGuid() + Path.GetExtension(taxFile.FileName);
+                                _taxImg = GetUploadFileName(Guid.NewGuid().ToString(), taxFile.FileName);
                             }
                             else
                             {
@@ -679,7 +679,7 @@ namespace Vendor_Zenrino.Controllers
                             result2.PANNo = model.VendorTaxModels.PANNo;
                             if (panFile != null && panFile.ContentLength > 0)
                             {
-                                _panImg = Guid.NewGuid() + Path.GetExtension(panFile.FileName);
+                                _panImg = GetUploadFileName(Guid.NewGuid().ToString(), panFile.FileName);
                             }
                             else
                             {
@@ -688,7 +688,7 @@ namespace Vendor_Zenrino.Controllers
                             result2.PANImage = _panImg;
                             if (sigFile != null && sigFile.ContentLength > 0)
                             {
-                                _sigImg = Guid.NewGuid() + Path.GetExtension(sigFile.FileName);
+                                _sigImg = GetUploadFileName(Guid.NewGuid().ToString(), sigFile.FileName);
                             }
                             else
                             {
@@ -749,7 +749,7 @@ namespace Vendor_Zenrino.Controllers
 
                             if (authFile != null && authFile.ContentLength > 0)
                             {
-                                _authImg = Guid.NewGuid() + Path.GetExtension(authFile.FileName);
+                                _authImg = GetUploadFileName(Guid.NewGuid().ToString(), authFile.FileName);
                             }
                             else
                             {
@@ -758,7 +758,7 @@ namespace Vendor_Zenrino.Controllers
                             result4.AuthDlrPrf = _authImg;
                             if (shpFile != null && shpFile.ContentLength > 0)
                             {
-                                _shpImg = Guid.NewGuid() + Path.GetExtension(shpFile.FileName);
+                                _shpImg = GetUploadFileName(Guid.NewGuid().ToString(), shpFile.FileName);
                             }
                             else
                             {
@@ -768,7 +768,7 @@ namespace Vendor_Zenrino.Controllers
 
                             if (copyFile != null && copyFile.ContentLength > 0)
                             {
-                                _copyImg = Guid.NewGuid() + Path.GetExtension(copyFile.FileName);
+                                _copyImg = GetUploadFileName(Guid.NewGuid().ToString(), copyFile.FileName);
                             }
                             else
                             {
@@ -777,7 +777,7 @@ namespace Vendor_Zenrino.Controllers
                             result4.CpyPrtnDeedCOI = _copyImg;
                             if (certFile != null && certFile.ContentLength > 0)
                             {
-                                _certImg = Guid.NewGuid() + Path.GetExtension(certFile.FileName);
+                                _certImg = GetUploadFileName(Guid.NewGuid().ToString(), certFile.FileName);
                             }
                             else
                             {
