@@ -148,7 +148,7 @@ namespace Vendor_Zenrino.Tests
             Assert.NotNull(Row(list.Body, "MOVED ROAD " + t));
 
             // Delete comes back to this customer's list without the row.
-            var deleted = await site.GetPage(Vc.Link(Row(list.Body, "MOVED ROAD " + t), "Delete" + kind + "Address"));
+            var deleted = await site.PostForm(Vc.Link(Row(list.Body, "MOVED ROAD " + t), "Delete" + kind + "Address"), Site.F("__RequestVerificationToken", Site.Token(list.Body)));
             Assert.Equal(HttpStatusCode.Redirect, deleted.Status);
             var after = await Site.Ok(site.GetFollowing(deleted.Location.ToString()));
             Assert.Contains("Deleted successfully.", after.Body);
@@ -159,7 +159,7 @@ namespace Vendor_Zenrino.Tests
             var first = Vc.Rows(after.Body, kind == "Billing" ? "BILL ROAD " + t : "SHIP ROAD " + t).Single();
             var firstId = Site.Field((await Site.Ok(site.GetPage(Vc.Link(first, "Edit" + kind + "Address")))).Body, p + "Id");
             await PurchaseOrder(site, t, c.Id.ToString(), kind == "Billing" ? firstId : "1", kind == "Shipping" ? firstId : "1");
-            var refused = await Site.Ok(site.GetFollowing(Vc.Link(first, "Delete" + kind + "Address")));
+            var refused = await Site.Ok(site.PostFollowing(Vc.Link(first, "Delete" + kind + "Address"), Site.Token(after.Body)));
             Assert.Contains("delete this record because this record is used with others.", refused.Body);
             Assert.Single(Vc.Rows(refused.Body, kind == "Billing" ? "BILL ROAD " + t : "SHIP ROAD " + t));
         }
@@ -188,12 +188,12 @@ namespace Vendor_Zenrino.Tests
             list = await Post("CHIEF BUYER " + t, "CustomerContactDetailModels.Id", Site.Field(edit, "CustomerContactDetailModels.Id"), "update", "update");
             Assert.Single(Vc.Rows(list.Body, "CHIEF BUYER " + t));
 
-            var deleted = await Site.Ok(site.GetFollowing(Vc.Link(Vc.Rows(list.Body, "CHIEF BUYER " + t).Single(), "DeleteCustomerContactDetail")));
+            var deleted = await Site.Ok(site.PostFollowing(Vc.Link(Vc.Rows(list.Body, "CHIEF BUYER " + t).Single(), "DeleteCustomerContactDetail"), Site.Token(list.Body)));
             Assert.Contains("Deleted successfully.", deleted.Body);
             Assert.Empty(Vc.Rows(deleted.Body, "CHIEF BUYER " + t));
 
             await PurchaseOrder(site, t, c.Id.ToString(), "1", "1");
-            var refused = await Site.Ok(site.GetFollowing(Vc.Link(Vc.Rows(deleted.Body, "CONTACT " + t).Single(), "DeleteCustomerContactDetail")));
+            var refused = await Site.Ok(site.PostFollowing(Vc.Link(Vc.Rows(deleted.Body, "CONTACT " + t).Single(), "DeleteCustomerContactDetail"), Site.Token(deleted.Body)));
             Assert.Contains("delete this record because this record is used with others.", refused.Body);
             Assert.Single(Vc.Rows(refused.Body, "CONTACT " + t));
         }

@@ -194,8 +194,8 @@ namespace Vendor_Zenrino.Tests
             page = await Ok(PostForm(site, edit, "Admin/EditEnquiry", F("EnquiryModels.Id", id, "EnquiryModels.ProductId", "changed", "reset", "reset")));
             Assert.Contains(product + " V2", page.Body);
 
-            var delete = Attr(row, "class=\"delete\" href");
-            Assert.Equal(HttpStatusCode.Redirect, (await site.GetPage(delete)).Status);
+            var delete = Attr(row, "action");
+            Assert.Equal(HttpStatusCode.Redirect, (await site.PostForm(delete, F("__RequestVerificationToken", Site.Token(page.Body)))).Status);
             page = await Ok(site.GetPage("Admin/Enquiries"));
             Assert.Contains("Deleted successfully.", page.Body);
             Assert.Null(Row(page.Body, product + " V2"));
@@ -238,7 +238,7 @@ namespace Vendor_Zenrino.Tests
                 new { EnqPId = pid, Vendor1Id = s.Vendors[0], Vendor2Id = s.Vendors[1], Vendor3Id = "", Quantity = 5, Price = 100 },
                 new { EnqPId = pid2, Vendor1Id = "No such vendor " + Uid(), Vendor2Id = "", Vendor3Id = "", Quantity = 5, Price = 100 }
             };
-            var reply = await Ajax(site, "Admin/UpdateVenSource", "enqs", JsonSerializer.Serialize(enqs));
+            var reply = await Ajax(site, "Admin/UpdateVenSource", "enqs", JsonSerializer.Serialize(enqs), "__RequestVerificationToken", await site.GetToken("Admin/VenSource"));
             Assert.True(reply.GetProperty("success").GetBoolean(), reply.ToString());
 
             var venSource = (await Ok(site.GetPage("Admin/VenSource"))).Body;
@@ -247,7 +247,7 @@ namespace Vendor_Zenrino.Tests
 
             // A second batch of two vendors: every request of both batches has a number of its own.
             var pid3 = await NewEnquiry(site, s, "ENQ VS TWO " + Uid(), s.Admin);
-            reply = await Ajax(site, "Admin/UpdateVenSource", "enqs", JsonSerializer.Serialize(new[] { new { EnqPId = pid3, Vendor1Id = s.Vendors[0], Vendor2Id = s.Vendors[1], Vendor3Id = "", Quantity = 5, Price = 100 } }));
+            reply = await Ajax(site, "Admin/UpdateVenSource", "enqs", JsonSerializer.Serialize(new[] { new { EnqPId = pid3, Vendor1Id = s.Vendors[0], Vendor2Id = s.Vendors[1], Vendor3Id = "", Quantity = 5, Price = 100 } }), "__RequestVerificationToken", await site.GetToken("Admin/VenSource"));
             Assert.True(reply.GetProperty("success").GetBoolean(), reply.ToString());
 
             var made = (await Ok(site.GetPage("Admin/VenSourced"))).Body;
@@ -342,7 +342,7 @@ namespace Vendor_Zenrino.Tests
             await Ok(PostForm(admin, "Admin/AddUser", "Admin/AddUser", F("UserProfileModels.SVCode", code, "UserProfileModels.Name", name, "UserProfileModels.MobileNo1", "9876500000",
                 "UserProfileModels.MobileNo2", "9876500001", "UserProfileModels.Email", mail, "UserProfileModels.EmpType", "User", "UserProfileModels.Designation", "Buyer")));
             await Ok(PostForm(admin, "Admin/UserLogin", "Admin/UserLogin", F("UserLoginModels.UserCode", code, "RegisterViewModels.Email", mail, "RegisterViewModels.Password", "Staff@123", "RegisterViewModels.ConfirmPassword", "Staff@123")));
-            var perm = await Ajax(admin, "Admin/UpsertUserPermission", "pgn", JsonSerializer.Serialize(new[] { "Ven_Source", "Sourced", "Enquiry_Regret" }.Select(p => new { UserId = code, Name = p, Checked = "true" })), "act", "");
+            var perm = await Ajax(admin, "Admin/UpsertUserPermission", "pgn", JsonSerializer.Serialize(new[] { "Ven_Source", "Sourced", "Enquiry_Regret" }.Select(p => new { UserId = code, Name = p, Checked = "true" })), "act", "", "__RequestVerificationToken", await admin.GetToken("Admin/UserPermission"));
             Assert.Equal("", perm.GetProperty("ERRMSG").GetString());
             var staffId = Option((await Ok(admin.GetPage("Admin/EnquiryAssign"))).Body, "asn", name);
             Assert.NotNull(staffId);

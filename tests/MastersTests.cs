@@ -34,7 +34,7 @@ namespace Vendor_Zenrino.Tests
         /// <summary>The href of the link to the action in the html (decoded, relative).</summary>
         private static string Link(string html, string action)
         {
-            var m = Regex.Match(html ?? "", "href=\"/(Admin/" + action + "\\?q=[^\"]*)\"");
+            var m = Regex.Match(html ?? "", "(?:href|action)=\"/(Admin/" + action + "\\?q=[^\"]*)\"");
             Assert.True(m.Success, action + " link missing in: " + html);
             return WebUtility.HtmlDecode(m.Groups[1].Value);
         }
@@ -68,7 +68,7 @@ namespace Vendor_Zenrino.Tests
             var list = (await site.GetPage("Admin/" + page)).Body;
             var row = Row(list, text);
             Assert.NotNull(row);
-            var reply = await site.GetFollowing(Link(row, action));
+            var reply = await site.PostFollowing(Link(row, action), Site.Token(list));
             Assert.Equal(HttpStatusCode.OK, reply.Status);
             return reply.Body;
         }
@@ -100,6 +100,9 @@ namespace Vendor_Zenrino.Tests
             Assert.NotNull(Row(updated.Body, renamed));
             Assert.Null(Row(updated.Body, name));
 
+            // Delete is a form post with the page's token: a plain GET of its address deletes nothing.
+            await site.GetPage(Link(Row(updated.Body, renamed), "DeleteUom"));
+            Assert.NotNull(Row((await site.GetPage("Admin/Uom")).Body, renamed));
             var after = await Delete(site, "Uom", renamed, "DeleteUom");
             Assert.Contains("Deleted successfully.", after);
             Assert.Null(Row(after, renamed));

@@ -50,7 +50,7 @@ namespace Vendor_Zenrino.Tests
 
         /// <summary>All href values of links to the given action inside the HTML.</summary>
         public static List<string> Links(string html, string action) =>
-            Regex.Matches(html ?? "", "href=\"([^\"]*/" + action + "\\?[^\"]*)\"").Select(m => WebUtility.HtmlDecode(m.Groups[1].Value)).ToList();
+            Regex.Matches(html ?? "", "(?:href|action)=\"([^\"]*/" + action + "\\?[^\"]*)\"").Select(m => WebUtility.HtmlDecode(m.Groups[1].Value)).ToList();
 
 
         /// <summary>Posts a form with the anti-forgery token read from the given page.</summary>
@@ -142,7 +142,7 @@ namespace Vendor_Zenrino.Tests
             } })))));
             Assert.False(gen.GetProperty("error").GetBoolean(), gen.ToString());
 
-            var apr = Site.Json(await Ok(site.PostForm("Admin/ApprovePO", F("poIds", Json(new[] { v.POId })))));
+            var apr = Site.Json(await Ok(site.PostForm("Admin/ApprovePO", F("poIds", Json(new[] { v.POId }), "__RequestVerificationToken", await site.GetToken("Admin/POApprove")))));
             Assert.True(apr.GetProperty("success").GetBoolean(), apr.ToString());
 
             var list = await Ok(site.PostForm("Admin/RequestPayment", F("Search", v.PONumber)));

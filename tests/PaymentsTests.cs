@@ -43,12 +43,12 @@ namespace Vendor_Zenrino.Tests
 
             // Deleting a request gives its value back to the outstanding amount and the part status.
             var del = Links(Row(rest.Body, "<td>400</td>"), "DeletePORequestPayment").Single();
-            var afterDelete = await Ok(site.GetPage(del));
+            var afterDelete = await Ok(site.PostFollowing(del, Token(rest.Body)));
             Assert.Equal("400", Outstanding(afterDelete.Body));
             Assert.Single(Regex.Matches(afterDelete.Body, "PREQ-\\d{8}"));
             Assert.Equal("Partial", await VpoStatusOnRequestPayment(site, v));
             // The same link once more finds no request and says so.
-            Assert.Contains("delete this record because this record is using in product.", (await site.GetFollowing(del)).Body);
+            Assert.Contains("delete this record because this record is using in product.", (await site.PostFollowing(del, Token(rest.Body))).Body);
         }
 
         [Fact]
@@ -137,7 +137,7 @@ namespace Vendor_Zenrino.Tests
             }
 
             // Deleting a payment puts the VPO back to part paid.
-            var after = await Ok(site.GetPage(Links(rest.Body, "DeletePOPayment").First()));
+            var after = await Ok(site.PostFollowing(Links(rest.Body, "DeletePOPayment").First(), Token(rest.Body)));
             Assert.Contains("Deleted successfully.", after.Body);
             Assert.Contains("<td>Partial</td>", Row((await Ok(site.PostForm("Admin/PaymentProcessing", F("Search", v.PONumber)))).Body, reqNo));
         }

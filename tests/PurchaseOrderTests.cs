@@ -34,7 +34,7 @@ namespace Vendor_Zenrino.Tests
             Regex.Matches(html ?? "", "<tr[\\s>].*?</tr>", RegexOptions.Singleline).Select(m => m.Value).Where(r => r.Contains(text)).ToList();
 
         public static string Link(string row, string action) =>
-            WebUtility.HtmlDecode(Regex.Match(row ?? "", "href=\"([^\"]*/" + action + "\\?[^\"]*)\"").Groups[1].Value);
+            WebUtility.HtmlDecode(Regex.Match(row ?? "", "(?:href|action)=\"([^\"]*/" + action + "\\?[^\"]*)\"").Groups[1].Value);
 
         public static string Cell(string row, int index) =>
             WebUtility.HtmlDecode(Regex.Matches(row, "<td[^>]*>(.*?)</td>", RegexOptions.Singleline)[index].Groups[1].Value.Trim());
@@ -124,7 +124,7 @@ namespace Vendor_Zenrino.Tests
                         return poId;
                     }
                     Assert.True(attempt < 4, "PO " + no + " could not be created apart from other POs");
-                    foreach (var r in mine) await site.GetPage(Link(r, "DeletePurchaseOrder"));
+                    foreach (var r in mine) await site.PostFollowing(Link(r, "DeletePurchaseOrder"), Site.Token(r));
                 }
                 finally { CreateGate.Release(); }
             }
@@ -320,7 +320,7 @@ namespace Vendor_Zenrino.Tests
             Assert.Equal(no + "-R1", Site.Field(reset.Body, "PurOrdModels.PONumber"));
             Assert.Equal("7", Site.Field(reset.Body, "PurOrdModels.Quantity"));
 
-            var deleted = await site.GetFollowing(Po.Link(edited, "DeletePurchaseOrder"));
+            var deleted = await site.PostFollowing(Po.Link(edited, "DeletePurchaseOrder"), Site.Token(edited));
             Assert.Contains("Deleted successfully.", deleted.Body);
             Assert.Empty(await Po.Listed(site, "PurchaseOrders", no + "-R1"));
         }

@@ -176,7 +176,7 @@ namespace Vendor_Zenrino.Tests
             await Gate.WaitAsync();
             try
             {
-                var r = await PostJson(s, "Admin/UpdateQuotation", F("enq", json));
+                var r = await PostJson(s, "Admin/UpdateQuotation", F("enq", json, "__RequestVerificationToken", await s.GetToken("Admin/Quotation")));
                 Assert.True(r.GetProperty("Success").GetBoolean(), r.ToString());
             }
             finally { Gate.Release(); }

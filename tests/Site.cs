@@ -92,6 +92,13 @@ namespace Vendor_Zenrino.Tests
             return page;
         }
 
+        /// <summary>POST a row's form (a delete button) with the page's anti-forgery token and follow the redirect.</summary>
+        public async Task<Page> PostFollowing(string url, string token)
+        {
+            var page = await PostForm(url, F("__RequestVerificationToken", token));
+            return page.Location == null ? page : await GetFollowing(new Uri(new Uri(BaseUri, url), page.Location).ToString());
+        }
+
         /// <summary>The value of the first __RequestVerificationToken hidden input in the HTML.</summary>
         public static string Token(string html)
         {

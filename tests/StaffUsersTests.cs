@@ -70,7 +70,7 @@ namespace Vendor_Zenrino.Tests
             var names = Regex.Matches(page, "class=\"pg\" data-name=\"([^\"]*)\"").Select(m => m.Groups[1].Value).ToList();
             var rows = names.Select(n => new { UserId = code, Name = n, Checked = pages.Contains(n.Replace("_", " ")) ? "true" : "false" });
             var act = Regex.Match(page, "act: \"([^\"]*)\"").Groups[1].Value;
-            var reply = await admin.PostForm("Admin/UpsertUserPermission", new Dictionary<string, string> { ["pgn"] = JsonSerializer.Serialize(rows), ["act"] = act });
+            var reply = await admin.PostForm("Admin/UpsertUserPermission", new Dictionary<string, string> { ["pgn"] = JsonSerializer.Serialize(rows), ["act"] = act, ["__RequestVerificationToken"] = Site.Token(page) });
             return Site.Json(reply);
         }
 
@@ -121,7 +121,7 @@ namespace Vendor_Zenrino.Tests
             list = await admin.GetPage("Admin/Users");
             Assert.Contains("Renamed " + tag, list.Body);
 
-            var deleted = await admin.GetFollowing(RowLink(list.Body, "Renamed " + tag, "Delete"));
+            var deleted = await admin.PostFollowing(Po.Link(Po.Rows(list.Body, "Renamed " + tag).Single(), "DeleteUser"), Token(list.Body));
             Assert.Contains("Deleted successfully.", deleted.Body);
             Assert.DoesNotContain("Renamed " + tag, deleted.Body);
         }
@@ -219,7 +219,7 @@ namespace Vendor_Zenrino.Tests
                 Assert.Equal(HttpStatusCode.OK, (await user.GetPage("Admin/Index")).Status);
 
             // delete: the login no longer signs in, and the profile can get a login again
-            var deleted = await admin.GetFollowing(RowLink(changed.Body, staff.Email, "Delete"));
+            var deleted = await admin.PostFollowing(Po.Link(Po.Rows(changed.Body, staff.Email).Single(), "DeleteUserLogin"), Token(changed.Body));
             Assert.Contains("Deleted successfully.", deleted.Body);
             using (var user = new Site(staff.Email, "Newer@123"))
                 Assert.Equal(HttpStatusCode.Unauthorized, (await user.GetPage("Admin/Index")).Status);
@@ -250,6 +250,10 @@ namespace Vendor_Zenrino.Tests
             var menu = Menu((await user.GetPage("Admin/Index")).Body);
             Assert.Contains("href=\"/Admin/AddUser\"", menu);
             Assert.DoesNotContain("href=\"/Admin/Users\"", menu);
+
+            // a post without the page's anti-forgery token changes nothing
+            await admin.PostForm("Admin/UpsertUserPermission", Site.F("pgn", JsonSerializer.Serialize(new[] { new { UserId = staff.Code, Name = "Users", Checked = "true" } }), "act", ""));
+            Assert.DoesNotContain("href=\"/Admin/Users\"", Menu((await user.GetPage("Admin/Index")).Body));
         }
 
         [Fact]

@@ -64,7 +64,7 @@ namespace Vendor_Zenrino.Tests
             var row = await VpoRow(site, po.PONumber);
             var poIds = Regex.Match(row, "class=\"pick\" value=\"([^\"]*)\"").Groups[1].Value;
 
-            var r = await Po.PostJson(site, "Admin/ApprovePO", "poIds", Po.Json(new[] { poIds }));
+            var r = await Po.PostJson(site, "Admin/ApprovePO", "poIds", Po.Json(new[] { poIds }), "__RequestVerificationToken", await site.GetToken("Admin/POApprove"));
             Assert.True(r.GetProperty("success").GetBoolean(), r.ToString());
             Assert.Empty(await Po.Listed(site, "POApprove", po.PONumber));
             var approved = (await Po.Listed(site, "POApproved", po.PONumber)).Single();
@@ -82,7 +82,7 @@ namespace Vendor_Zenrino.Tests
             var vpo = Vpo(await VpoRow(site, po.PONumber));
             var remark = "Renegotiate " + Site.Uid();
 
-            var r = await Po.PostJson(site, "Admin/PONotApprovedList", "vpoNos", Po.Json(new[] { vpo }), "napprmk", remark);
+            var r = await Po.PostJson(site, "Admin/PONotApprovedList", "vpoNos", Po.Json(new[] { vpo }), "napprmk", remark, "__RequestVerificationToken", await site.GetToken("Admin/POApprove"));
             Assert.True(r.GetProperty("success").GetBoolean(), r.ToString());
             Assert.Empty(await Po.Listed(site, "POApprove", po.PONumber));
             var back = (await Po.Listed(site, "POGenerate", po.PONumber)).Single();
@@ -92,7 +92,7 @@ namespace Vendor_Zenrino.Tests
             // The row link does the same without a remark and returns to POApprove.
             Assert.False((await Generate(site, po.PONumber)).GetProperty("error").GetBoolean());
             var link = Po.Link(await VpoRow(site, po.PONumber), "PONotApproved");
-            var page = await site.GetPage(link);
+            var page = await site.PostForm(link, Site.F("__RequestVerificationToken", await site.GetToken("Admin/POApprove")));
             Assert.EndsWith("/Admin/POApprove", page.Location.ToString());
             Assert.Empty(await Po.Listed(site, "POApprove", po.PONumber));
             Assert.Single(await Po.Listed(site, "POGenerate", po.PONumber));

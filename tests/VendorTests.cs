@@ -19,7 +19,7 @@ namespace Vendor_Zenrino.Tests
 
         /// <summary>The href of the row's link to the action (with its encrypted q).</summary>
         public static string Link(string row, string action) =>
-            WebUtility.HtmlDecode(Regex.Match(row ?? "", "href=\"([^\"]*/" + action + "\\?[^\"]*)\"").Groups[1].Value);
+            WebUtility.HtmlDecode(Regex.Match(row ?? "", "(?:href|action)=\"([^\"]*/" + action + "\\?[^\"]*)\"").Groups[1].Value);
 
         /// <summary>The value of the option shown as text in the select named name.</summary>
         public static string Option(string html, string name, string text)
@@ -205,7 +205,7 @@ namespace Vendor_Zenrino.Tests
             Assert.Contains("FILTER B " + t, (await Site.Ok(site.GetPage("Admin/RegisteredVendor"))).Body);
 
             // Deleting a vendor under review removes it.
-            var afterDelete = await Site.Ok(site.GetPage(Vc.Link(await Vc.ReviewRow(site, "FILTER B " + t), "DeleteVendor")));
+            var afterDelete = await Site.Ok(site.PostFollowing(Vc.Link(await Vc.ReviewRow(site, "FILTER B " + t), "DeleteVendor"), await site.GetToken("Admin/RegisteredVendor")));
             Assert.DoesNotContain("FILTER B " + t, afterDelete.Body);
             Assert.Null(await Vc.ReviewRow(site, "FILTER B " + t));
         }

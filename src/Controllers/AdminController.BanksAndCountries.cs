@@ -150,6 +150,8 @@ namespace Vendor_Zenrino.Controllers
                 throw new Exception(exceptionMsg, ex);
             }
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteBank(string id)
         {
             try
@@ -371,6 +373,8 @@ namespace Vendor_Zenrino.Controllers
                 throw new Exception(exceptionMsg, ex);
             }
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteCountry(string id)
         {
             try

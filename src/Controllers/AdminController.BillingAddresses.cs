@@ -241,6 +241,8 @@ namespace Vendor_Zenrino.Controllers
             }
             return vwModel;
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteBillingAddress(string id)
         {
             try

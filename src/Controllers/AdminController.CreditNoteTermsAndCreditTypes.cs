@@ -142,6 +142,8 @@ namespace Vendor_Zenrino.Controllers
             }
             return nData;
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteCreditNoteTerm(string id)
         {
             try
@@ -349,6 +351,8 @@ namespace Vendor_Zenrino.Controllers
             }
             return nData;
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteCreditType(string id)
         {
             try

@@ -215,6 +215,8 @@ namespace Vendor_Zenrino.Controllers
             }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteCustomerContactDetail(string id)
         {
             try

@@ -115,6 +115,8 @@ namespace Vendor_Zenrino.Controllers
         /// <param name="id">The identifier.</param>
         /// <returns></returns>
         #region Delete Enquiry
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteEnquiry(string id)
         {
             try

@@ -155,6 +155,8 @@ namespace Vendor_Zenrino.Controllers
             }
             return legalStatusViewModel;
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteLegalStatus(string id)
         {
             try
@@ -374,6 +376,8 @@ namespace Vendor_Zenrino.Controllers
             }
             return operationViewModel;
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteOperation(string id)
         {
             try

@@ -87,6 +87,8 @@ namespace Vendor_Zenrino.Controllers
             }
         }
 #endif
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public JsonResult ApprovePO(string poIds)
         {
             try
@@ -155,6 +157,8 @@ namespace Vendor_Zenrino.Controllers
             }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult PONotApproved(string id)
         {
             try
@@ -183,6 +187,8 @@ namespace Vendor_Zenrino.Controllers
                 throw ex;
             }
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public JsonResult PONotApprovedList(string vpoNos, string napprmk)
         {
             try

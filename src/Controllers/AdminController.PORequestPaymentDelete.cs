@@ -54,6 +54,8 @@ namespace Vendor_Zenrino.Controllers
                 throw new Exception(innerMessage, ex);
             }
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeletePORequestPayment(string id)
         {
             try

@@ -177,6 +177,8 @@ namespace Vendor_Zenrino.Controllers
             }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeletePackagingTerm(string id)
         {
             try
@@ -429,6 +431,8 @@ namespace Vendor_Zenrino.Controllers
             }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeletePaymentInitationForm(string id)
         {
             try

@@ -56,6 +56,8 @@ namespace Vendor_Zenrino.Controllers
             }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeletePOPayment(string id)
         {
             try

@@ -190,6 +190,8 @@ namespace Vendor_Zenrino.Controllers
             }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeletePaymentTerm(string id)
         {
             try
@@ -469,6 +471,8 @@ namespace Vendor_Zenrino.Controllers
             }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteProductBrand(string id)
         {
             try

@@ -151,6 +151,8 @@ namespace Vendor_Zenrino.Controllers
             }
             return viewModel;
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteProductCategory(string id)
         {
             try
@@ -353,6 +355,8 @@ namespace Vendor_Zenrino.Controllers
             }
             return viewModel;
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteSellerPanelUsage(string id)
         {
             try

@@ -437,6 +437,8 @@ namespace Vendor_Zenrino.Controllers
                 throw new Exception(exMessage, ex);
                 }
             }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteUom(string id)
             {
             try

@@ -410,6 +410,8 @@ namespace Vendor_Zenrino.Controllers
             }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeletePurchaseOrder(string id)
         {
             try

@@ -73,6 +73,7 @@ namespace Vendor_Zenrino.Controllers
 #endif
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public JsonResult UpdateQuotation(string enq)
         {
             try

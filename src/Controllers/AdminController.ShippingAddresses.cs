@@ -260,6 +260,8 @@ namespace Vendor_Zenrino.Controllers
             }
         }
         //DeleteShippingAddress
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteShippingAddress(string id)
         {
             try

@@ -169,6 +169,8 @@ namespace Vendor_Zenrino.Controllers
 
         #endregion
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteTradeType(string id)
         {
             try
@@ -422,6 +424,8 @@ namespace Vendor_Zenrino.Controllers
 
         #endregion
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteVendorSource(string id)
         {
             try

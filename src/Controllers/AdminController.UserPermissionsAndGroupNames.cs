@@ -163,6 +163,7 @@ namespace Vendor_Zenrino.Controllers
         }
 
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public JsonResult UpsertUserPermission(string pgn, string act)
         {
             transaction = context.Database.BeginTransaction();

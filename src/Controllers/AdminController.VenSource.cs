@@ -57,6 +57,8 @@ namespace Vendor_Zenrino.Controllers
         }
 #endif
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public JsonResult UpdateVenSource(string enqs)
         {
             try

@@ -242,6 +242,8 @@ namespace Vendor_Zenrino.Controllers
             catch (Exception ex) { throw ex; }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult DeleteVendor(string id)
         {
             try
