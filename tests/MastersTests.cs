@@ -248,6 +248,8 @@ namespace Vendor_Zenrino.Tests
             var brand = Uniq("B");
             var category = Uniq("C");
             var spare = Uniq("S");
+            var sku = Uniq("K");
+            await Save(site, "SKU", ("SKUModels.Id", ""), ("SKUModels.SKUNo", sku));
             await Save(site, "Uom", ("UomModels.Id", ""), ("UomModels.UOM", uom));
             await Save(site, "Uom", ("UomModels.Id", ""), ("UomModels.UOM", spare));
             await Save(site, "ProductBrand", ("ProductBrandModels.Id", ""), ("ProductBrandModels.Name", brand));
@@ -260,7 +262,7 @@ namespace Vendor_Zenrino.Tests
                 ["POType"] = "Regular", ["OrderDate"] = today, ["ExpDlvDate"] = today, ["PONumber"] = Uniq("PO"),
                 ["CustomerId"] = "1", ["CustomerBillAdd"] = "1", ["CustomerShipAdd"] = "1", ["POSentBy"] = "test",
                 ["ProductId"] = "P1", ["ModelNo"] = "M1", ["PrdCtgryId"] = category, ["BrandId"] = brand, ["UnitId"] = uom,
-                ["SKUNo"] = "", ["HSNCode"] = "8471", ["SpcRemark"] = "", ["Quantity"] = 2, ["Price"] = 10, ["GST"] = "18",
+                ["SKUNo"] = sku, ["HSNCode"] = "8471", ["SpcRemark"] = "", ["Quantity"] = 2, ["Price"] = 10, ["GST"] = "18",
                 ["CstMtrlCode"] = "", ["Discount"] = 0, ["Notes"] = "",
             } });
             var inserted = Site.Json(await site.PostForm("Admin/InsertPurchaseOrder", new Dictionary<string, string> { ["po"] = po }));
@@ -271,6 +273,7 @@ namespace Vendor_Zenrino.Tests
             Assert.NotNull(Row((await site.GetPage("Admin/Uom")).Body, uom));
             Assert.Contains(refused, await Delete(site, "ProductBrand", brand, "DeleteProductBrand"));
             Assert.Contains(refused, await Delete(site, "ProductCategory", category.ToUpperInvariant(), "DeleteProductCategory"));
+            Assert.Contains(refused, await Delete(site, "SKU", sku, "DeleteSKU"));
 
             var deleted = await Delete(site, "Uom", spare, "DeleteUom");
             Assert.Contains("Deleted successfully.", deleted);
@@ -285,7 +288,9 @@ namespace Vendor_Zenrino.Tests
             var state = Uniq("VS");
             var brand = Uniq("VB");
             var category = Uniq("VG");
+            var bank = Uniq("VK");
             await AddCountry(site, country);
+            await Save(site, "Bank", ("BankModels.Id", ""), ("BankModels.Name", bank));
             await Save(site, "State", ("StateModels.Id", ""), ("StateModels.CountryId", Option((await site.GetPage("Admin/State")).Body, "StateModels.CountryId", country)),
                 ("StateModels.Region", "West"), ("StateModels.Name", state));
             var form = (await site.GetPage("Admin/Warehouse")).Body;
@@ -301,7 +306,8 @@ namespace Vendor_Zenrino.Tests
             var vendorForm = (await site.GetPage("Admin/VendorInfo")).Body;
             var mail = state.ToLowerInvariant() + "@example.com";
             var fields = Vc.VendorFields(vendorForm, "Company " + state, mail, "Pune", brand, category)
-                .Where(f => f.Key != "VendorInfoModels.Country" && f.Key != "VendorInfoModels.State").ToList();
+                .Where(f => f.Key != "VendorInfoModels.Country" && f.Key != "VendorInfoModels.State" && f.Key != "VendorBankModels.BankId").ToList();
+            fields.Add(new("VendorBankModels.BankId", Option(vendorForm, "VendorBankModels.BankId", bank)));
             fields.Add(new("VendorInfoModels.Country", Option(vendorForm, "VendorInfoModels.Country", country)));
             fields.Add(new("VendorInfoModels.State", Option(vendorForm, "VendorInfoModels.State", state)));
             fields.Add(new("VendorInfoModels.WarehouseCode", Regex.Match(vendorForm, "<option value=\"([^\"]*)\">" + code + "-").Groups[1].Value));
@@ -312,6 +318,7 @@ namespace Vendor_Zenrino.Tests
             var refused = "You can&#39;t delete this record because this record";
             Assert.Contains(refused, await Delete(site, "Warehouse", "<td>" + code + "</td>", "DeleteWarehouse"));
             Assert.Contains(refused, await Delete(site, "State", state, "DeleteState"));
+            Assert.Contains(refused, await Delete(site, "Bank", bank, "DeleteBank"));
             var countries = await Delete(site, "Country", country, "DeleteCountry");
             Assert.Contains(refused, countries);
             Assert.NotNull(Row(countries, country));

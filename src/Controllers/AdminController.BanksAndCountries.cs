@@ -162,8 +162,8 @@ namespace Vendor_Zenrino.Controllers
                     return RedirectToAction("AccessDenied", "Admin");
                 }
                
-                List<Bank> info = context.Banks.Where(d => d.Id == id).ToList();
-                if (info.Count != 0)
+                List<VendorBank> info = context.VendorBanks.Where(d => d.BankId == id).ToList();
+                if (info.Count == 0)
                 {
                     BankDelete(id);
                     TempData["SucMsg"] = "Deleted successfully.";

@@ -186,8 +186,8 @@ namespace Vendor_Zenrino.Controllers
                 {
                     return RedirectToAction("AccessDenied", "Admin");
                 }
-                var vProduct = context.SKUs.Where(d => d.Id == id).FirstOrDefault();
-                if (vProduct != null)
+                var vProduct = context.PurOrds.Where(d => d.SKUNo == id).FirstOrDefault();
+                if (vProduct == null)
                 {
                     SKUDelete(id);
                     TempData["SucMsg"] = "Deleted successfully.";
