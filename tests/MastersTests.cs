@@ -6,7 +6,7 @@ using Xunit;
 namespace Vendor_Zenrino.Tests
 {
     /// <summary>
-    /// The master data screens: one form above its list, Edit/Delete links through q.
+    /// The master data screens: one form above its list, Edit links and Delete buttons through q.
     /// </summary>
     public class MastersTests
     {
@@ -62,7 +62,7 @@ namespace Vendor_Zenrino.Tests
             return Regex.Match(s.Value, "<option selected=\"selected\"[^>]*>([^<]*)</option>").Groups[1].Value;
         }
 
-        /// <summary>Follow a row's delete link; returns the list page it redirects to (with the TempData message).</summary>
+        /// <summary>Post a row's Delete button; returns the list page it redirects to (with the TempData message).</summary>
         private static async Task<string> Delete(Site site, string page, string text, string action)
         {
             var list = (await site.GetPage("Admin/" + page)).Body;

@@ -47,7 +47,7 @@ namespace Vendor_Zenrino.Tests
             Assert.Equal("400", Outstanding(afterDelete.Body));
             Assert.Single(Regex.Matches(afterDelete.Body, "PREQ-\\d{8}"));
             Assert.Equal("Partial", await VpoStatusOnRequestPayment(site, v));
-            // The same link once more finds no request and says so.
+            // The same button once more finds no request and says so.
             Assert.Contains("delete this record because this record is using in product.", (await site.PostFollowing(del, Token(rest.Body))).Body);
         }
 

@@ -89,7 +89,7 @@ namespace Vendor_Zenrino.Tests
             Assert.Contains(remark, back);
             Assert.Contains("data-vprice=\"250\"", back);   // the unit vendor price again
 
-            // The row link does the same without a remark and returns to POApprove.
+            // The row's button does the same without a remark and returns to POApprove.
             Assert.False((await Generate(site, po.PONumber)).GetProperty("error").GetBoolean());
             var link = Po.Link(await VpoRow(site, po.PONumber), "PONotApproved");
             var page = await site.PostForm(link, Site.F("__RequestVerificationToken", await site.GetToken("Admin/POApprove")));
