@@ -238,7 +238,7 @@ namespace Vendor_Zenrino.Tests
                 new { EnqPId = pid, Vendor1Id = s.Vendors[0], Vendor2Id = s.Vendors[1], Vendor3Id = "", Quantity = 5, Price = 100 },
                 new { EnqPId = pid2, Vendor1Id = "No such vendor " + Uid(), Vendor2Id = "", Vendor3Id = "", Quantity = 5, Price = 100 }
             };
-            var reply = await Ajax(site, "Admin/UpdateVenSource", "enqs", JsonSerializer.Serialize(enqs), "__RequestVerificationToken", await site.GetToken("Admin/VenSource"));
+            var reply = Site.Json(await Ok(PostForm(site, "Admin/VenSource", "Admin/UpdateVenSource", F("enqs", JsonSerializer.Serialize(enqs)))));
             Assert.True(reply.GetProperty("success").GetBoolean(), reply.ToString());
 
             var venSource = (await Ok(site.GetPage("Admin/VenSource"))).Body;
@@ -247,7 +247,7 @@ namespace Vendor_Zenrino.Tests
 
             // A second batch of two vendors: every request of both batches has a number of its own.
             var pid3 = await NewEnquiry(site, s, "ENQ VS TWO " + Uid(), s.Admin);
-            reply = await Ajax(site, "Admin/UpdateVenSource", "enqs", JsonSerializer.Serialize(new[] { new { EnqPId = pid3, Vendor1Id = s.Vendors[0], Vendor2Id = s.Vendors[1], Vendor3Id = "", Quantity = 5, Price = 100 } }), "__RequestVerificationToken", await site.GetToken("Admin/VenSource"));
+            reply = Site.Json(await Ok(PostForm(site, "Admin/VenSource", "Admin/UpdateVenSource", F("enqs", JsonSerializer.Serialize(new[] { new { EnqPId = pid3, Vendor1Id = s.Vendors[0], Vendor2Id = s.Vendors[1], Vendor3Id = "", Quantity = 5, Price = 100 } })))));
             Assert.True(reply.GetProperty("success").GetBoolean(), reply.ToString());
 
             var made = (await Ok(site.GetPage("Admin/VenSourced"))).Body;
@@ -342,7 +342,7 @@ namespace Vendor_Zenrino.Tests
             await Ok(PostForm(admin, "Admin/AddUser", "Admin/AddUser", F("UserProfileModels.SVCode", code, "UserProfileModels.Name", name, "UserProfileModels.MobileNo1", "9876500000",
                 "UserProfileModels.MobileNo2", "9876500001", "UserProfileModels.Email", mail, "UserProfileModels.EmpType", "User", "UserProfileModels.Designation", "Buyer")));
             await Ok(PostForm(admin, "Admin/UserLogin", "Admin/UserLogin", F("UserLoginModels.UserCode", code, "RegisterViewModels.Email", mail, "RegisterViewModels.Password", "Staff@123", "RegisterViewModels.ConfirmPassword", "Staff@123")));
-            var perm = await Ajax(admin, "Admin/UpsertUserPermission", "pgn", JsonSerializer.Serialize(new[] { "Ven_Source", "Sourced", "Enquiry_Regret" }.Select(p => new { UserId = code, Name = p, Checked = "true" })), "act", "", "__RequestVerificationToken", await admin.GetToken("Admin/UserPermission"));
+            var perm = Site.Json(await Ok(PostForm(admin, "Admin/UserPermission", "Admin/UpsertUserPermission", F("pgn", JsonSerializer.Serialize(new[] { "Ven_Source", "Sourced", "Enquiry_Regret" }.Select(p => new { UserId = code, Name = p, Checked = "true" })), "act", ""))));
             Assert.Equal("", perm.GetProperty("ERRMSG").GetString());
             var staffId = Option((await Ok(admin.GetPage("Admin/EnquiryAssign"))).Body, "asn", name);
             Assert.NotNull(staffId);

@@ -142,7 +142,7 @@ namespace Vendor_Zenrino.Tests
             } })))));
             Assert.False(gen.GetProperty("error").GetBoolean(), gen.ToString());
 
-            var apr = Site.Json(await Ok(site.PostForm("Admin/ApprovePO", F("poIds", Json(new[] { v.POId }), "__RequestVerificationToken", await site.GetToken("Admin/POApprove")))));
+            var apr = Site.Json(await Ok(PostWithToken(site, "Admin/POApprove", "Admin/ApprovePO", F("poIds", Json(new[] { v.POId })))));
             Assert.True(apr.GetProperty("success").GetBoolean(), apr.ToString());
 
             var list = await Ok(site.PostForm("Admin/RequestPayment", F("Search", v.PONumber)));

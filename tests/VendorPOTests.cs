@@ -64,7 +64,7 @@ namespace Vendor_Zenrino.Tests
             var row = await VpoRow(site, po.PONumber);
             var poIds = Regex.Match(row, "class=\"pick\" value=\"([^\"]*)\"").Groups[1].Value;
 
-            var r = await Po.PostJson(site, "Admin/ApprovePO", "poIds", Po.Json(new[] { poIds }), "__RequestVerificationToken", await site.GetToken("Admin/POApprove"));
+            var r = Site.Json(await Site.Ok(PayFlow.PostWithToken(site, "Admin/POApprove", "Admin/ApprovePO", Site.F("poIds", Po.Json(new[] { poIds })))));
             Assert.True(r.GetProperty("success").GetBoolean(), r.ToString());
             Assert.Empty(await Po.Listed(site, "POApprove", po.PONumber));
             var approved = (await Po.Listed(site, "POApproved", po.PONumber)).Single();
@@ -82,7 +82,7 @@ namespace Vendor_Zenrino.Tests
             var vpo = Vpo(await VpoRow(site, po.PONumber));
             var remark = "Renegotiate " + Site.Uid();
 
-            var r = await Po.PostJson(site, "Admin/PONotApprovedList", "vpoNos", Po.Json(new[] { vpo }), "napprmk", remark, "__RequestVerificationToken", await site.GetToken("Admin/POApprove"));
+            var r = Site.Json(await Site.Ok(PayFlow.PostWithToken(site, "Admin/POApprove", "Admin/PONotApprovedList", Site.F("vpoNos", Po.Json(new[] { vpo }), "napprmk", remark))));
             Assert.True(r.GetProperty("success").GetBoolean(), r.ToString());
             Assert.Empty(await Po.Listed(site, "POApprove", po.PONumber));
             var back = (await Po.Listed(site, "POGenerate", po.PONumber)).Single();
@@ -92,7 +92,7 @@ namespace Vendor_Zenrino.Tests
             // The row's button does the same without a remark and returns to POApprove.
             Assert.False((await Generate(site, po.PONumber)).GetProperty("error").GetBoolean());
             var link = Po.Link(await VpoRow(site, po.PONumber), "PONotApproved");
-            var page = await site.PostForm(link, Site.F("__RequestVerificationToken", await site.GetToken("Admin/POApprove")));
+            var page = await PayFlow.PostWithToken(site, "Admin/POApprove", link, Site.F());
             Assert.EndsWith("/Admin/POApprove", page.Location.ToString());
             Assert.Empty(await Po.Listed(site, "POApprove", po.PONumber));
             Assert.Single(await Po.Listed(site, "POGenerate", po.PONumber));
