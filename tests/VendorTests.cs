@@ -232,7 +232,9 @@ namespace Vendor_Zenrino.Tests
             {
                 var rows = Vc.Rows((await Site.Ok(site.GetPage("Admin/ApproveProducts"))).Body, sku);
                 var ids = rows.Select(r => Regex.Match(r, "class=\"prd\" value=\"([^\"]+)\"").Groups[1].Value).ToList();
-                var reply = Site.Json(await Site.Ok(site.PostForm("Admin/AppSelProducts", Site.F("prdIds", JsonSerializer.Serialize(ids)))));
+                await site.PostForm("Admin/AppSelProducts", Site.F("prdIds", JsonSerializer.Serialize(ids)));   // without the page's token nothing is approved
+                Assert.Equal(rows.Count, Vc.Rows((await Site.Ok(site.GetPage("Admin/ApproveProducts"))).Body, sku).Count);
+                var reply = Site.Json(await Site.Ok(PayFlow.PostWithToken(site, "Admin/ApproveProducts", "Admin/AppSelProducts", Site.F("prdIds", JsonSerializer.Serialize(ids)))));
                 Assert.True(reply.GetProperty("isValid").GetBoolean(), reply.ToString());
             }
 

@@ -111,7 +111,7 @@ namespace Vendor_Zenrino.Controllers
                 }
                 else if (ModelState.IsValid)
                 {
-                    var isExist = context.CustomerContactDetails.Where(d => d.Name == (model.CustomerContactDetailModels.Name + "").Trim()).ToList();
+                    var isExist = context.CustomerContactDetails.Where(d => d.Name == (model.CustomerContactDetailModels.Name + "").Trim() && d.CustomerId == id).ToList();
                     if (isExist.Count == 0)
                     {
 
@@ -156,7 +156,7 @@ namespace Vendor_Zenrino.Controllers
 
                 SetCustomerContactDetailValue(id.ToString() ?? "");
 
-                return RedirectToAction("CustomerContactDetail", new { id = id.ToString() ?? "" });
+                return View("CustomerContactDetail", model);
             }
             catch (Exception ex)
             {
@@ -313,6 +313,8 @@ namespace Vendor_Zenrino.Controllers
                 throw ex;
             }
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public JsonResult AppSelProducts(string prdIds)
         {
             try
