@@ -133,17 +133,17 @@ namespace Vendor_Zenrino.Tests
                 var fields = Site.F("CustomerModels.CustomerId", c.Id.ToString(), "CustomerModels.CompanyName", c.Company, p + "Address", address, p + "Region", "North",
                     p + "State", c.State, p + "District", c.District, p + "City", "Dwarka", p + "Pincode", "110075", "__RequestVerificationToken", Site.Token(form));
                 fields.AddRange(Site.F(extra));
-                var reply = await site.PostForm(screen, fields);
-                Assert.Equal(HttpStatusCode.Redirect, reply.Status);
-                return await Site.Ok(site.GetFollowing(reply.Location.ToString()));
+                return await Site.Ok(site.PostForm(screen, fields));   // the screen again, with its message
             }
             string Row(string html, string text) => Vc.Rows(html, text).SingleOrDefault();
 
             var list = await Post("NEW ROAD " + t, "save", "save");
+            Assert.Contains(kind + " Address has been created successfully.", list.Body);
             Assert.Contains("<td>Dwarka</td>", Row(list.Body, "NEW ROAD " + t));
             var edit = (await Site.Ok(site.GetPage(Vc.Link(Row(list.Body, "NEW ROAD " + t), "Edit" + kind + "Address")))).Body;
             Assert.Contains("value=\"NEW ROAD " + t + "\"", edit);
             list = await Post("MOVED ROAD " + t, p + "Id", Site.Field(edit, p + "Id"), "update", "update");
+            Assert.Contains(kind + " Address has been updated successfully.", list.Body);
             Assert.Null(Row(list.Body, "NEW ROAD " + t));
             Assert.NotNull(Row(list.Body, "MOVED ROAD " + t));
 
@@ -177,12 +177,15 @@ namespace Vendor_Zenrino.Tests
                     "CustomerContactDetailModels.Email", "buyer@example.com", "CustomerContactDetailModels.MobileNo", "9123456780",
                     "CustomerContactDetailModels.Department", "Stores", "CustomerContactDetailModels.Designation", "Buyer", "__RequestVerificationToken", Site.Token(form));
                 fields.AddRange(Site.F(extra));
-                var reply = await site.PostForm("Admin/CustomerContactDetail", fields);
-                Assert.Equal(HttpStatusCode.Redirect, reply.Status);
-                return await Site.Ok(site.GetFollowing(reply.Location.ToString()));
+                return await Site.Ok(site.PostForm("Admin/CustomerContactDetail", fields));   // the screen again, with its message
             }
 
             var list = await Post("BUYER " + t, "save", "save");
+            Assert.Contains("Contact Detail has been created successfully.", list.Body);
+            Assert.Contains("Contact Detail already exist!", (await Post("BUYER " + t, "save", "save")).Body);
+            var t2 = Site.Uid();
+            await AddCustomer(site, t2, isSame: true);   // a name another customer's contact has is free here
+            Assert.Contains("Contact Detail has been created successfully.", (await Post("CONTACT " + t2, "save", "save")).Body);
             Assert.Contains("<td>9123456780</td>", Vc.Rows(list.Body, "BUYER " + t).Single());
             var edit = (await Site.Ok(site.GetPage(Vc.Link(Vc.Rows(list.Body, "BUYER " + t).Single(), "EditCustomerContactDetail")))).Body;
             list = await Post("CHIEF BUYER " + t, "CustomerContactDetailModels.Id", Site.Field(edit, "CustomerContactDetailModels.Id"), "update", "update");

@@ -178,7 +178,7 @@ namespace Vendor_Zenrino.Controllers
                 model = BindBillingAddressViewModel(model, id);
                 SetBillingAddressValue((id.ToString()) ?? "");
 
-                return RedirectToAction("BillingAddress", new { id = (id.ToString()) ?? "" });
+                return View("BillingAddress", model);
             }
             catch (Exception ex)
             {

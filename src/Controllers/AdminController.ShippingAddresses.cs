@@ -189,7 +189,7 @@ namespace Vendor_Zenrino.Controllers
                 }
                 model = BindShippingAddressViewModel(model, id);
                 SetShippingAddressValue(id.ToString() ?? "");
-                return RedirectToAction("ShippingAddress", new { id = id.ToString() ?? "" });
+                return View("ShippingAddress", model);
             }
             catch (Exception ex)
             {
