@@ -147,9 +147,13 @@ namespace Vendor_Zenrino.Tests
             Assert.Contains(">Assign<", row); // stage shown for a new line (status I)
 
             var p2 = "ENQ SHEET " + Uid();
+            var now = DateTime.UtcNow.AddHours(5.5);
+            var lastYearEnd = new DateTime(now.Month > 3 ? now.Year : now.Year - 1, 3, 31, 10, 0, 0);   // 31 March of the last financial year, mid-morning
+            var lastYear = ShellTests.Count((await Ok(site.GetPage("Admin/Index"))).Body, "enq-OLastYear");
             var xlsx = Sheet(
                 new object[] { "No", "Customer", "Bill", "Ship", "EnqType", "Type", "-", "EnquiryDate", "EndDate", "Code", "SKU", "Product", "Model", "Category", "Brand", "HSN", "Unit", "Remark", "Qty", "Price", "SentBy" },
-                new object[] { "1", s.CustomerName, s.Bill, s.Ship, "mail", "STANDARD", "", DateTime.Today.ToString("dd/MM/yyyy"), DateTime.Today.AddDays(3).ToString("dd/MM/yyyy"), "MC9", "", p2, "X2", s.Category, s.Brand, "8482", s.Unit, "steel", "7", "55", "Super Admin" });
+                new object[] { "1", s.CustomerName, s.Bill, s.Ship, "mail", "STANDARD", "", DateTime.Today.ToString("dd/MM/yyyy"), DateTime.Today.AddDays(3).ToString("dd/MM/yyyy"), "MC9", "", p2, "X2", s.Category, s.Brand, "8482", s.Unit, "steel", "7", "55", "Super Admin" },
+                new object[] { "2", s.CustomerName, s.Bill, s.Ship, "mail", "STANDARD", "", lastYearEnd, lastYearEnd.AddDays(3), "MC9", "", "ENQ OLD " + Uid(), "X2", s.Category, s.Brand, "8482", s.Unit, "steel", "1", "5", "Super Admin" });
             var token = await site.GetToken("Admin/ImportEnquiry");
             var page = await Ok(site.PostMultipart("Admin/ImportEnquiry", F("__RequestVerificationToken", token), new[] { ("ImportEnquiryModels.EnquiryExcel", "enq.xlsx", xlsx, Xlsx) }));
             Assert.Contains("Enquiry has been imported successfully.", page.Body);
@@ -157,6 +161,7 @@ namespace Vendor_Zenrino.Tests
             Assert.NotNull(row);
             Assert.Matches(@"data-enqpid=""ENQ-\d{8}/1""", row);
             Assert.Contains(">7<", row);
+            Assert.True(ShellTests.Count((await Ok(site.GetPage("Admin/Index"))).Body, "enq-OLastYear") > lastYear, "the last financial year counts its last day");
 
             // A file that is not a sheet imports nothing.
             token = await site.GetToken("Admin/ImportEnquiry");

@@ -7,7 +7,7 @@ namespace Vendor_Zenrino.Tests
     /// <summary>Layout, top bar, menu, access denied, dashboard counts and charts.</summary>
     public class ShellTests
     {
-        private static int Count(string html, string id) =>
+        internal static int Count(string html, string id) =>
             int.Parse(Regex.Match(html, "id=\"" + id + "\">(\\d+)<").Groups[1].Value);
 
         private static List<string> MenuLinks(string html) =>

@@ -52,6 +52,9 @@ namespace Vendor_Zenrino.Controllers
                 DateTime lendYr = Convert.ToDateTime(cyear).AddYears(-1);
                 DateTime strYr = Convert.ToDateTime(cDate);
                 DateTime endYr = Convert.ToDateTime(cyear);
+                // Exclusive upper bounds: midnight after the last day of each year.
+                DateTime lendYrNext = lendYr.Date.AddDays(1);
+                DateTime endYrNext = endYr.Date.AddDays(1);
                 // These reference dates are based on localDateTime, while the financial-year
                 // bounds above are based on DateTime.Now.
                 DateTime lastYear = localDateTime.AddYears(-1);
@@ -59,16 +62,15 @@ namespace Vendor_Zenrino.Controllers
                 DateTime last7days = localDateTime.AddDays(-7);
                 DateTime yesterday = localDateTime.AddDays(-1);
                 #region oStatics
-                // Both bounds compare against midnight (.Date). The start day is therefore fully
-                // included, and the end day only matches a value of exactly midnight.
+                // The start day counts from midnight and the end day in full, whatever the time.
                 var oLastYear = context.Enquiries.Where(rt => rt.EnquiryDate >= lstrYr.Date &&
-                                                         rt.EnquiryDate <= lendYr.Date).ToList();
+                                                         rt.EnquiryDate < lendYrNext).ToList();
                 model.EnqCountModels.OLastYear = oLastYear.Count();
                 var oLastYearS = context.Enquiries.Where(rt => rt.EnquiryDate >= lstrYr.Date &&
-                                                         rt.EnquiryDate <= lendYr.Date && rt.Type == "STANDARD").ToList();
+                                                         rt.EnquiryDate < lendYrNext && rt.Type == "STANDARD").ToList();
                 model.EnqCountModels.OLastYearS = oLastYearS.Count();
                 var oLastYearN = context.Enquiries.Where(rt => rt.EnquiryDate >= lstrYr.Date &&
-                                       rt.EnquiryDate <= lendYr.Date && rt.Type == "NON STANDARD").ToList();
+                                       rt.EnquiryDate < lendYrNext && rt.Type == "NON STANDARD").ToList();
                 model.EnqCountModels.OLastYearN = oLastYearN.Count();
 
                 // The year is compared as well as the month, because in January lastMonth is
@@ -125,7 +127,7 @@ namespace Vendor_Zenrino.Controllers
                        d.EnquiryDate.Month == localDateTime.Month && d.EnquiryDate.Year == localDateTime.Year && d.Type == "NON STANDARD");
 
                 var oCurrentYear = context.Enquiries.Where(rt => rt.EnquiryDate >= strYr.Date &&
-                                                               rt.EnquiryDate <= endYr.Date).ToList();
+                                                               rt.EnquiryDate < endYrNext).ToList();
                 model.EnqCountModels.OCYear = oCurrentYear.Count();
                 // This counts every enquiry in the table with no date filter.
                 model.EnqCountModels.OTotal = context.Enquiries.Count();
@@ -134,7 +136,7 @@ namespace Vendor_Zenrino.Controllers
                 // Pending means every status other than "AP" and "REG". Enquiries on hold ("HOL")
                 // and any other status are counted as pending.
                 var pLastYear = context.Enquiries.Where(rt => rt.EnquiryDate >= lstrYr.Date &&
-                                                        rt.EnquiryDate <= lendYr.Date &&
+                                                        rt.EnquiryDate < lendYrNext &&
                                                         rt.Status != "AP" && rt.Status != "REG").ToList();
                 model.EnqCountModels.PLastYear = pLastYear.Count();
 
@@ -207,7 +209,7 @@ namespace Vendor_Zenrino.Controllers
                       && d.Status != "AP"
                       && d.Status != "REG");
                 var pCurrentYear = context.Enquiries.Where(rt => rt.EnquiryDate >= strYr.Date &&
-                                                         rt.EnquiryDate <= endYr.Date
+                                                         rt.EnquiryDate < endYrNext
                                                          && rt.Status != "AP" && rt.Status != "REG").ToList();
                 model.EnqCountModels.PCYear = pCurrentYear.Count();
                 // This is the pending count across all dates.

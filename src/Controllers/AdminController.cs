@@ -372,7 +372,7 @@ namespace Vendor_Zenrino.Controllers
             DateTime lMonth = localDateTime.AddMonths(-1);
             DateTime yesterDay = localDateTime.AddDays(-1);
 
-            var lastYear = rows.Where(d => d.Key >= lstrYr.Date && d.Key <= lendYr.Date).ToList();
+            var lastYear = rows.Where(d => d.Key >= lstrYr.Date && d.Key.Date <= lendYr.Date).ToList();
             count.OLastYear = lastYear.Count();
             count.OLastYearValue = Math.Round(lastYear.Sum(d => d.Value));
 
@@ -396,7 +396,7 @@ namespace Vendor_Zenrino.Controllers
             count.OCMonth = thisMonth.Count();
             count.OCMonthValue = Math.Round(thisMonth.Sum(d => d.Value));
 
-            var thisYear = rows.Where(d => d.Key >= strYre.Date && d.Key <= endYre.Date).ToList();
+            var thisYear = rows.Where(d => d.Key >= strYre.Date && d.Key.Date <= endYre.Date).ToList();
             count.OCYear = thisYear.Count();
             count.OCYearValue = Math.Round(thisYear.Sum(d => d.Value));
 
