@@ -365,8 +365,9 @@ namespace Vendor_Zenrino.Tests
             var m = await Po.GetMasters(site);
             var t = Site.Uid();
             var no = "SPO-" + t;
-            await Po.CreatePO(site, Po.Line(m, no, "CABLE " + t, 10, 50));
-            var id = (await Po.LineIds(site, no)).Single();
+            await Po.CreatePO(site, Po.Line(m, no, "CABLE " + t, 10, 50), Po.Line(m, no, "GLAND " + t, 10, 5));
+            var ids = await Po.LineIds(site, no);
+            var id = ids[0];
             await Po.Assign(site, Po.AdminProfileId, id);
 
             var refused = await Po.Source(site, id, "No Such Vendor " + t, 40, 10);
@@ -383,6 +384,16 @@ namespace Vendor_Zenrino.Tests
             Assert.Contains("<td>4</td>", sourced);
             Assert.Contains(m.Vendor, sourced);
             Assert.Contains("<td>40</td>", sourced);
+
+            // The rest split again after another line of the PO was split takes the next number of its own line.
+            await Po.Source(site, id + "/1", m.Vendor, 40, 1);
+            await Po.Assign(site, Po.AdminProfileId, ids[1]);
+            await Po.Source(site, ids[1], m.Vendor, 5, 2);
+            var again = await Po.Source(site, id + "/1", m.Vendor, 40, 1);
+            Assert.True(again.GetProperty("success").GetBoolean(), again.ToString());
+            var parts = string.Join("", await Po.Listed(site, "POGenerate", no));
+            Assert.Contains(id + "/3<", parts);
+            Assert.Contains(id + "/4<", parts);
         }
 
         [Fact]
@@ -400,6 +411,7 @@ namespace Vendor_Zenrino.Tests
             {
                 new[] { "PO Code", "Customer", "Customer PO", "Line", "Product", "Brand", "Model", "Sale Price", "Qty", "GST", "List Price", "Enq Id", "Vendor", "Vendor Price", "Vendor Disc", "Last Vendor", "Last Price" },
                 new[] { id.Split('/')[0], Po.CustomerName, no, id, "SENSOR " + t, m.Brand, "S1", "700", "3", "18", "650", "", m.Vendor, "560", "2", "", "" },
+                new[] { "X", Po.CustomerName, "NOGST-" + t, "X/1", "NOGST " + t, m.Brand, "N1", "1", "1", "", "1", "", m.Vendor, "1", "0", "", "" },   // an empty GST reads 0
             });
             var form = await Site.Ok(site.GetPage("Admin/ImportPOSource"));
             var grid = await Site.Ok(site.PostMultipart("Admin/ImportPOSource", Site.F("__RequestVerificationToken", Site.Token(form.Body)),
@@ -409,6 +421,7 @@ namespace Vendor_Zenrino.Tests
             Assert.Contains(Po.CustomerName, row);
             Assert.Contains(m.Vendor, row);
             Assert.Contains("data-price=\"560\"", row);
+            Assert.Contains("data-gst=\"0\"", Po.Rows(grid.Body, "NOGST " + t).Single());
 
             // The grid's button posts the checked rows to UpdatePurchaseOrderSourced.
             var d = (string n) => WebUtility.HtmlDecode(Regex.Match(row, "data-" + n + "=\"([^\"]*)\"").Groups[1].Value);

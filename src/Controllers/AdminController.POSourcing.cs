@@ -74,6 +74,7 @@ namespace Vendor_Zenrino.Controllers
                             Quantity = Quantity == "" ? "0" : Quantity;
                             SalePrice = SalePrice == "" ? "0" : SalePrice;
                             ListPrice = ListPrice == "" ? "0" : ListPrice;
+                            GST = GST == "" ? "0" : GST;
 
                             var vend = context.VendorInfos.Where(d => d.CompanyName.ToLower() == Vendor.ToLower()).FirstOrDefault();
                             if(vend!=null)
@@ -223,7 +224,7 @@ namespace Vendor_Zenrino.Controllers
 							{
 								var spl = po.POPId.Split('/');
 								popid = spl[0] + "/" + spl[1];
-                                newp= context.PurOrds.Where(d => d.POId == po.POId).OrderByDescending(d => d.SysCreated).FirstOrDefault().POPId;
+                                newp= context.PurOrds.Where(d => d.POId == po.POId && d.POPId.StartsWith(popid + "/")).OrderByDescending(d => d.SysCreated).FirstOrDefault().POPId;
                             }
 							else
 							{
