@@ -305,7 +305,7 @@ namespace Vendor_Zenrino.Controllers
                         Record = dr1["Record"].ToString(),
                         CustomerId = Convert.ToInt32(dr1["CustomerId"]),
                         uploadedDate = Convert.ToDateTime(dr1["uploadedDate"]),
-                        OrderDate = Convert.ToDateTime(dr1["OrderDate"]),
+                        OrderDate = DateTime.ParseExact(dr1["OrderDate"].ToString(), "yyyyMMdd", null),
                         GenerateBy = dr1["GenerateBy"].ToString(),
                         Name = dr1["Name"].ToString(),
                         VendorId = Convert.ToInt32(dr1["VendorId"]),

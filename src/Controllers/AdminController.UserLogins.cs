@@ -115,6 +115,8 @@ namespace Vendor_Zenrino.Controllers
                             if (user != null)
                             {
                                 UserManager.Delete(user);
+                                context.UserProfiles.Where(d => d.LId == user.Id).ToList().ForEach(d => d.LId = "");
+                                context.SaveChanges();
                             }
                             throw ee;
                         }

@@ -35,10 +35,10 @@ namespace Vendor_Zenrino.Migrations
                         Id = c.String(nullable: false, maxLength: 128),
                         ShortName = c.String(nullable: false, maxLength: 255),
                         LongName = c.String(maxLength: 255),
-                        CreatedBy = c.DateTime(nullable: false),
-                        CreatedDate = c.String(maxLength: 255),
-                        ModifiedBy = c.DateTime(nullable: false),
-                        ModifiedDate = c.String(maxLength: 255),
+                        CreatedBy = c.String(maxLength: 255),
+                        CreatedDate = c.DateTime(nullable: false),
+                        ModifiedBy = c.String(maxLength: 255),
+                        ModifiedDate = c.DateTime(nullable: false),
                     })
                 .PrimaryKey(t => t.Id);
             
@@ -49,10 +49,10 @@ namespace Vendor_Zenrino.Migrations
                         Id = c.String(nullable: false, maxLength: 128),
                         CompanyName = c.String(nullable: false, maxLength: 255),
                         ContactName = c.String(maxLength: 255),
-                        CreatedBy = c.DateTime(nullable: false),
-                        CreatedDate = c.String(maxLength: 255),
-                        ModifiedBy = c.DateTime(nullable: false),
-                        ModifiedDate = c.String(maxLength: 255),
+                        CreatedBy = c.String(maxLength: 255),
+                        CreatedDate = c.DateTime(nullable: false),
+                        ModifiedBy = c.String(maxLength: 255),
+                        ModifiedDate = c.DateTime(nullable: false),
                     })
                 .PrimaryKey(t => t.Id);
             
@@ -63,10 +63,10 @@ namespace Vendor_Zenrino.Migrations
                         Id = c.String(nullable: false, maxLength: 128),
                         CompanyName = c.String(nullable: false, maxLength: 255),
                         ContactName = c.String(maxLength: 255),
-                        CreatedBy = c.DateTime(nullable: false),
-                        CreatedDate = c.String(maxLength: 255),
-                        ModifiedBy = c.DateTime(nullable: false),
-                        ModifiedDate = c.String(maxLength: 255),
+                        CreatedBy = c.String(maxLength: 255),
+                        CreatedDate = c.DateTime(nullable: false),
+                        ModifiedBy = c.String(maxLength: 255),
+                        ModifiedDate = c.DateTime(nullable: false),
                     })
                 .PrimaryKey(t => t.Id);
             
