@@ -115,7 +115,7 @@ namespace Vendor_Zenrino.Controllers
                             if (user != null)
                             {
                                 UserManager.Delete(user);
-                                context.UserProfiles.Where(d => d.LId == user.Id).ToList().ForEach(d => d.LId = "");
+                                context.UserProfiles.Local.Where(d => d.LId == user.Id).ToList().ForEach(d => d.LId = "");
                                 context.SaveChanges();
                             }
                             throw ee;
