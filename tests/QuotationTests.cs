@@ -268,6 +268,12 @@ namespace Vendor_Zenrino.Tests
             Assert.NotNull(row);
             Assert.Contains("<td>" + QuotFlow.D(QuotFlow.IstNow) + "</td><td>" + enqId + "</td>", row);
             Assert.Contains("Super Admin", row);
+
+            // the approved quotation and a PO ordered today give the conversion chart its row for this month
+            var t = Site.Uid();
+            await Po.CreatePO(s, Po.Line(await Po.GetMasters(s), "CV-" + t, "CONV " + t, 1, 50));
+            var chart = await s.GetJson("Admin/GetConversionChart");
+            Assert.Contains(chart.EnumerateArray(), r => r.GetProperty("PQYear").GetInt32() == QuotFlow.IstNow.Year && r.GetProperty("PQMonth").GetInt32() == QuotFlow.IstNow.Month);
         }
 
         [Fact]

@@ -14,9 +14,8 @@ namespace Vendor_Zenrino.Controllers
     {
         public JsonResult GetConversionChart()
         {
-            // An order is dropped if its month is December or its year is 2021; the two tests
-            // apply separately, not as one date. Three customer ids are also left out.
-            var dt = context.PurOrds.Where(po => po.CustomerId != "560994" && po.CustomerId != "561009" && po.CustomerId != "560854" && po.OrderDate.Month != 12 && po.OrderDate.Year != 2021);
+            // Orders of December 2021 are dropped. Three customer ids are also left out.
+            var dt = context.PurOrds.Where(po => po.CustomerId != "560994" && po.CustomerId != "561009" && po.CustomerId != "560854" && !(po.OrderDate.Month == 12 && po.OrderDate.Year == 2021));
             // ToList loads the rows into memory, so the grouping and sums below run in C#, not in
             // the database.
             var POList = dt.Select(po => new { PQMonth = po.OrderDate.Month, PQYear = po.OrderDate.Year, PQAmount = po.Quantity * po.Price }).ToList();
